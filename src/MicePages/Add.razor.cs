@@ -1,0 +1,61 @@
+using Microsoft.AspNetCore.Components;
+using MudBlazor;
+using Newtonsoft.Json;
+using System.Net;
+using System.Text;
+using CYDAREL.Admin.Models.MiceDTOs;
+
+namespace CYDAREL.Admin.Pages.MicePages
+{
+    [Route("/mices/add")]
+    public partial class Add
+    {
+        [Inject]
+        private ISnackbar Snackbar { get; set; } = null!;
+
+        [Inject]
+        private HttpClient httpClient { get; set; } = null!;
+
+        [Inject]
+        private NavigationManager navigation { get; set; } = null!;
+        
+        /// <summary>
+        /// Bound two-way to every input in Add.razor, so Save posts whatever the fields hold at
+        /// click time; a fresh instance per page visit starts the form empty.
+        /// </summary>
+        private AddMiceDto mice = new AddMiceDto();
+        private List<string> errors = new List<string>();
+
+        private void Cancel()
+        {
+            // Every outcome of Save ends here, so the form is left even after a 400 and the
+            // entered details are discarded.
+            navigation.NavigateTo("/mices", false, false);
+        }
+
+        private async void Save()
+        {
+            // Serialised with Newtonsoft, so property names go out exactly as declared.
+            var content = new StringContent(JsonConvert.SerializeObject(mice), Encoding.UTF8, "application/json");
+
+            // Only 2xx counts as success; 400 and every other status each get their own message.
+            var response = await httpClient.PostAsync("https://localhost:7010/api/mices", content);
+
+            if (response.IsSuccessStatusCode)
+            {
+                Snackbar.Add("Mice added successfully!", Severity.Success);
+                Cancel();
+            }
+            else if (response.StatusCode == HttpStatusCode.BadRequest)
+            {
+                Snackbar.Add("Informations isn't valid", Severity.Warning);
+                Cancel();
+            }
+            else
+            {
+                Snackbar.Add("Some problem with the server", Severity.Error);
+                Cancel();
+            }
+        }
+    }
+}

@@ -1,0 +1,106 @@
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Forms;
+using MudBlazor;
+using Newtonsoft.Json;
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Http;
+using System.Net.Http.Headers;
+using System.Text;
+using System.Threading.Tasks;
+using CYDAREL.Admin.Models.MonitorDTOs;
+
+namespace CYDAREL.Admin.Pages.MonitorPages
+{
+    [Route("/monitors/addd")]
+    public partial class Add___Copy
+    {
+        [Inject]
+        private ISnackbar Snackbar { get; set; }
+        [Inject]
+        private HttpClient httpClient {  get; set; }
+        [Inject]
+        private NavigationManager navigation { get; set; }
+
+        AddMonitorDto monitor = new AddMonitorDto();
+
+        private int maxAllowedFiles = 5;
+        /// <summary>
+        /// Per-file read cap for OpenReadStream: 5 * 1024 * 1024 = 5,242,880 bytes; a larger file
+        /// makes the read throw rather than truncate.
+        /// </summary>
+        private long maxFileSize = 1024 * 1024 * 5;
+        private List<string> errors = new();
+
+        private void Cancel()
+        {
+            navigation.NavigateTo("/monitors", false);
+        }
+
+        /// <summary>
+        /// async void, so exceptions from PostAsync are not awaited by the caller and the page is
+        /// not re-rendered by the framework after completion.
+        /// </summary>
+        private async void Save()
+        {             
+            var content = new StringContent(JsonConvert.SerializeObject(monitor), Encoding.UTF8, "application/json");
+            var response = await httpClient.PostAsync("https://localhost:7010/api/monitors", content);
+            Console.WriteLine(response);
+            // resposta positiva
+            if (response.IsSuccessStatusCode)
+            {
+                Snackbar.Add("Monitor added successfully!", Severity.Success, null, "");
+                // Every outcome returns to the list, so entered data is lost even on a failed
+                // save.
+                Cancel();
+            }
+            // resposta negativa dados errados
+            else if (response.StatusCode == HttpStatusCode.BadRequest)
+            {
+                Snackbar.Add("Informations isn't valid", Severity.Warning, null, "");
+                Cancel();
+            }
+            else
+            {
+                Snackbar.Add("Some problem with the server", Severity.Error, null, "");
+                Cancel();
+            }
+           
+            
+        }
+        private async Task LoadFile(InputFileChangeEventArgs e)
+        {
+            // Clearing first keeps messages from an earlier selection from showing with the new
+            // one.
+            errors.Clear();
+
+            // Rejects the whole selection, not just the extras, so nothing is uploaded when more
+            // than five files are picked.
+            if (e.FileCount > maxAllowedFiles)
+            {
+                errors.Add($"Error: Attempting to upload {e.FileCount} files, but only {maxAllowedFiles} are allowed!");
+                return;
+            }
+
+            // Each file is posted in its own multipart request; a failure is recorded and the loop
+            // continues with the next file.
+            foreach (var file in e.GetMultipleFiles(maxAllowedFiles))
+            {
+                using var formData = new MultipartFormDataContent();
+                formData.Add(new StreamContent(file.OpenReadStream(maxFileSize)), "file", file.Name);
+                var response = await httpClient.PostAsync("https://localhost:7010/api/UploadImages", formData);
+                Console.WriteLine(response);
+                if (response.IsSuccessStatusCode)
+                {
+                    Console.WriteLine("File uploaded successfully.");
+                }
+                else
+                {
+                    errors.Add($"Failed to upload file: {file.Name} - {response.StatusCode}");
+                }
+            }
+        }
+        
+    }
+}

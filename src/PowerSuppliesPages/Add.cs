@@ -1,0 +1,273 @@
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Rendering;
+using Microsoft.AspNetCore.Components.Web;
+using MudBlazor;
+using Newtonsoft.Json;
+using System;
+using System.Collections.Generic;
+using System.Net.Http;
+using System.Text;
+using CYDAREL.Admin.Models.PowerSuppliesDTOs;
+
+namespace CYDAREL.Admin.Pages.PowerSuppliesPages
+{
+    /// <summary>
+    /// The page is reachable only at this exact path. The list page that Cancel navigates to sits
+    /// at "/powersupplies".
+    /// </summary>
+    [Route("/powersupplies/add")]
+    public class Add : ComponentBase
+    {
+        [Inject]
+        private ISnackbar Snackbar { get; set; }
+
+        [Inject]
+        private HttpClient httpClient { get; set; }
+
+        [Inject]
+        private NavigationManager navigation { get; set; }
+
+        /// <summary>
+        /// A single DTO instance is mutated in place by the bound fields and serialised whole on
+        /// Save. It starts with the DTO's default values.
+        /// </summary>
+        private AddPowerSuppliesDto powersupplies = new AddPowerSuppliesDto();
+
+        /// <summary>
+        /// Declared and initialised, but neither this file's render code nor Save reads or writes
+        /// it.
+        /// </summary>
+        private List<string> errors = new List<string>();
+
+        /// <summary>
+        /// Builds the form markup in code. Each integer is a sequence number that Blazor's diffing
+        /// uses to match frames between renders. The numbers must stay constant and rise in source
+        /// order within each builder, so insert new fields with fresh numbers rather than
+        /// reordering existing ones.
+        /// </summary>
+        protected override void BuildRenderTree(RenderTreeBuilder __builder)
+        {
+            // Lays out a twelve-column grid as 2 + 8 + 2. The empty outer items only pad the card
+            // so that it sits centred in the middle eight columns.
+            __builder.OpenComponent<MudGrid>(0);
+            __builder.AddAttribute(1, "ChildContent", (RenderFragment)(__builder2 =>
+            {
+                __builder2.OpenComponent<MudItem>(2);
+                __builder2.AddComponentParameter(3, "xs", (object)2);
+                __builder2.CloseComponent();
+                __builder2.AddMarkupContent(4, "\r\n    ");
+                __builder2.OpenComponent<MudItem>(5);
+                __builder2.AddComponentParameter(6, "xs", (object)8);
+                __builder2.AddAttribute(7, "ChildContent", (RenderFragment)(__builder3 =>
+                {
+                    __builder3.OpenComponent<MudCard>(8);
+                    __builder3.AddComponentParameter(9, "Class", (object)"mt-4");
+                    __builder3.AddAttribute(10, "ChildContent", (RenderFragment)(__builder4 =>
+                    {
+                        __builder4.OpenComponent<MudCardHeader>(11);
+                        __builder4.AddComponentParameter(12, "Class", (object)"d-flex justify-center");
+                        __builder4.AddAttribute(13, "ChildContent", (RenderFragment)(__builder5 =>
+                        {
+                            __builder5.AddMarkupContent(14, "<h3>Add new Power Supply</h3>");
+                        }
+                        ));
+                        __builder4.CloseComponent();
+                        __builder4.AddMarkupContent(15, "\r\n            ");
+                        __builder4.OpenComponent<MudCardContent>(16);
+                        __builder4.AddAttribute(17, "ChildContent", (RenderFragment)(__builder5 =>
+                        {
+                            __builder5.OpenComponent<MudTextField<string>>(18);
+                            __builder5.AddComponentParameter(19, "Label", (object)"Name");
+                            __builder5.AddComponentParameter(20, "Variant", (object)Variant.Outlined);
+                            __builder5.AddComponentParameter(21, "Margin", (object)Margin.Dense);
+                            __builder5.AddComponentParameter(22, "Class", (object)"mt-4");
+                            __builder5.AddComponentParameter(23, "Value", (object)powersupplies.Name);
+                            // Two-way binding: the callback writes the typed text back into the
+                            // DTO, and the next render reads it via Value. Both parameters must
+                            // name the same property, or edits will not stick.
+                            __builder5.AddComponentParameter(24, "ValueChanged", (object)EventCallback.Factory.Create<string>((object)this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback((object)this, __value => powersupplies.Name = __value, (string)powersupplies.Name)));
+                            __builder5.CloseComponent();
+                            __builder5.AddMarkupContent(25, "\r\n                ");
+                            __builder5.OpenComponent<MudTextField<string>>(26);
+                            __builder5.AddComponentParameter(27, "Label", (object)"Brand name");
+                            __builder5.AddComponentParameter(28, "Variant", (object)Variant.Outlined);
+                            __builder5.AddComponentParameter(29, "Margin", (object)Margin.Dense);
+                            __builder5.AddComponentParameter(30, "Class", (object)"mt-4");
+                            __builder5.AddComponentParameter(31, "Value", (object)powersupplies.BrandName);
+                            __builder5.AddComponentParameter(32, "ValueChanged", (object)EventCallback.Factory.Create<string>((object)this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback((object)this, __value => powersupplies.BrandName = __value, (string)powersupplies.BrandName)));
+                            __builder5.CloseComponent();
+                            __builder5.AddMarkupContent(33, "\r\n                ");
+                            // Typed as double, so MudBlazor parses the text input into Price. Text
+                            // that is not a number does not update the DTO, and the DTO keeps its
+                            // earlier value, which starts at 0 for a fresh DTO.
+                            __builder5.OpenComponent<MudTextField<double>>(34);
+                            __builder5.AddComponentParameter(35, "Label", (object)"Price");
+                            __builder5.AddComponentParameter(36, "Variant", (object)Variant.Outlined);
+                            __builder5.AddComponentParameter(37, "Margin", (object)Margin.Dense);
+                            __builder5.AddComponentParameter(38, "Class", (object)"mt-4");
+                            __builder5.AddComponentParameter(39, "Value", (object)powersupplies.Price);
+                            __builder5.AddComponentParameter(40, "ValueChanged", (object)EventCallback.Factory.Create<double>((object)this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback((object)this, __value => powersupplies.Price = __value, (double)powersupplies.Price)));
+                            __builder5.CloseComponent();
+                            __builder5.AddMarkupContent(41, "\r\n                ");
+                            __builder5.OpenComponent<MudTextField<string>>(42);
+                            __builder5.AddComponentParameter(43, "Label", (object)"Dimensions");
+                            __builder5.AddComponentParameter(44, "Variant", (object)Variant.Outlined);
+                            __builder5.AddComponentParameter(45, "Margin", (object)Margin.Dense);
+                            __builder5.AddComponentParameter(46, "Class", (object)"mt-4");
+                            __builder5.AddComponentParameter(47, "Value", (object)powersupplies.Dimensions);
+                            __builder5.AddComponentParameter(48, "ValueChanged", (object)EventCallback.Factory.Create<string>((object)this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback((object)this, __value => powersupplies.Dimensions = __value, (string)powersupplies.Dimensions)));
+                            __builder5.CloseComponent();
+                            __builder5.AddMarkupContent(49, "\r\n                ");
+                            __builder5.OpenComponent<MudTextField<string>>(50);
+                            __builder5.AddComponentParameter(51, "Label", (object)"Form Factor");
+                            __builder5.AddComponentParameter(52, "Variant", (object)Variant.Outlined);
+                            __builder5.AddComponentParameter(53, "Margin", (object)Margin.Dense);
+                            __builder5.AddComponentParameter(54, "Class", (object)"mt-4");
+                            __builder5.AddComponentParameter(55, "Value", (object)powersupplies.Form_factor);
+                            __builder5.AddComponentParameter(56, "ValueChanged", (object)EventCallback.Factory.Create<string>((object)this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback((object)this, __value => powersupplies.Form_factor = __value, (string)powersupplies.Form_factor)));
+                            __builder5.CloseComponent();
+                            __builder5.AddMarkupContent(57, "\r\n                ");
+                            __builder5.OpenComponent<MudTextField<string>>(58);
+                            __builder5.AddComponentParameter(59, "Label", (object)"Security Technologies");
+                            __builder5.AddComponentParameter(60, "Variant", (object)Variant.Outlined);
+                            __builder5.AddComponentParameter(61, "Margin", (object)Margin.Dense);
+                            __builder5.AddComponentParameter(62, "Class", (object)"mt-4");
+                            __builder5.AddComponentParameter(63, "Value", (object)powersupplies.Security_technologies);
+                            __builder5.AddComponentParameter(64, "ValueChanged", (object)EventCallback.Factory.Create<string>((object)this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback((object)this, __value => powersupplies.Security_technologies = __value, (string)powersupplies.Security_technologies)));
+                            __builder5.CloseComponent();
+                            __builder5.AddMarkupContent(65, "\r\n                ");
+                            __builder5.OpenComponent<MudTextField<string>>(66);
+                            __builder5.AddComponentParameter(67, "Label", (object)"Certificate");
+                            __builder5.AddComponentParameter(68, "Variant", (object)Variant.Outlined);
+                            __builder5.AddComponentParameter(69, "Margin", (object)Margin.Dense);
+                            __builder5.AddComponentParameter(70, "Class", (object)"mt-4");
+                            __builder5.AddComponentParameter(71, "Value", (object)powersupplies.Certificate);
+                            __builder5.AddComponentParameter(72, "ValueChanged", (object)EventCallback.Factory.Create<string>((object)this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback((object)this, __value => powersupplies.Certificate = __value, (string)powersupplies.Certificate)));
+                            __builder5.CloseComponent();
+                            __builder5.AddMarkupContent(73, "\r\n                ");
+                            // Power is bound as free text, not a number, so any unit or format the
+                            // user types is sent unchanged.
+                            __builder5.OpenComponent<MudTextField<string>>(74);
+                            __builder5.AddComponentParameter(75, "Label", (object)"Power");
+                            __builder5.AddComponentParameter(76, "Variant", (object)Variant.Outlined);
+                            __builder5.AddComponentParameter(77, "Margin", (object)Margin.Dense);
+                            __builder5.AddComponentParameter(78, "Class", (object)"mt-4");
+                            __builder5.AddComponentParameter(79, "Value", (object)powersupplies.Power);
+                            __builder5.AddComponentParameter(80, "ValueChanged", (object)EventCallback.Factory.Create<string>((object)this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback((object)this, __value => powersupplies.Power = __value, (string)powersupplies.Power)));
+                            __builder5.CloseComponent();
+                            __builder5.AddMarkupContent(81, "\r\n                ");
+                            __builder5.OpenComponent<MudTextField<string>>(82);
+                            // Shows a five-line text area in place of a single-line box.
+                            __builder5.AddComponentParameter(83, "Lines", (object)5);
+                            __builder5.AddComponentParameter(84, "Label", (object)"Description");
+                            __builder5.AddComponentParameter(85, "Variant", (object)Variant.Outlined);
+                            __builder5.AddComponentParameter(86, "Margin", (object)Margin.Dense);
+                            __builder5.AddComponentParameter(87, "Class", (object)"mt-4");
+                            __builder5.AddComponentParameter(88, "Value", (object)powersupplies.Description);
+                            __builder5.AddComponentParameter(89, "ValueChanged", (object)EventCallback.Factory.Create<string>((object)this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback((object)this, __value => powersupplies.Description = __value, (string)powersupplies.Description)));
+                            __builder5.CloseComponent();
+                        }
+                        ));
+                        __builder4.CloseComponent();
+                        __builder4.AddMarkupContent(90, "\r\n            ");
+                        __builder4.OpenComponent<MudCardActions>(91);
+                        __builder4.AddComponentParameter(92, "Class", (object)"d-flex justify-center");
+                        __builder4.AddAttribute(93, "ChildContent", (RenderFragment)(__builder5 =>
+                        {
+                            __builder5.OpenComponent<MudButton>(94);
+                            // Wired as an EventCallback with this component as receiver, so Blazor
+                            // re-renders the page after the handler returns.
+                            __builder5.AddComponentParameter(95, "onclick", (object)EventCallback.Factory.Create<MouseEventArgs>((object)this, new Action(Cancel)));
+                            __builder5.AddComponentParameter(96, "Variant", (object)Variant.Filled);
+                            __builder5.AddAttribute(97, "ChildContent", (RenderFragment)(__builder6 =>
+                            {
+                                __builder6.AddContent(98, "Cancel");
+                            }
+                            ));
+                            __builder5.CloseComponent();
+                            __builder5.AddMarkupContent(99, "\r\n                ");
+                            __builder5.OpenComponent<MudButton>(100);
+                            // Save is async void, so the callback completes as soon as the first
+                            // await is reached. The re-render triggered by the click happens
+                            // before the response arrives.
+                            __builder5.AddComponentParameter(101, "onclick", (object)EventCallback.Factory.Create<MouseEventArgs>((object)this, new Action(Save)));
+                            __builder5.AddComponentParameter(102, "Class", (object)"ms-2");
+                            __builder5.AddComponentParameter(103, "Variant", (object)Variant.Filled);
+                            __builder5.AddComponentParameter(104, "Color", (object)Color.Primary);
+                            __builder5.AddAttribute(105, "ChildContent", (RenderFragment)(__builder6 =>
+                            {
+                                __builder6.AddContent(106, "Save");
+                            }
+                            ));
+                            __builder5.CloseComponent();
+                        }
+                        ));
+                        __builder4.CloseComponent();
+                    }
+                    ));
+                    __builder3.CloseComponent();
+                }
+                ));
+                __builder2.CloseComponent();
+                __builder2.AddMarkupContent(107, "\r\n    ");
+                __builder2.OpenComponent<MudItem>(108);
+                __builder2.AddComponentParameter(109, "xs", (object)2);
+                __builder2.CloseComponent();
+            }
+            ));
+            __builder.CloseComponent();
+        }
+
+        /// <summary>
+        /// Shared by the Cancel button and by every outcome of Save, so changing its target changes
+        /// where both go.
+        /// </summary>
+        private void Cancel()
+        {
+            // Client-side navigation, which tears this component down along with its DTO.
+            navigation.NavigateTo("/powersupplies");
+        }
+
+        /// <summary>
+        /// Runs from the Save button's click callback, so the request is fire-and-forget from the
+        /// renderer's point of view. Nothing here awaits it beyond this method, and an exception
+        /// thrown by the request is not caught here. Every branch ends in Cancel(), so the page
+        /// always leaves after a response, whatever its status.
+        /// </summary>
+        private async void Save()
+        {
+            // Serialises the whole AddPowerSuppliesDto with Newtonsoft using its default settings.
+            // Property names therefore go out as declared on the DTO, for example "Form_factor"
+            // and "Security_technologies". Renaming a DTO property changes the JSON field the
+            // service receives.
+            var json = new StringContent(JsonConvert.SerializeObject(powersupplies), Encoding.UTF8, "application/json");
+            // Posts to an absolute address, so the HttpClient's BaseAddress is not used for this
+            // call. No Id is sent, which leaves the service to assign one.
+            var response = await httpClient.PostAsync("https://localhost:7010/api/powersupplies", json);
+
+            // Any 2xx counts as success. Only 400 is told apart among failures; every other
+            // status, including 404 or 500, gets the generic server message.
+            if (response.IsSuccessStatusCode)
+            {
+                Snackbar.Add("power supply added successfully!", Severity.Success);
+                // Returns to the list on success, which also drops the form state held in
+                // powersupplies.
+                Cancel();
+            }
+            else if (response.StatusCode == System.Net.HttpStatusCode.BadRequest)
+            {
+                Snackbar.Add("Informations isn't valid", Severity.Warning);
+                // On 400 the page still navigates away, so the values typed into the form are not
+                // kept for correction.
+                Cancel();
+            }
+            else
+            {
+                Snackbar.Add("Some problem with the server", Severity.Error);
+                // Also leaves the page, so the form is discarded after a server error just as
+                // after success.
+                Cancel();
+            }
+        }
+    }
+}
