@@ -1,18 +1,106 @@
-using Xunit;
-
 namespace CYDAREL.Admin.Tests;
 
 public class MiceTests : PageTest
 {
-    [Fact]
-    public async Task ListShowsStoredMice()
+    private static object Mouse(string name, string brand) => new
     {
-        await Seed("mices", new { Name = "Viper", BrandName = "Razer", Price = 49.5 });
-        await Seed("mices", new { Name = "G Pro", BrandName = "Logitech", Price = 99.0 });
+        Name = name, BrandName = brand, Price = 49.5, Sensor_type = "Optical", Backlight = true,
+        Description = "Light mouse", ImageUrls = new[] { "https://localhost:7010/api/Images/m.png" },
+    };
 
+    [Fact]
+    public async Task Browse()
+    {
+        await Seed("mices", Mouse("Viper", "Razer"));
+        await Seed("mices", Mouse("G Pro", "Logitech"));
         Open("/mices");
-
-        WaitForText("Viper");
         WaitForText("Logitech");
+
+        Search("vIp");
+        WaitForNoText("Logitech");
+        Assert.Single(Rows());
+
+        ClickCell("Viper");
+        WaitForText("Sensor type: Optical");
+        WaitForText("Backlight: Yes");
+        WaitForText("https://localhost:7010/api/Images/m.png");
+        WaitForText("Light mouse");
+    }
+
+    [Fact]
+    public async Task Add()
+    {
+        Open("/mices");
+        Click("Create");
+        WaitForUri("/mices/add");
+
+        Fill("Name", "Viper");
+        Fill("Brand name", "Razer");
+        Fill("Price", "49.5");
+        Toggle("Backlight");
+        Click("Save");
+
+        WaitForText("Mice added successfully!");
+        WaitForUri("/mices");
+        WaitForText("Razer");
+        var stored = await Stored("mices", 1);
+        Assert.True((bool)stored!["Backlight"]!);
+    }
+
+    [Fact]
+    public async Task Edit()
+    {
+        var id = await Seed("mices", Mouse("Viper", "Razer"));
+        Open("/mices");
+        WaitForText("Viper");
+
+        ClickAction("Viper", 0);
+        WaitForUri($"/mices/edit/{id}");
+        AppView.WaitForAssertion(() => Assert.Equal("Viper", Field("Name").GetAttribute("value")));
+        Fill("Name", "Viper V2");
+        Click("Save");
+
+        WaitForText("Mice updated successfully!");
+        WaitForUri("/mices");
+        WaitForText("Viper V2");
+        Assert.Equal("https://localhost:7010/api/Images/m.png", (string)(await Stored("mices", id))!["ImageUrls"]![0]!);
+    }
+
+    [Fact]
+    public async Task Delete()
+    {
+        var id = await Seed("mices", Mouse("Viper", "Razer"));
+        Open("/mices");
+        WaitForText("Viper");
+
+        ClickAction("Viper", 1);
+        Click("No");
+        Assert.NotNull(await Stored("mices", id));
+        Assert.Single(Rows());
+
+        ClickAction("Viper", 1);
+        Click("Yes");
+        WaitForText("Mice successfully deleted!");
+        AppView.WaitForAssertion(() => Assert.Empty(Rows()));
+        Assert.Null(await Stored("mices", id));
+    }
+
+    [Fact]
+    public async Task RecordAlreadyGone()
+    {
+        var id = await Seed("mices", Mouse("Viper", "Razer"));
+        Open("/mices");
+        WaitForText("Viper");
+        await Remove("mices", id);
+        ClickAction("Viper", 1);
+        Click("Yes");
+        WaitForText("Mice not found!");
+
+        var other = await Seed("mices", Mouse("G Pro", "Logitech"));
+        Nav.NavigateTo($"/mices/edit/{other}");
+        AppView.WaitForAssertion(() => Assert.Equal("G Pro", Field("Name").GetAttribute("value")));
+        await Remove("mices", other);
+        Click("Save");
+        WaitForText("Mice not found. Please try again!");
     }
 }

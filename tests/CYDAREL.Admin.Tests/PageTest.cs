@@ -1,8 +1,12 @@
 extern alias Api;
 
+using System.Net;
 using System.Net.Http.Json;
+using System.Text.Json.Nodes;
+using AngleSharp.Dom;
 using Bunit;
 using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Mvc.Testing;
 using Microsoft.Extensions.DependencyInjection;
 using MudBlazor.Services;
@@ -22,10 +26,13 @@ public abstract class PageTest : IAsyncLifetime
     protected readonly BunitContext Ctx = new();
     protected readonly HttpClient Http;
     protected IRenderedComponent<App> AppView = null!;
+    /// <summary>The requests that the stand-in has answered, as "METHOD path".</summary>
+    protected readonly System.Collections.Concurrent.ConcurrentQueue<string> Requests = new();
 
     protected PageTest()
     {
-        Http = new HttpClient(api.Server.CreateHandler());
+        BunitContext.DefaultWaitTimeout = TimeSpan.FromSeconds(10);
+        Http = new HttpClient(new Recorder(Requests) { InnerHandler = api.Server.CreateHandler() });
         Ctx.JSInterop.Mode = JSRuntimeMode.Loose;
         Ctx.Services.AddMudServices();
         Ctx.Services.AddSingleton(Http);
@@ -53,12 +60,82 @@ public abstract class PageTest : IAsyncLifetime
     /// <summary>Stores a record in the stand-in and answers its id.</summary>
     protected async Task<int> Seed(string collection, object record)
     {
-        var response = await Http.PostAsJsonAsync(Api + collection, record);
+        var response = await Http.PostAsJsonAsync(Api + collection, record, System.Text.Json.JsonSerializerOptions.Default);
         response.EnsureSuccessStatusCode();
         var stored = await response.Content.ReadFromJsonAsync<Dictionary<string, object>>();
         return int.Parse(stored!.First(p => p.Key.Equals("id", StringComparison.OrdinalIgnoreCase)).Value.ToString()!);
     }
 
+
+    /// <summary>The stored record, or null when the stand-in has none with that id.</summary>
+    protected async Task<JsonObject?> Stored(string collection, int id)
+    {
+        var response = await Http.GetAsync($"{Api}{collection}/{id}");
+        if (response.StatusCode == HttpStatusCode.NotFound)
+            return null;
+        return JsonNode.Parse(await response.Content.ReadAsStringAsync())!.AsObject();
+    }
+
+    protected async Task Remove(string collection, int id) => (await Http.DeleteAsync($"{Api}{collection}/{id}")).EnsureSuccessStatusCode();
+
     /// <summary>Waits until the app's markup holds the text.</summary>
     protected void WaitForText(string text) => AppView.WaitForAssertion(() => Assert.Contains(text, AppView.Markup));
+
+    protected void WaitForNoText(string text) => AppView.WaitForAssertion(() => Assert.DoesNotContain(text, AppView.Markup));
+
+    protected void WaitForUri(string path) => AppView.WaitForAssertion(() => Assert.EndsWith(path, Nav.Uri, StringComparison.OrdinalIgnoreCase));
+
+    /// <summary>The table's body rows.</summary>
+    protected List<string> Rows() => AppView.FindAll("tbody tr.mud-table-row").Select(r => r.TextContent).ToList();
+
+    protected void Search(string text) => AppView.Find("input[placeholder='Search']").Change(text);
+
+    /// <summary>Clicks the table cell that shows the text, which opens the details dialog.</summary>
+    protected void ClickCell(string text) => WaitFor(() => AppView.FindAll("tbody td").First(td => td.TextContent.Trim() == text)).Click();
+
+    /// <summary>Clicks the edit (0) or delete (1) button of the row that holds the text.</summary>
+    protected void ClickAction(string rowText, int button) => WaitFor(() => AppView.FindAll("tbody tr.mud-table-row")
+        .First(r => r.TextContent.Contains(rowText)).QuerySelectorAll("td[data-label='Action'] button")[button]).Click();
+
+    protected void Click(string text) => WaitFor(() => AppView.FindAll("button").Last(b => b.TextContent.Trim().Equals(text, StringComparison.OrdinalIgnoreCase))).Click();
+
+    /// <summary>The input of the form field with that label.</summary>
+    protected IElement Field(string label) => WaitFor(() => AppView.FindAll(".mud-input-control")
+        .First(c => c.QuerySelector("label")?.TextContent.Trim() == label).QuerySelector("input, textarea")!);
+
+    protected void Fill(string label, string value) => Field(label).Change(value);
+
+    /// <summary>Flips the switch with that label.</summary>
+    protected void Toggle(string label) => WaitFor(() => AppView.FindAll("label.mud-switch")
+        .First(l => l.TextContent.Trim() == label).QuerySelector("input")!).Change(true);
+
+    /// <summary>Picks the files in the page's file input.</summary>
+    protected void Pick(int count) =>
+        WaitFor(() => AppView.FindComponent<InputFile>()).UploadFiles(Enumerable.Range(1, count)
+            .Select(i => InputFileContent.CreateFromBinary([137, 80, 78, 71, (byte)i], $"picture{i}.png", contentType: "image/png")).ToArray());
+
+    private T WaitFor<T>(Func<T> find)
+    {
+        T found = default!;
+        AppView.WaitForAssertion(() => found = find());
+        return found;
+    }
+
+    /// <summary>Waits until the stand-in has answered the requests, then lets the page take the answer.</summary>
+    protected async Task WaitForRequests(string request, int count = 1)
+    {
+        AppView.WaitForAssertion(() => Assert.Equal(count, Requests.Count(r => r == request)));
+        await Task.Delay(200);
+    }
+
+    private class Recorder(System.Collections.Concurrent.ConcurrentQueue<string> requests) : DelegatingHandler
+    {
+        protected override async Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
+        {
+            var response = await base.SendAsync(request, cancellationToken);
+            await response.Content.LoadIntoBufferAsync(cancellationToken);
+            requests.Enqueue($"{request.Method} {request.RequestUri!.AbsolutePath}");
+            return response;
+        }
+    }
 }

@@ -94,6 +94,7 @@ namespace CYDAREL.Admin.Pages.MonitorPages
                 if (response.IsSuccessStatusCode)
                 {
                     Console.WriteLine("File uploaded successfully.");
+                    monitor.ImageUrls.Add(await response.Content.ReadAsStringAsync());
                 }
                 else
                 {
