@@ -88,7 +88,8 @@ public abstract class PageTest : IAsyncLifetime
     /// <summary>The table's body rows.</summary>
     protected List<string> Rows() => AppView.FindAll("tbody tr.mud-table-row").Select(r => r.TextContent).ToList();
 
-    protected void Search(string text) => AppView.Find("input[placeholder='Search']").Change(text);
+    /// <summary>Types in the list's Search field, which some pages mark with a placeholder and some with a label.</summary>
+    protected void Search(string text) => (AppView.FindAll("input[placeholder='Search']").FirstOrDefault() ?? Field("Search")).Change(text);
 
     /// <summary>Clicks the table cell that shows the text, which opens the details dialog.</summary>
     protected void ClickCell(string text) => WaitFor(() => AppView.FindAll("tbody td").First(td => td.TextContent.Trim() == text)).Click();

@@ -25,6 +25,7 @@ public class AddRAMDto
     public string Memory_frequency { get; set; }
     public string Technologies { get; set; }
     public string Timings { get; set; }
+    public List<string> ImageUrls { get; set; } = new();
     public string Description { get; set; }
 }
 

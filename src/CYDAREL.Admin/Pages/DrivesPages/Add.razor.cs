@@ -45,7 +45,7 @@ namespace CYDAREL.Admin.Pages.DrivesPages
 
                 if (response.IsSuccessStatusCode)
                 {
-                    Snackbar.Add("Armchair saved successfully!", Severity.Success);
+                    Snackbar.Add("Drives saved successfully!", Severity.Success);
                     // Leaves the page only on success; on failure the entered values stay for
                     // another attempt.
                     navigation.NavigateTo("/drives", forceLoad: false, replace: false);
@@ -122,7 +122,7 @@ namespace CYDAREL.Admin.Pages.DrivesPages
                 if (response.IsSuccessStatusCode)
                 {
                      responseUrls = await response.Content.ReadFromJsonAsync<List<string>>();
-                    Snackbar.Add($"Upload successful: {responseUrls}", Severity.Success);
+                    Snackbar.Add($"Upload successful: {string.Join(", ", responseUrls ?? new List<string>())}", Severity.Success);
                     // Replaces any earlier URL list, so only the latest upload batch is saved with
                     // the drive.
                     drives.ImageUrls = responseUrls; 

@@ -60,7 +60,7 @@ namespace CYDAREL.Admin.Pages.GamingBuiildsPages
                 card.AddAttribute(1, "Class", "d-flex justify-center");
                 card.AddAttribute(2, "ChildContent", (RenderFragment)(header =>
                 {
-                    header.AddMarkupContent(0, "<h3>Add new Armchair</h3>");
+                    header.AddMarkupContent(0, "<h3>Add new Gaming build</h3>");
                 }));
                 card.CloseComponent();
 
@@ -292,7 +292,7 @@ namespace CYDAREL.Admin.Pages.GamingBuiildsPages
                 // so it can be saved again.
                 if (response.IsSuccessStatusCode)
                 {
-                    Snackbar.Add("Armchair saved successfully!", Severity.Success);
+                    Snackbar.Add("Gaming build saved successfully!", Severity.Success);
                     navigation.NavigateTo("/gamingBuilds", forceLoad: false);
                 }
                 else

@@ -104,6 +104,7 @@ namespace CYDAREL.Admin.Pages.RAMPages
                 if (response.IsSuccessStatusCode)
                 {
                     Console.WriteLine("Fayl muvaffaqiyatli jo'natildi.");
+                    ram.ImageUrls = await response.Content.ReadFromJsonAsync<List<string>>();
                 }
                 else
                 {

@@ -55,7 +55,7 @@ namespace CYDAREL.Admin.Pages.TablesForGamersPages
                 __builder2.AddComponentParameter(11, "Typo", global::MudBlazor.Typo.h6);
                 __builder2.AddAttribute(12, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)(__builder3 =>
                 {
-                    __builder3.AddContent(13, "Monitors");
+                    __builder3.AddContent(13, "Tables for gamers");
                 }
                 ));
                 __builder2.CloseComponent();
@@ -104,7 +104,7 @@ namespace CYDAREL.Admin.Pages.TablesForGamersPages
                 __builder2.OpenComponent<global::MudBlazor.MudTh>(40);
                 __builder2.AddAttribute(41, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)(__builder3 =>
                 {
-                    __builder3.AddContent(42, "Name");
+                    __builder3.AddContent(42, "Brand name");
                 }
                 ));
                 __builder2.CloseComponent();
@@ -112,7 +112,7 @@ namespace CYDAREL.Admin.Pages.TablesForGamersPages
                 __builder2.OpenComponent<global::MudBlazor.MudTh>(44);
                 __builder2.AddAttribute(45, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)(__builder3 =>
                 {
-                    __builder3.AddContent(46, "Brand name");
+                    __builder3.AddContent(46, "Name");
                 }
                 ));
                 __builder2.CloseComponent();

@@ -1,0 +1,72 @@
+using Microsoft.AspNetCore.Components;
+using MudBlazor;
+using Newtonsoft.Json;
+using System.Net;
+using System.Text;
+using System.Net.Http.Json;
+using CYDAREL.Admin.Models.DrivesDTOs;
+
+namespace CYDAREL.Admin.Pages.DrivesPages
+{
+    public partial class Edit
+    {
+        [Parameter]
+        public string Id { get; set; }
+
+        [Inject]
+        private ISnackbar Snackbar { get; set; }
+
+        [Inject]
+        private HttpClient httpClient { get; set; }
+
+        [Inject]
+        private NavigationManager navigation { get; set; }
+
+        /// <summary>
+        /// The read DTO carries the id that the PUT body needs and the pictures, which go back
+        /// unchanged.
+        /// </summary>
+        private DrivesDTO drives = new DrivesDTO();
+
+        protected override async Task OnInitializedAsync()
+        {
+            var response = await httpClient.GetAsync($"https://localhost:7010/api/drives/{Id}");
+            if (response.IsSuccessStatusCode)
+            {
+                drives = await response.Content.ReadFromJsonAsync<DrivesDTO>();
+            }
+        }
+
+        private void Cancel()
+        {
+            navigation.NavigateTo("/drives");
+        }
+
+        private async void Save()
+        {
+            var content = new StringContent(JsonConvert.SerializeObject(drives), Encoding.UTF8, "application/json");
+            var response = await httpClient.PutAsync("https://localhost:7010/api/drives", content);
+
+            if (response.IsSuccessStatusCode)
+            {
+                Snackbar.Add("Drives updated successfully!", Severity.Success);
+                Cancel();
+            }
+            else if (response.StatusCode == HttpStatusCode.NotFound)
+            {
+                Snackbar.Add("Drives not found. Please try again!", Severity.Warning);
+                Cancel();
+            }
+            else if (response.StatusCode == HttpStatusCode.BadRequest)
+            {
+                Snackbar.Add("Informations isn't valid", Severity.Warning);
+                Cancel();
+            }
+            else
+            {
+                Snackbar.Add("Some problem with the server", Severity.Error);
+                Cancel();
+            }
+        }
+    }
+}

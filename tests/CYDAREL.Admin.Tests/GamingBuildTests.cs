@@ -1,0 +1,109 @@
+namespace CYDAREL.Admin.Tests;
+
+public class GamingBuildTests : PageTest
+{
+    private static object Build(string name, string brand) => new
+    {
+        Name = name, BrandName = brand, Price = 2500.0, CPU = "Ryzen 7", GPU = "RTX 4080", Case = "H9",
+        Description = "Strong", ImageUrls = new[] { "https://localhost:7010/api/Images/g.png" },
+    };
+
+    [Fact]
+    public async Task Browse()
+    {
+        await Seed("gamingBuilds", Build("Titan", "Cydarel"));
+        await Seed("gamingBuilds", Build("Falcon", "Origin"));
+        Open("/gamingBuilds");
+        WaitForText("Origin");
+
+        Search("tit");
+        WaitForNoText("Origin");
+        Assert.Single(Rows());
+
+        ClickCell("Titan");
+        WaitForText("CPU: Ryzen 7");
+        WaitForText("GPU: RTX 4080");
+        WaitForText("https://localhost:7010/api/Images/g.png");
+    }
+
+    [Fact]
+    public async Task Add()
+    {
+        Open("/gamingBuilds");
+        Click("Create");
+        WaitForUri("/gamingBuilds/add");
+        WaitForText("Add new Gaming build");
+
+        Fill("Name", "Titan");
+        Fill("Brand name", "Cydarel");
+        Fill("GPU", "RTX 4080");
+        Pick(1);
+        WaitForText("picture1.png");
+        Click("Upload");
+        WaitForText("Upload successful: https://localhost:7010/api/Images/");
+        Click("Save");
+
+        WaitForText("Gaming build saved successfully!");
+        WaitForUri("/gamingBuilds");
+        ClickCell("Titan");
+        WaitForText("GPU: RTX 4080");
+        WaitForText((string)(await Stored("gamingBuilds", 1))!["ImageUrls"]![0]!);
+    }
+
+    [Fact]
+    public async Task Edit()
+    {
+        var id = await Seed("gamingBuilds", Build("Titan", "Cydarel"));
+        Open("/gamingBuilds");
+        WaitForText("Titan");
+
+        ClickAction("Titan", 0);
+        WaitForUri($"/gamingBuilds/edit/{id}");
+        AppView.WaitForAssertion(() => Assert.Equal("H9", Field("Case").GetAttribute("value")));
+        Fill("CPU", "Ryzen 9");
+        Click("Save");
+
+        WaitForText("Gaming build updated successfully!");
+        WaitForUri("/gamingBuilds");
+        ClickCell("Titan");
+        WaitForText("CPU: Ryzen 9");
+        Assert.Single((await Stored("gamingBuilds", id))!["ImageUrls"]!.AsArray());
+    }
+
+    [Fact]
+    public async Task Delete()
+    {
+        var id = await Seed("gamingBuilds", Build("Titan", "Cydarel"));
+        Open("/gamingBuilds");
+        WaitForText("Titan");
+
+        ClickAction("Titan", 1);
+        Click("No");
+        Assert.NotNull(await Stored("gamingBuilds", id));
+
+        ClickAction("Titan", 1);
+        Click("Yes");
+        WaitForText("GamingBuilds deleted successfully!");
+        AppView.WaitForAssertion(() => Assert.Empty(Rows()));
+        Assert.Null(await Stored("gamingBuilds", id));
+    }
+
+    [Fact]
+    public async Task RecordAlreadyGone()
+    {
+        var id = await Seed("gamingBuilds", Build("Titan", "Cydarel"));
+        Open("/gamingBuilds");
+        WaitForText("Titan");
+        await Remove("gamingBuilds", id);
+        ClickAction("Titan", 1);
+        Click("Yes");
+        WaitForText("GamingBuilds not found!");
+
+        var other = await Seed("gamingBuilds", Build("Falcon", "Origin"));
+        Nav.NavigateTo($"/gamingBuilds/edit/{other}");
+        AppView.WaitForAssertion(() => Assert.Equal("Falcon", Field("Name").GetAttribute("value")));
+        await Remove("gamingBuilds", other);
+        Click("Save");
+        WaitForText("Gaming build not found. Please try again!");
+    }
+}
