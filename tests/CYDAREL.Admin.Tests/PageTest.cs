@@ -107,8 +107,11 @@ public abstract class PageTest : IAsyncLifetime
     protected void Fill(string label, string value) => Field(label).Change(value);
 
     /// <summary>Flips the switch with that label.</summary>
-    protected void Toggle(string label) => WaitFor(() => AppView.FindAll("label.mud-switch")
-        .First(l => l.TextContent.Trim() == label).QuerySelector("input")!).Change(true);
+    protected void Toggle(string label)
+    {
+        var input = WaitFor(() => AppView.FindAll("label.mud-switch").First(l => l.TextContent.Trim() == label).QuerySelector("input")!);
+        input.Change(!input.HasAttribute("checked"));
+    }
 
     /// <summary>Picks the files in the page's file input.</summary>
     protected void Pick(int count) =>

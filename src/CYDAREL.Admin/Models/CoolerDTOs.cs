@@ -29,6 +29,7 @@ public class AddCoolerDTO
     public string Rotational_speed { get; set; }
     public string Socket { get; set; }
     public string Type { get; set; }
+    public List<string> ImageUrls { get; set; } = new();
     public string Description { get; set; }
 }
 
@@ -45,5 +46,6 @@ public class UpdateCoolerDTO
     public string Rotational_speed { get; set; }
     public string Socket { get; set; }
     public string Type { get; set; }
+    public List<string> ImageUrls { get; set; } = new();
     public string Description { get; set; }
 }

@@ -68,7 +68,7 @@ namespace CYDAREL.Admin.Pages.CoolerPages
                 card.AddAttribute(4, "Class", "d-flex justify-center");
                 card.AddAttribute(5, "ChildContent", (RenderFragment)(header =>
                 {
-                    header.AddMarkupContent(6, "<h3>Add new Armchair</h3>");
+                    header.AddMarkupContent(6, "<h3>Edit this Cooler</h3>");
                 }));
                 card.CloseComponent();
 
@@ -222,6 +222,7 @@ namespace CYDAREL.Admin.Pages.CoolerPages
                     Dimensions_of_complete_fans = cooler.Dimensions_of_complete_fans,
                     Bearing_type = cooler.Bearing_type,
                     Rotational_speed = cooler.Rotational_speed,
+                    ImageUrls = cooler.ImageUrls,
                 }),
                 Encoding.UTF8, "application/json");
 
@@ -232,14 +233,14 @@ namespace CYDAREL.Admin.Pages.CoolerPages
             var response = await httpClient.PutAsync($"https://localhost:7010/api/Cooler", content);
             if (response.IsSuccessStatusCode)
             {
-                Snackbar.Add("Gaming build updated successfully!", Severity.Success);
+                Snackbar.Add("Cooler updated successfully!", Severity.Success);
                 // The page only navigates away on success. On failure the user stays here with
                 // their edits intact so they can try again.
                 navigation.NavigateTo("/Cooler", forceLoad: false);
             }
             else
             {
-                Snackbar.Add($"Failed to update gaming build. Status code: {response.StatusCode}", Severity.Error);
+                Snackbar.Add($"Failed to update cooler. Status code: {response.StatusCode}", Severity.Error);
             }
         }
 
@@ -286,6 +287,7 @@ namespace CYDAREL.Admin.Pages.CoolerPages
             {
                 // Обработка успешной загрузки файла
                 Console.WriteLine("File uploaded successfully.");
+                cooler.ImageUrls = await response.Content.ReadFromJsonAsync<List<string>>();
             }
             else
             {

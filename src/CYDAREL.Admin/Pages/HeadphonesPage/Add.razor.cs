@@ -358,7 +358,7 @@ namespace CYDAREL.Admin.Pages.HeadphonesPage
                 {
                     var result = await response.Content.ReadFromJsonAsync<List<string>>();
                     responseUrls = result;
-                    Snackbar.Add($"Upload successful: {responseUrls}", Severity.Success);
+                    Snackbar.Add($"Upload successful: {string.Join(", ", responseUrls ?? new List<string>())}", Severity.Success);
                     // Replaces any earlier list rather than appending, so only the most recent
                     // successful upload's addresses are attached to the product.
                     headphones.ImageUrls = responseUrls;

@@ -62,7 +62,7 @@ namespace CYDAREL.Admin.Pages.HosingPages
                 card.AddComponentParameter(1, "Class", "d-flex justify-center");
                 card.AddComponentParameter(2, "ChildContent", (RenderFragment)(header =>
                 {
-                    header.AddMarkupContent(0, "<h3>Add new Housing</h3>");
+                    header.AddMarkupContent(0, "<h3>Edit this Housing</h3>");
                 }));
                 card.CloseComponent();
 

@@ -87,23 +87,21 @@ namespace CYDAREL.Admin.Pages.HosingPages
 
         private void RenderDetails(RenderTreeBuilder builder)
         {
-            // Each label is paired by position with the value after it; the label text does not
-            // always match the property it shows.
             var fields = new (string Label, object Value)[]
             {
                 ("Name: ", housing.Name),
                 ("Brand name: ", housing.BrandName),
                 ("Price: ", housing.Price),
-                ("Housing type: ", housing.Motherboard_form_factor),
-                ("Switch type: ", housing.Size),
-                ("Interface: ", housing.Maximum_cooler_height),
-                ("Backlight: ", housing.Maximum_video_card_length),
-                ("Internal memory: ", housing.Dimensions),
-                ("Number of keys: ", housing.Spaces_for_additional_coolers),
-                ("Dimensions: ", housing.Possibility_of_installing_liquid_cooling),
-                ("Weight: ", housing.Connectors_on_the_front_panel),
-                ("Cable laying: ", housing.Case_color),
-                ("Palm rest: ", housing.Built_in_fans ? "Yes" : "No")
+                ("Motherboard form factor: ", housing.Motherboard_form_factor),
+                ("Size: ", housing.Size),
+                ("Maximum cooler height: ", housing.Maximum_cooler_height),
+                ("Maximum video card length: ", housing.Maximum_video_card_length),
+                ("Dimensions: ", housing.Dimensions),
+                ("Spaces for additional coolers: ", housing.Spaces_for_additional_coolers),
+                ("Possibility of installing liquid cooling: ", housing.Possibility_of_installing_liquid_cooling),
+                ("Connectors on the front panel: ", housing.Connectors_on_the_front_panel),
+                ("Case color: ", housing.Case_color),
+                ("Built in fans: ", housing.Built_in_fans ? "Yes" : "No")
             };
 
             for (int n = 0; n < fields.Length; n++)

@@ -1,0 +1,82 @@
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Forms;
+using MudBlazor;
+using Newtonsoft.Json;
+using System.Net;
+using System.Net.Http.Json;
+using System.Text;
+using CYDAREL.Admin.Models.CoolerDTOs;
+
+namespace CYDAREL.Admin.Pages.CoolerPages
+{
+    [Route("/cooler/add")]
+    public partial class Add : ComponentBase
+    {
+        [Inject] private ISnackbar Snackbar { get; set; }
+        [Inject] private HttpClient httpClient { get; set; }
+        [Inject] private NavigationManager navigation { get; set; }
+
+        private AddCoolerDTO cooler = new AddCoolerDTO();
+
+        private int maxAllowedFiles = 5;
+        long maxFileSize = 1024 * 1024 * 5;
+
+        private List<string> errors = new List<string>();
+
+        private void Cancel()
+        {
+            navigation.NavigateTo("/cooler", forceLoad: false);
+        }
+
+        private async Task Save()
+        {
+            var content = new StringContent(JsonConvert.SerializeObject(cooler), Encoding.UTF8, "application/json");
+            var response = await httpClient.PostAsync("https://localhost:7010/api/Cooler", content);
+
+            if (response.IsSuccessStatusCode)
+            {
+                Snackbar.Add("Cooler added successfully!", Severity.Success);
+                Cancel();
+            }
+            else if (response.StatusCode == HttpStatusCode.BadRequest)
+            {
+                Snackbar.Add("Informations isn't valid", Severity.Warning);
+                Cancel();
+            }
+            else
+            {
+                Snackbar.Add("Some problem with the server", Severity.Error);
+                Cancel();
+            }
+        }
+
+        async Task LoadFile(InputFileChangeEventArgs e)
+        {
+            errors.Clear();
+            if (e.FileCount > maxAllowedFiles)
+            {
+                errors.Add($"Error: Attempting to upload {e.FileCount} files, but only {maxAllowedFiles} are allowed!");
+                return;
+            }
+
+            using var formData = new MultipartFormDataContent();
+            foreach (var file in e.GetMultipleFiles(maxAllowedFiles))
+            {
+                var ms = new MemoryStream();
+                await file.OpenReadStream(maxFileSize).CopyToAsync(ms);
+                ms.Position = 0;
+                formData.Add(new StreamContent(ms), "file", file.Name);
+            }
+
+            var response = await httpClient.PostAsync("https://localhost:7010/api/Images/MultiUpload", formData);
+            if (response.IsSuccessStatusCode)
+            {
+                cooler.ImageUrls = await response.Content.ReadFromJsonAsync<List<string>>();
+            }
+            else
+            {
+                Console.WriteLine($"Error: {response.StatusCode} - {response.ReasonPhrase}");
+            }
+        }
+    }
+}

@@ -1,0 +1,72 @@
+using Microsoft.AspNetCore.Components;
+using MudBlazor;
+using Newtonsoft.Json;
+using System.Net;
+using System.Text;
+using System.Net.Http.Json;
+using CYDAREL.Admin.Models.HeadphonesDTOs;
+
+namespace CYDAREL.Admin.Pages.HeadphonesPage
+{
+    public partial class Edit
+    {
+        [Parameter]
+        public string Id { get; set; }
+
+        [Inject]
+        private ISnackbar Snackbar { get; set; }
+
+        [Inject]
+        private HttpClient httpClient { get; set; }
+
+        [Inject]
+        private NavigationManager navigation { get; set; }
+
+        /// <summary>
+        /// The read DTO carries the id that the PUT body needs and the pictures, which go back
+        /// unchanged.
+        /// </summary>
+        private HeadphonesDTO headphones = new HeadphonesDTO();
+
+        protected override async Task OnInitializedAsync()
+        {
+            var response = await httpClient.GetAsync($"https://localhost:7010/api/Headphones/{Id}");
+            if (response.IsSuccessStatusCode)
+            {
+                headphones = await response.Content.ReadFromJsonAsync<HeadphonesDTO>();
+            }
+        }
+
+        private void Cancel()
+        {
+            navigation.NavigateTo("/headphones");
+        }
+
+        private async void Save()
+        {
+            var content = new StringContent(JsonConvert.SerializeObject(headphones), Encoding.UTF8, "application/json");
+            var response = await httpClient.PutAsync("https://localhost:7010/api/Headphones", content);
+
+            if (response.IsSuccessStatusCode)
+            {
+                Snackbar.Add("Headphones updated successfully!", Severity.Success);
+                Cancel();
+            }
+            else if (response.StatusCode == HttpStatusCode.NotFound)
+            {
+                Snackbar.Add("Headphones not found. Please try again!", Severity.Warning);
+                Cancel();
+            }
+            else if (response.StatusCode == HttpStatusCode.BadRequest)
+            {
+                Snackbar.Add("Informations isn't valid", Severity.Warning);
+                Cancel();
+            }
+            else
+            {
+                Snackbar.Add("Some problem with the server", Severity.Error);
+                Cancel();
+            }
+        }
+    }
+}

@@ -1,0 +1,125 @@
+namespace CYDAREL.Admin.Tests;
+
+public class CoolerTests : PageTest
+{
+    private static object Cooler(string name, string brand) => new
+    {
+        Name = name, BrandName = brand, Price = 99.0, Type = "Tower", Socket = "AM5", Bearing_type = "Fluid",
+        Description = "Cool", ImageUrls = new[] { "https://localhost:7010/api/Images/c.png" },
+    };
+
+    [Fact]
+    public async Task Browse()
+    {
+        await Seed("cooler", Cooler("NH-D15", "Noctua"));
+        await Seed("cooler", Cooler("Dark Rock", "be quiet!"));
+        Open("/cooler");
+        WaitForText("Dark Rock");
+
+        Search("noc");
+        WaitForNoText("Dark Rock");
+        Assert.Single(Rows());
+
+        ClickCell("NH-D15");
+        WaitForText("Socket: AM5");
+        WaitForText("Bearing_type: Fluid");
+        WaitForText("https://localhost:7010/api/Images/c.png");
+    }
+
+    [Fact]
+    public async Task Add()
+    {
+        Open("/cooler");
+        Click("Create");
+        WaitForUri("/cooler/add");
+
+        Fill("Name", "NH-D15");
+        Fill("Brand name", "Noctua");
+        Fill("Socket", "AM5");
+        Pick(2);
+        await WaitForRequests("POST /api/Images/MultiUpload");
+        Click("Save");
+
+        WaitForText("Cooler added successfully!");
+        WaitForUri("/cooler");
+        ClickCell("NH-D15");
+        WaitForText("Socket: AM5");
+        var pictures = (await Stored("cooler", 1))!["ImageUrls"]!.AsArray();
+        Assert.Equal(2, pictures.Count);
+        WaitForText((string)pictures[1]!);
+    }
+
+    [Fact]
+    public async Task Edit()
+    {
+        var id = await Seed("cooler", Cooler("NH-D15", "Noctua"));
+        Open("/cooler");
+        WaitForText("NH-D15");
+
+        ClickAction("NH-D15", 0);
+        WaitForUri($"/cooler/edit/{id}");
+        WaitForText("Edit this Cooler");
+        AppView.WaitForAssertion(() => Assert.Equal("Tower", Field("Type").GetAttribute("value")));
+        Fill("Socket", "LGA1700");
+        Click("Save");
+
+        WaitForText("Cooler updated successfully!");
+        WaitForUri("/cooler");
+        ClickCell("NH-D15");
+        WaitForText("Socket: LGA1700");
+        WaitForText("https://localhost:7010/api/Images/c.png");
+
+        ClickAction("NH-D15", 0);
+        AppView.WaitForAssertion(() => Assert.Equal("LGA1700", Field("Socket").GetAttribute("value")));
+        Pick(1);
+        await WaitForRequests("POST /api/Images/MultiUpload");
+        Click("Save");
+        WaitForText("Cooler updated successfully!");
+        var pictures = (await Stored("cooler", id))!["ImageUrls"]!.AsArray();
+        Assert.Equal([137, 80, 78, 71, 1], await Http.GetByteArrayAsync((string)Assert.Single(pictures)!));
+    }
+
+    [Fact]
+    public async Task Delete()
+    {
+        var id = await Seed("cooler", Cooler("NH-D15", "Noctua"));
+        Open("/cooler");
+        WaitForText("NH-D15");
+
+        ClickAction("NH-D15", 1);
+        Click("No");
+        Assert.NotNull(await Stored("cooler", id));
+
+        ClickAction("NH-D15", 1);
+        Click("Yes");
+        WaitForText("Cooler deleted successfully!");
+        AppView.WaitForAssertion(() => Assert.Empty(Rows()));
+        Assert.Null(await Stored("cooler", id));
+    }
+
+    [Fact]
+    public async Task RecordGoneAndTooManyPictures()
+    {
+        var id = await Seed("cooler", Cooler("NH-D15", "Noctua"));
+        Open("/cooler");
+        WaitForText("NH-D15");
+        await Remove("cooler", id);
+        ClickAction("NH-D15", 1);
+        Click("Yes");
+        WaitForText("Cooler not found!");
+
+        var other = await Seed("cooler", Cooler("Dark Rock", "be quiet!"));
+        Nav.NavigateTo($"/cooler/edit/{other}");
+        AppView.WaitForAssertion(() => Assert.Equal("Dark Rock", Field("Name").GetAttribute("value")));
+        await Remove("cooler", other);
+        Click("Save");
+        WaitForText("Failed to update cooler. Status code: NotFound");
+
+        Pick(6);
+        WaitForText("Error: Attempting to upload 6 files, but only 5 are allowed!");
+        Nav.NavigateTo("/cooler/add");
+        Pick(6);
+        AppView.WaitForAssertion(() => Assert.Contains("Error: Attempting to upload 6 files", AppView.Find("ul.text-danger").TextContent));
+        Assert.DoesNotContain(Requests, r => r.Contains("Upload"));
+    }
+}

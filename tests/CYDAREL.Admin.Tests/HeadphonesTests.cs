@@ -1,0 +1,112 @@
+namespace CYDAREL.Admin.Tests;
+
+public class HeadphonesTests : PageTest
+{
+    private static object Headphones(string name, string brand) => new
+    {
+        Name = name, BrandName = brand, Price = 129.0, Headphone_type = "Over-ear", Sound_card = "USB", Backlight = "RGB",
+        Description = "Loud", ImageUrls = new[] { "https://localhost:7010/api/Images/h.png" },
+    };
+
+    [Fact]
+    public async Task Browse()
+    {
+        await Seed("headphones", Headphones("Cloud II", "HyperX"));
+        await Seed("headphones", Headphones("Arctis 7", "SteelSeries"));
+        Open("/headphones");
+        WaitForText("SteelSeries");
+
+        Search("hyper");
+        WaitForNoText("SteelSeries");
+        Assert.Single(Rows());
+
+        ClickCell("Cloud II");
+        WaitForText("Headphone type: Over-ear");
+        WaitForText("Sound card: USB");
+        WaitForText("Backlight: RGB");
+        WaitForText("https://localhost:7010/api/Images/h.png");
+        WaitForText("Loud");
+    }
+
+    [Fact]
+    public async Task Add()
+    {
+        Open("/headphones");
+        Click("Create");
+        WaitForUri("/headphones/add");
+
+        Fill("Name", "Cloud II");
+        Fill("Brand name", "HyperX");
+        Fill("Sound_card", "USB");
+        Pick(2);
+        WaitForText("picture2.png");
+        Click("Upload");
+        WaitForText("Upload successful: https://localhost:7010/api/Images/");
+        Click("Save");
+
+        WaitForText("Headphones saved successfully!");
+        WaitForUri("/headphones");
+        ClickCell("Cloud II");
+        WaitForText("Sound card: USB");
+        var pictures = (await Stored("headphones", 1))!["ImageUrls"]!.AsArray();
+        WaitForText((string)pictures[1]!);
+        Assert.Contains($"Upload successful: {pictures[0]}, {pictures[1]}", AppView.Markup);
+    }
+
+    [Fact]
+    public async Task Edit()
+    {
+        var id = await Seed("headphones", Headphones("Cloud II", "HyperX"));
+        Open("/headphones");
+        WaitForText("Cloud II");
+
+        ClickAction("Cloud II", 0);
+        WaitForUri($"/headphones/edit/{id}");
+        AppView.WaitForAssertion(() => Assert.Equal("Over-ear", Field("Headphone_type").GetAttribute("value")));
+        Fill("Weight", "300g");
+        Click("Save");
+
+        WaitForText("Headphones updated successfully!");
+        WaitForUri("/headphones");
+        ClickCell("Cloud II");
+        WaitForText("Weight: 300g");
+        Assert.Single((await Stored("headphones", id))!["ImageUrls"]!.AsArray());
+    }
+
+    [Fact]
+    public async Task Delete()
+    {
+        var id = await Seed("headphones", Headphones("Cloud II", "HyperX"));
+        Open("/headphones");
+        WaitForText("Cloud II");
+
+        ClickAction("Cloud II", 1);
+        Click("No");
+        Assert.NotNull(await Stored("headphones", id));
+
+        ClickAction("Cloud II", 1);
+        Click("Yes");
+        WaitForText("Headphones deleted successfully!");
+        AppView.WaitForAssertion(() => Assert.Empty(Rows()));
+        Assert.Null(await Stored("headphones", id));
+    }
+
+    [Fact]
+    public async Task RecordAlreadyGone()
+    {
+        var id = await Seed("headphones", Headphones("Cloud II", "HyperX"));
+        Open("/headphones");
+        WaitForText("Cloud II");
+        await Remove("headphones", id);
+        ClickAction("Cloud II", 1);
+        Click("Yes");
+        WaitForText("Headphones not found!");
+
+        var other = await Seed("headphones", Headphones("Arctis 7", "SteelSeries"));
+        Nav.NavigateTo($"/headphones/edit/{other}");
+        AppView.WaitForAssertion(() => Assert.Equal("Arctis 7", Field("Name").GetAttribute("value")));
+        await Remove("headphones", other);
+        Click("Save");
+        WaitForText("Headphones not found. Please try again!");
+    }
+}
