@@ -74,7 +74,7 @@ public class CoolerTests : PageTest
         Pick(1);
         await WaitForRequests("POST /api/Images/MultiUpload");
         Click("Save");
-        WaitForText("Cooler updated successfully!");
+        await WaitForRequests("PUT /api/Cooler", 2);
         var pictures = (await Stored("cooler", id))!["ImageUrls"]!.AsArray();
         Assert.Equal([137, 80, 78, 71, 1], await Http.GetByteArrayAsync((string)Assert.Single(pictures)!));
     }

@@ -2,6 +2,7 @@ namespace CYDAREL.Admin.Models.KeyboardDTOs;
 
 public class KeyboardDto
 {
+    public int Id { get; set; }
     public string Name { get; set; }
     public string BrandName { get; set; }
     public double Price { get; set; }

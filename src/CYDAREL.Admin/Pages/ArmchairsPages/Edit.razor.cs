@@ -1,0 +1,71 @@
+using Microsoft.AspNetCore.Components;
+using MudBlazor;
+using Newtonsoft.Json;
+using System.Net;
+using System.Text;
+using System.Net.Http.Json;
+using CYDAREL.Admin.Models.ArmchairsDTOs;
+
+namespace CYDAREL.Admin.Pages.ArmchairsPages
+{
+    public partial class Edit
+    {
+        [Parameter]
+        public string Id { get; set; }
+
+        [Inject]
+        private ISnackbar Snackbar { get; set; }
+
+        [Inject]
+        private HttpClient httpClient { get; set; }
+
+        [Inject]
+        private NavigationManager navigation { get; set; }
+
+        /// <summary>
+        /// The read DTO carries the id that the PUT body needs.
+        /// </summary>
+        private ArmchairsDTO armchair = new ArmchairsDTO();
+
+        protected override async Task OnInitializedAsync()
+        {
+            var response = await httpClient.GetAsync($"https://localhost:7010/api/Armchairs/{Id}");
+            if (response.IsSuccessStatusCode)
+            {
+                armchair = await response.Content.ReadFromJsonAsync<ArmchairsDTO>();
+            }
+        }
+
+        private void Cancel()
+        {
+            navigation.NavigateTo("/armchairs");
+        }
+
+        private async void Save()
+        {
+            var content = new StringContent(JsonConvert.SerializeObject(armchair), Encoding.UTF8, "application/json");
+            var response = await httpClient.PutAsync("https://localhost:7010/api/Armchairs", content);
+
+            if (response.IsSuccessStatusCode)
+            {
+                Snackbar.Add("Armchair updated successfully!", Severity.Success);
+                Cancel();
+            }
+            else if (response.StatusCode == HttpStatusCode.NotFound)
+            {
+                Snackbar.Add("Armchair not found. Please try again!", Severity.Warning);
+                Cancel();
+            }
+            else if (response.StatusCode == HttpStatusCode.BadRequest)
+            {
+                Snackbar.Add("Informations isn't valid", Severity.Warning);
+                Cancel();
+            }
+            else
+            {
+                Snackbar.Add("Some problem with the server", Severity.Error);
+                Cancel();
+            }
+        }
+    }
+}

@@ -1,0 +1,99 @@
+namespace CYDAREL.Admin.Tests;
+
+public class ArmchairTests : PageTest
+{
+    private static object Armchair(string name, string brand) => new { Name = name, BrandName = brand, Price = 399.0, Description = "Comfy" };
+
+    [Fact]
+    public async Task Browse()
+    {
+        await Seed("armchairs", Armchair("Titan Evo", "Secretlab"));
+        await Seed("armchairs", Armchair("Embody", "Herman Miller"));
+        Open("/armchairs");
+        WaitForText("Herman Miller");
+
+        Search("EVO");
+        WaitForNoText("Herman Miller");
+        Assert.Single(Rows());
+
+        ClickCell("Titan Evo");
+        WaitForText("Brand name: Secretlab");
+        WaitForText("Price: 399");
+        WaitForText("Comfy");
+    }
+
+    [Fact]
+    public async Task Add()
+    {
+        Open("/armchairs");
+        Click("Create");
+        WaitForUri("/armchairs/add");
+
+        Fill("Name", "Titan Evo");
+        Fill("Brand name", "Secretlab");
+        Fill("Price", "399");
+        Fill("Description", "Comfy");
+        Click("Save");
+
+        WaitForText("Armchair added successfully!");
+        WaitForUri("/armchairs");
+        ClickCell("Titan Evo");
+        WaitForText("Price: 399");
+        WaitForText("Comfy");
+    }
+
+    [Fact]
+    public async Task Edit()
+    {
+        var id = await Seed("armchairs", Armchair("Titan Evo", "Secretlab"));
+        Open("/armchairs");
+        WaitForText("Titan Evo");
+
+        ClickAction("Titan Evo", 0);
+        WaitForUri($"/armchairs/edit/{id}");
+        AppView.WaitForAssertion(() => Assert.Equal("Secretlab", Field("Brand name").GetAttribute("value")));
+        Fill("Price", "449");
+        Click("Save");
+
+        WaitForText("Armchair updated successfully!");
+        WaitForUri("/armchairs");
+        WaitForText("449");
+    }
+
+    [Fact]
+    public async Task Delete()
+    {
+        var id = await Seed("armchairs", Armchair("Titan Evo", "Secretlab"));
+        Open("/armchairs");
+        WaitForText("Titan Evo");
+
+        ClickAction("Titan Evo", 1);
+        Click("No");
+        Assert.NotNull(await Stored("armchairs", id));
+
+        ClickAction("Titan Evo", 1);
+        Click("Yes");
+        WaitForText("Armchairs deleted successfully!");
+        AppView.WaitForAssertion(() => Assert.Empty(Rows()));
+        Assert.Null(await Stored("armchairs", id));
+    }
+
+    [Fact]
+    public async Task RecordAlreadyGone()
+    {
+        var id = await Seed("armchairs", Armchair("Titan Evo", "Secretlab"));
+        Open("/armchairs");
+        WaitForText("Titan Evo");
+        await Remove("armchairs", id);
+        ClickAction("Titan Evo", 1);
+        Click("Yes");
+        WaitForText("Armchairs not found!");
+
+        var other = await Seed("armchairs", Armchair("Embody", "Herman Miller"));
+        Nav.NavigateTo($"/armchairs/edit/{other}");
+        AppView.WaitForAssertion(() => Assert.Equal("Embody", Field("Name").GetAttribute("value")));
+        await Remove("armchairs", other);
+        Click("Save");
+        WaitForText("Armchair not found. Please try again!");
+    }
+}

@@ -1,0 +1,103 @@
+namespace CYDAREL.Admin.Tests;
+
+public class LaptopTests : PageTest
+{
+    private static object Laptop(string name, string brand) => new
+    {
+        Name = name, BrandName = brand, Price = 1999.0, Processor = "i9", Video_card = "RTX 4070", Wi_Fi = "6E",
+        Description = "Portable", ImageUrls = new[] { "https://localhost:7010/api/Images/l.png" },
+    };
+
+    [Fact]
+    public async Task Browse()
+    {
+        await Seed("laptops", Laptop("Blade 15", "Razer"));
+        await Seed("laptops", Laptop("ROG Zephyrus", "Asus"));
+        Open("/laptops");
+        WaitForText("Asus");
+
+        Search("blade");
+        WaitForNoText("Asus");
+        Assert.Single(Rows());
+
+        ClickCell("Blade 15");
+        WaitForText("Processor: i9");
+        WaitForText("Wi-fi: 6E");
+        WaitForText("https://localhost:7010/api/Images/l.png");
+    }
+
+    [Fact]
+    public async Task Add()
+    {
+        Open("/laptops");
+        Click("Create");
+        WaitForUri("/laptops/add");
+
+        Fill("Name", "Blade 15");
+        Fill("Brand name", "Razer");
+        Fill("Video card", "RTX 4070");
+        Click("Save");
+
+        WaitForText("Laptop added successfully!");
+        WaitForUri("/laptops");
+        ClickCell("Blade 15");
+        WaitForText("Video card: RTX 4070");
+    }
+
+    [Fact]
+    public async Task Edit()
+    {
+        var id = await Seed("laptops", Laptop("Blade 15", "Razer"));
+        Open("/laptops");
+        WaitForText("Blade 15");
+
+        ClickAction("Blade 15", 0);
+        WaitForUri($"/laptops/edit/{id}");
+        AppView.WaitForAssertion(() => Assert.Equal("i9", Field("Processor").GetAttribute("value")));
+        Fill("Screen", "240Hz");
+        Click("Save");
+
+        WaitForText("Laptop updated successfully!");
+        WaitForUri("/laptops");
+        ClickCell("Blade 15");
+        WaitForText("Screen: 240Hz");
+        Assert.Single((await Stored("laptops", id))!["ImageUrls"]!.AsArray());
+    }
+
+    [Fact]
+    public async Task Delete()
+    {
+        var id = await Seed("laptops", Laptop("Blade 15", "Razer"));
+        Open("/laptops");
+        WaitForText("Blade 15");
+
+        ClickAction("Blade 15", 1);
+        Click("No");
+        Assert.NotNull(await Stored("laptops", id));
+
+        ClickAction("Blade 15", 1);
+        Click("Yes");
+        WaitForText("Laptop successfully deleted!");
+        AppView.WaitForAssertion(() => Assert.Empty(Rows()));
+        Assert.Null(await Stored("laptops", id));
+    }
+
+    [Fact]
+    public async Task RecordAlreadyGone()
+    {
+        var id = await Seed("laptops", Laptop("Blade 15", "Razer"));
+        Open("/laptops");
+        WaitForText("Blade 15");
+        await Remove("laptops", id);
+        ClickAction("Blade 15", 1);
+        Click("Yes");
+        WaitForText("Laptop not found!");
+
+        var other = await Seed("laptops", Laptop("ROG Zephyrus", "Asus"));
+        Nav.NavigateTo($"/laptops/edit/{other}");
+        AppView.WaitForAssertion(() => Assert.Equal("ROG Zephyrus", Field("Name").GetAttribute("value")));
+        await Remove("laptops", other);
+        Click("Save");
+        WaitForText("Laptop not found. Please try again!");
+    }
+}
