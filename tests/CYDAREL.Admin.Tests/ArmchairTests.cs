@@ -61,39 +61,10 @@ public class ArmchairTests : PageTest
     }
 
     [Fact]
-    public async Task Delete()
-    {
-        var id = await Seed("armchairs", Armchair("Titan Evo", "Secretlab"));
-        Open("/armchairs");
-        WaitForText("Titan Evo");
-
-        ClickAction("Titan Evo", 1);
-        Click("No");
-        Assert.NotNull(await Stored("armchairs", id));
-
-        ClickAction("Titan Evo", 1);
-        Click("Yes");
-        WaitForText("Armchairs deleted successfully!");
-        AppView.WaitForAssertion(() => Assert.Empty(Rows()));
-        Assert.Null(await Stored("armchairs", id));
-    }
+    public Task Delete() => DeleteThroughList("armchairs", "/armchairs", Armchair("Titan Evo", "Secretlab"), "Titan Evo",
+        "Armchairs deleted successfully!");
 
     [Fact]
-    public async Task RecordAlreadyGone()
-    {
-        var id = await Seed("armchairs", Armchair("Titan Evo", "Secretlab"));
-        Open("/armchairs");
-        WaitForText("Titan Evo");
-        await Remove("armchairs", id);
-        ClickAction("Titan Evo", 1);
-        Click("Yes");
-        WaitForText("Armchairs not found!");
-
-        var other = await Seed("armchairs", Armchair("Embody", "Herman Miller"));
-        Nav.NavigateTo($"/armchairs/edit/{other}");
-        AppView.WaitForAssertion(() => Assert.Equal("Embody", Field("Name").GetAttribute("value")));
-        await Remove("armchairs", other);
-        Click("Save");
-        WaitForText("Armchair not found. Please try again!");
-    }
+    public Task RecordAlreadyGone() => GoneRecord("armchairs", "/armchairs", Armchair("Titan Evo", "Secretlab"), "Titan Evo",
+        "Armchairs not found!", "/armchairs/edit", "Armchair not found. Please try again!");
 }

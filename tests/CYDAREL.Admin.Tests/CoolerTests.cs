@@ -80,40 +80,14 @@ public class CoolerTests : PageTest
     }
 
     [Fact]
-    public async Task Delete()
-    {
-        var id = await Seed("cooler", Cooler("NH-D15", "Noctua"));
-        Open("/cooler");
-        WaitForText("NH-D15");
-
-        ClickAction("NH-D15", 1);
-        Click("No");
-        Assert.NotNull(await Stored("cooler", id));
-
-        ClickAction("NH-D15", 1);
-        Click("Yes");
-        WaitForText("Cooler deleted successfully!");
-        AppView.WaitForAssertion(() => Assert.Empty(Rows()));
-        Assert.Null(await Stored("cooler", id));
-    }
+    public Task Delete() => DeleteThroughList("cooler", "/cooler", Cooler("NH-D15", "Noctua"), "NH-D15",
+        "Cooler deleted successfully!");
 
     [Fact]
     public async Task RecordGoneAndTooManyPictures()
     {
-        var id = await Seed("cooler", Cooler("NH-D15", "Noctua"));
-        Open("/cooler");
-        WaitForText("NH-D15");
-        await Remove("cooler", id);
-        ClickAction("NH-D15", 1);
-        Click("Yes");
-        WaitForText("Cooler not found!");
-
-        var other = await Seed("cooler", Cooler("Dark Rock", "be quiet!"));
-        Nav.NavigateTo($"/cooler/edit/{other}");
-        AppView.WaitForAssertion(() => Assert.Equal("Dark Rock", Field("Name").GetAttribute("value")));
-        await Remove("cooler", other);
-        Click("Save");
-        WaitForText("Failed to update cooler. Status code: NotFound");
+        await GoneRecord("cooler", "/cooler", Cooler("NH-D15", "Noctua"), "NH-D15",
+            "Cooler not found!", "/cooler/edit", "Failed to update cooler. Status code: NotFound");
 
         Pick(6);
         WaitForText("Error: Attempting to upload 6 files, but only 5 are allowed!");

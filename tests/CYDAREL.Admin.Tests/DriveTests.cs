@@ -72,39 +72,10 @@ public class DriveTests : PageTest
     }
 
     [Fact]
-    public async Task Delete()
-    {
-        var id = await Seed("drives", Drive("990 Pro", "Samsung"));
-        Open("/drives");
-        WaitForText("990 Pro");
-
-        ClickAction("990 Pro", 1);
-        Click("No");
-        Assert.NotNull(await Stored("drives", id));
-
-        ClickAction("990 Pro", 1);
-        Click("Yes");
-        WaitForText("Drives deleted successfully!");
-        AppView.WaitForAssertion(() => Assert.Empty(Rows()));
-        Assert.Null(await Stored("drives", id));
-    }
+    public Task Delete() => DeleteThroughList("drives", "/drives", Drive("990 Pro", "Samsung"), "990 Pro",
+        "Drives deleted successfully!");
 
     [Fact]
-    public async Task RecordAlreadyGone()
-    {
-        var id = await Seed("drives", Drive("990 Pro", "Samsung"));
-        Open("/drives");
-        WaitForText("990 Pro");
-        await Remove("drives", id);
-        ClickAction("990 Pro", 1);
-        Click("Yes");
-        WaitForText("Drives not found!");
-
-        var other = await Seed("drives", Drive("SN850X", "WD"));
-        Nav.NavigateTo($"/drives/edit/{other}");
-        AppView.WaitForAssertion(() => Assert.Equal("SN850X", Field("Name").GetAttribute("value")));
-        await Remove("drives", other);
-        Click("Save");
-        WaitForText("Drives not found. Please try again!");
-    }
+    public Task RecordAlreadyGone() => GoneRecord("drives", "/drives", Drive("990 Pro", "Samsung"), "990 Pro",
+        "Drives not found!", "/drives/edit", "Drives not found. Please try again!");
 }

@@ -71,39 +71,10 @@ public class GamingBuildTests : PageTest
     }
 
     [Fact]
-    public async Task Delete()
-    {
-        var id = await Seed("gamingBuilds", Build("Titan", "Cydarel"));
-        Open("/gamingBuilds");
-        WaitForText("Titan");
-
-        ClickAction("Titan", 1);
-        Click("No");
-        Assert.NotNull(await Stored("gamingBuilds", id));
-
-        ClickAction("Titan", 1);
-        Click("Yes");
-        WaitForText("GamingBuilds deleted successfully!");
-        AppView.WaitForAssertion(() => Assert.Empty(Rows()));
-        Assert.Null(await Stored("gamingBuilds", id));
-    }
+    public Task Delete() => DeleteThroughList("gamingBuilds", "/gamingBuilds", Build("Titan", "Cydarel"), "Titan",
+        "GamingBuilds deleted successfully!");
 
     [Fact]
-    public async Task RecordAlreadyGone()
-    {
-        var id = await Seed("gamingBuilds", Build("Titan", "Cydarel"));
-        Open("/gamingBuilds");
-        WaitForText("Titan");
-        await Remove("gamingBuilds", id);
-        ClickAction("Titan", 1);
-        Click("Yes");
-        WaitForText("GamingBuilds not found!");
-
-        var other = await Seed("gamingBuilds", Build("Falcon", "Origin"));
-        Nav.NavigateTo($"/gamingBuilds/edit/{other}");
-        AppView.WaitForAssertion(() => Assert.Equal("Falcon", Field("Name").GetAttribute("value")));
-        await Remove("gamingBuilds", other);
-        Click("Save");
-        WaitForText("Gaming build not found. Please try again!");
-    }
+    public Task RecordAlreadyGone() => GoneRecord("gamingBuilds", "/gamingBuilds", Build("Titan", "Cydarel"), "Titan",
+        "GamingBuilds not found!", "/gamingBuilds/edit", "Gaming build not found. Please try again!");
 }

@@ -74,39 +74,10 @@ public class HeadphonesTests : PageTest
     }
 
     [Fact]
-    public async Task Delete()
-    {
-        var id = await Seed("headphones", Headphones("Cloud II", "HyperX"));
-        Open("/headphones");
-        WaitForText("Cloud II");
-
-        ClickAction("Cloud II", 1);
-        Click("No");
-        Assert.NotNull(await Stored("headphones", id));
-
-        ClickAction("Cloud II", 1);
-        Click("Yes");
-        WaitForText("Headphones deleted successfully!");
-        AppView.WaitForAssertion(() => Assert.Empty(Rows()));
-        Assert.Null(await Stored("headphones", id));
-    }
+    public Task Delete() => DeleteThroughList("headphones", "/headphones", Headphones("Cloud II", "HyperX"), "Cloud II",
+        "Headphones deleted successfully!");
 
     [Fact]
-    public async Task RecordAlreadyGone()
-    {
-        var id = await Seed("headphones", Headphones("Cloud II", "HyperX"));
-        Open("/headphones");
-        WaitForText("Cloud II");
-        await Remove("headphones", id);
-        ClickAction("Cloud II", 1);
-        Click("Yes");
-        WaitForText("Headphones not found!");
-
-        var other = await Seed("headphones", Headphones("Arctis 7", "SteelSeries"));
-        Nav.NavigateTo($"/headphones/edit/{other}");
-        AppView.WaitForAssertion(() => Assert.Equal("Arctis 7", Field("Name").GetAttribute("value")));
-        await Remove("headphones", other);
-        Click("Save");
-        WaitForText("Headphones not found. Please try again!");
-    }
+    public Task RecordAlreadyGone() => GoneRecord("headphones", "/headphones", Headphones("Cloud II", "HyperX"), "Cloud II",
+        "Headphones not found!", "/headphones/edit", "Headphones not found. Please try again!");
 }

@@ -75,39 +75,10 @@ public class HousingTests : PageTest
     }
 
     [Fact]
-    public async Task Delete()
-    {
-        var id = await Seed("housings", Housing("O11", "Lian Li"));
-        Open("/housings");
-        WaitForText("O11");
-
-        ClickAction("O11", 1);
-        Click("No");
-        Assert.NotNull(await Stored("housings", id));
-
-        ClickAction("O11", 1);
-        Click("Yes");
-        WaitForText("Housing successfully deleted!");
-        AppView.WaitForAssertion(() => Assert.Empty(Rows()));
-        Assert.Null(await Stored("housings", id));
-    }
+    public Task Delete() => DeleteThroughList("housings", "/housings", Housing("O11", "Lian Li"), "O11",
+        "Housing successfully deleted!");
 
     [Fact]
-    public async Task RecordAlreadyGone()
-    {
-        var id = await Seed("housings", Housing("O11", "Lian Li"));
-        Open("/housings");
-        WaitForText("O11");
-        await Remove("housings", id);
-        ClickAction("O11", 1);
-        Click("Yes");
-        WaitForText("Housing not found!");
-
-        var other = await Seed("housings", Housing("H9", "NZXT"));
-        Nav.NavigateTo($"/housings/edit/{other}");
-        AppView.WaitForAssertion(() => Assert.Equal("H9", Field("Name").GetAttribute("value")));
-        await Remove("housings", other);
-        Click("Save");
-        WaitForText("Housing not found. Please try again!");
-    }
+    public Task RecordAlreadyGone() => GoneRecord("housings", "/housings", Housing("O11", "Lian Li"), "O11",
+        "Housing not found!", "/housings/edit", "Housing not found. Please try again!");
 }

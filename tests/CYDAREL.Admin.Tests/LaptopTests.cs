@@ -65,39 +65,10 @@ public class LaptopTests : PageTest
     }
 
     [Fact]
-    public async Task Delete()
-    {
-        var id = await Seed("laptops", Laptop("Blade 15", "Razer"));
-        Open("/laptops");
-        WaitForText("Blade 15");
-
-        ClickAction("Blade 15", 1);
-        Click("No");
-        Assert.NotNull(await Stored("laptops", id));
-
-        ClickAction("Blade 15", 1);
-        Click("Yes");
-        WaitForText("Laptop successfully deleted!");
-        AppView.WaitForAssertion(() => Assert.Empty(Rows()));
-        Assert.Null(await Stored("laptops", id));
-    }
+    public Task Delete() => DeleteThroughList("laptops", "/laptops", Laptop("Blade 15", "Razer"), "Blade 15",
+        "Laptop successfully deleted!");
 
     [Fact]
-    public async Task RecordAlreadyGone()
-    {
-        var id = await Seed("laptops", Laptop("Blade 15", "Razer"));
-        Open("/laptops");
-        WaitForText("Blade 15");
-        await Remove("laptops", id);
-        ClickAction("Blade 15", 1);
-        Click("Yes");
-        WaitForText("Laptop not found!");
-
-        var other = await Seed("laptops", Laptop("ROG Zephyrus", "Asus"));
-        Nav.NavigateTo($"/laptops/edit/{other}");
-        AppView.WaitForAssertion(() => Assert.Equal("ROG Zephyrus", Field("Name").GetAttribute("value")));
-        await Remove("laptops", other);
-        Click("Save");
-        WaitForText("Laptop not found. Please try again!");
-    }
+    public Task RecordAlreadyGone() => GoneRecord("laptops", "/laptops", Laptop("Blade 15", "Razer"), "Blade 15",
+        "Laptop not found!", "/laptops/edit", "Laptop not found. Please try again!");
 }

@@ -67,40 +67,10 @@ public class MiceTests : PageTest
     }
 
     [Fact]
-    public async Task Delete()
-    {
-        var id = await Seed("mices", Mouse("Viper", "Razer"));
-        Open("/mices");
-        WaitForText("Viper");
-
-        ClickAction("Viper", 1);
-        Click("No");
-        Assert.NotNull(await Stored("mices", id));
-        Assert.Single(Rows());
-
-        ClickAction("Viper", 1);
-        Click("Yes");
-        WaitForText("Mice successfully deleted!");
-        AppView.WaitForAssertion(() => Assert.Empty(Rows()));
-        Assert.Null(await Stored("mices", id));
-    }
+    public Task Delete() => DeleteThroughList("mices", "/mices", Mouse("Viper", "Razer"), "Viper",
+        "Mice successfully deleted!");
 
     [Fact]
-    public async Task RecordAlreadyGone()
-    {
-        var id = await Seed("mices", Mouse("Viper", "Razer"));
-        Open("/mices");
-        WaitForText("Viper");
-        await Remove("mices", id);
-        ClickAction("Viper", 1);
-        Click("Yes");
-        WaitForText("Mice not found!");
-
-        var other = await Seed("mices", Mouse("G Pro", "Logitech"));
-        Nav.NavigateTo($"/mices/edit/{other}");
-        AppView.WaitForAssertion(() => Assert.Equal("G Pro", Field("Name").GetAttribute("value")));
-        await Remove("mices", other);
-        Click("Save");
-        WaitForText("Mice not found. Please try again!");
-    }
+    public Task RecordAlreadyGone() => GoneRecord("mices", "/mices", Mouse("Viper", "Razer"), "Viper",
+        "Mice not found!", "/mices/edit", "Mice not found. Please try again!");
 }

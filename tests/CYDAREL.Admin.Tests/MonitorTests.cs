@@ -88,40 +88,14 @@ public class MonitorTests : PageTest
     }
 
     [Fact]
-    public async Task Delete()
-    {
-        var id = await Seed("monitors", Monitor("Odyssey", "Samsung"));
-        Open("/monitors");
-        WaitForText("Odyssey");
-
-        ClickAction("Odyssey", 1);
-        Click("No");
-        Assert.NotNull(await Stored("monitors", id));
-
-        ClickAction("Odyssey", 1);
-        Click("Yes");
-        WaitForText("Monitor successfully deleted!");
-        AppView.WaitForAssertion(() => Assert.Empty(Rows()));
-        Assert.Null(await Stored("monitors", id));
-    }
+    public Task Delete() => DeleteThroughList("monitors", "/monitors", Monitor("Odyssey", "Samsung"), "Odyssey",
+        "Monitor successfully deleted!");
 
     [Fact]
     public async Task RecordGoneAndTooManyPictures()
     {
-        var id = await Seed("monitors", Monitor("Odyssey", "Samsung"));
-        Open("/monitors");
-        WaitForText("Odyssey");
-        await Remove("monitors", id);
-        ClickAction("Odyssey", 1);
-        Click("Yes");
-        WaitForText("Monitor not found!");
-
-        var other = await Seed("monitors", Monitor("UltraGear", "LG"));
-        Nav.NavigateTo($"/monitors/edit/{other}");
-        AppView.WaitForAssertion(() => Assert.Equal("UltraGear", Field("Name").GetAttribute("value")));
-        await Remove("monitors", other);
-        Click("Save");
-        WaitForText("Monitor not found. Please try again!");
+        await GoneRecord("monitors", "/monitors", Monitor("Odyssey", "Samsung"), "Odyssey",
+            "Monitor not found!", "/monitors/edit", "Monitor not found. Please try again!");
 
         Nav.NavigateTo("/monitors/add");
         Pick(11);

@@ -67,39 +67,10 @@ public class MousePadTests : PageTest
     }
 
     [Fact]
-    public async Task Delete()
-    {
-        var id = await Seed("mousepads", Pad("Goliathus", "Razer"));
-        Open("/mousepads");
-        WaitForText("Goliathus");
-
-        ClickAction("Goliathus", 1);
-        Click("No");
-        Assert.NotNull(await Stored("mousepads", id));
-
-        ClickAction("Goliathus", 1);
-        Click("Yes");
-        WaitForText("Mousepad successfully deleted!");
-        AppView.WaitForAssertion(() => Assert.Empty(Rows()));
-        Assert.Null(await Stored("mousepads", id));
-    }
+    public Task Delete() => DeleteThroughList("mousepads", "/mousepads", Pad("Goliathus", "Razer"), "Goliathus",
+        "Mousepad successfully deleted!");
 
     [Fact]
-    public async Task RecordAlreadyGone()
-    {
-        var id = await Seed("mousepads", Pad("Goliathus", "Razer"));
-        Open("/mousepads");
-        WaitForText("Goliathus");
-        await Remove("mousepads", id);
-        ClickAction("Goliathus", 1);
-        Click("Yes");
-        WaitForText("Mousepad not found!");
-
-        var other = await Seed("mousepads", Pad("G640", "Logitech"));
-        Nav.NavigateTo($"/mousepads/edit/{other}");
-        AppView.WaitForAssertion(() => Assert.Equal("G640", Field("Name").GetAttribute("value")));
-        await Remove("mousepads", other);
-        Click("Save");
-        WaitForText("Mouse pad not found. Please try again!");
-    }
+    public Task RecordAlreadyGone() => GoneRecord("mousepads", "/mousepads", Pad("Goliathus", "Razer"), "Goliathus",
+        "Mousepad not found!", "/mousepads/edit", "Mouse pad not found. Please try again!");
 }

@@ -125,6 +125,44 @@ public abstract class PageTest : IAsyncLifetime
         return found;
     }
 
+    /// <summary>The delete job: No keeps the record; Yes removes it from the stand-in and its row from the table.</summary>
+    protected async Task DeleteThroughList(string collection, string list, object record, string row, string deleted)
+    {
+        var id = await Seed(collection, record);
+        Open(list);
+        WaitForText(row);
+
+        ClickAction(row, 1);
+        Click("No");
+        Assert.NotNull(await Stored(collection, id));
+        Assert.Single(Rows());
+
+        ClickAction(row, 1);
+        Click("Yes");
+        WaitForText(deleted);
+        AppView.WaitForAssertion(() => Assert.Empty(Rows()));
+        Assert.Null(await Stored(collection, id));
+    }
+
+    /// <summary>Deleting from the list, and saving on the Edit page, a record that is already gone.</summary>
+    protected async Task GoneRecord(string collection, string list, object record, string row, string deleteMessage, string edit, string saveMessage)
+    {
+        var id = await Seed(collection, record);
+        Open(list);
+        WaitForText(row);
+        await Remove(collection, id);
+        ClickAction(row, 1);
+        Click("Yes");
+        WaitForText(deleteMessage);
+
+        var other = await Seed(collection, record);
+        Nav.NavigateTo($"{edit}/{other}");
+        AppView.WaitForAssertion(() => Assert.Equal(row, Field("Name").GetAttribute("value")));
+        await Remove(collection, other);
+        Click("Save");
+        WaitForText(saveMessage);
+    }
+
     /// <summary>Waits until the stand-in has answered the requests, then lets the page take the answer.</summary>
     protected async Task WaitForRequests(string request, int count = 1)
     {

@@ -65,39 +65,10 @@ public class PowerSupplyTests : PageTest
     }
 
     [Fact]
-    public async Task Delete()
-    {
-        var id = await Seed("powersupplies", Supply("RM850x", "Corsair"));
-        Open("/powersupplies");
-        WaitForText("RM850x");
-
-        ClickAction("RM850x", 1);
-        Click("No");
-        Assert.NotNull(await Stored("powersupplies", id));
-
-        ClickAction("RM850x", 1);
-        Click("Yes");
-        WaitForText("power supply successfully deleted!");
-        AppView.WaitForAssertion(() => Assert.Empty(Rows()));
-        Assert.Null(await Stored("powersupplies", id));
-    }
+    public Task Delete() => DeleteThroughList("powersupplies", "/powersupplies", Supply("RM850x", "Corsair"), "RM850x",
+        "power supply successfully deleted!");
 
     [Fact]
-    public async Task RecordAlreadyGone()
-    {
-        var id = await Seed("powersupplies", Supply("RM850x", "Corsair"));
-        Open("/powersupplies");
-        WaitForText("RM850x");
-        await Remove("powersupplies", id);
-        ClickAction("RM850x", 1);
-        Click("Yes");
-        WaitForText("power supply not found!");
-
-        var other = await Seed("powersupplies", Supply("Focus", "Seasonic"));
-        Nav.NavigateTo($"/powersupplies/edit/{other}");
-        AppView.WaitForAssertion(() => Assert.Equal("Focus", Field("Name").GetAttribute("value")));
-        await Remove("powersupplies", other);
-        Click("Save");
-        WaitForText("power supply not found. Please try again!");
-    }
+    public Task RecordAlreadyGone() => GoneRecord("powersupplies", "/powersupplies", Supply("RM850x", "Corsair"), "RM850x",
+        "power supply not found!", "/powersupplies/edit", "power supply not found. Please try again!");
 }

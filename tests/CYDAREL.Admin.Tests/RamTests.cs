@@ -71,40 +71,14 @@ public class RamTests : PageTest
     }
 
     [Fact]
-    public async Task Delete()
-    {
-        var id = await Seed("ram", Ram("Trident Z5", "G.Skill"));
-        Open("/rams");
-        WaitForText("Trident Z5");
-
-        ClickAction("Trident Z5", 1);
-        Click("No");
-        Assert.NotNull(await Stored("ram", id));
-
-        ClickAction("Trident Z5", 1);
-        Click("Yes");
-        WaitForText("RAM successfully deleted!");
-        AppView.WaitForAssertion(() => Assert.Empty(Rows()));
-        Assert.Null(await Stored("ram", id));
-    }
+    public Task Delete() => DeleteThroughList("ram", "/rams", Ram("Trident Z5", "G.Skill"), "Trident Z5",
+        "RAM successfully deleted!");
 
     [Fact]
     public async Task RecordGoneAndTooManyPictures()
     {
-        var id = await Seed("ram", Ram("Trident Z5", "G.Skill"));
-        Open("/rams");
-        WaitForText("Trident Z5");
-        await Remove("ram", id);
-        ClickAction("Trident Z5", 1);
-        Click("Yes");
-        WaitForText("RAM not found!");
-
-        var other = await Seed("ram", Ram("Vengeance", "Corsair"));
-        Nav.NavigateTo($"/rams/edit/{other}");
-        AppView.WaitForAssertion(() => Assert.Equal("Vengeance", Field("Name").GetAttribute("value")));
-        await Remove("ram", other);
-        Click("Save");
-        WaitForText("RAM not found. Please try again!");
+        await GoneRecord("ram", "/rams", Ram("Trident Z5", "G.Skill"), "Trident Z5",
+            "RAM not found!", "/rams/edit", "RAM not found. Please try again!");
 
         Nav.NavigateTo("/rams/add");
         Pick(6);

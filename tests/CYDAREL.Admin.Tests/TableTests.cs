@@ -68,39 +68,10 @@ public class TableTests : PageTest
     }
 
     [Fact]
-    public async Task Delete()
-    {
-        var id = await Seed("tablesforgamers", Table("Magnus", "Secretlab"));
-        Open("/tablesforgamers");
-        WaitForText("Magnus");
-
-        ClickAction("Magnus", 1);
-        Click("No");
-        Assert.NotNull(await Stored("tablesforgamers", id));
-
-        ClickAction("Magnus", 1);
-        Click("Yes");
-        WaitForText("Table successfully deleted!");
-        AppView.WaitForAssertion(() => Assert.Empty(Rows()));
-        Assert.Null(await Stored("tablesforgamers", id));
-    }
+    public Task Delete() => DeleteThroughList("tablesforgamers", "/tablesforgamers", Table("Magnus", "Secretlab"), "Magnus",
+        "Table successfully deleted!");
 
     [Fact]
-    public async Task RecordAlreadyGone()
-    {
-        var id = await Seed("tablesforgamers", Table("Magnus", "Secretlab"));
-        Open("/tablesforgamers");
-        WaitForText("Magnus");
-        await Remove("tablesforgamers", id);
-        ClickAction("Magnus", 1);
-        Click("Yes");
-        WaitForText("Table not found!");
-
-        var other = await Seed("tablesforgamers", Table("Battlestation", "Arozzi"));
-        Nav.NavigateTo($"/tablesforgamers/edit/{other}");
-        AppView.WaitForAssertion(() => Assert.Equal("Battlestation", Field("Name").GetAttribute("value")));
-        await Remove("tablesforgamers", other);
-        Click("Save");
-        WaitForText("Table not found. Please try again!");
-    }
+    public Task RecordAlreadyGone() => GoneRecord("tablesforgamers", "/tablesforgamers", Table("Magnus", "Secretlab"), "Magnus",
+        "Table not found!", "/tablesforgamers/edit", "Table not found. Please try again!");
 }
