@@ -28,7 +28,16 @@ namespace CYDAREL.Admin.Pages.ArmchairsPages
         private async void Save()
         {
             var content = new StringContent(JsonConvert.SerializeObject(armchair), Encoding.UTF8, "application/json");
-            var response = await httpClient.PostAsync("https://localhost:7010/api/Armchairs", content);
+            HttpResponseMessage response;
+            try
+            {
+                response = await httpClient.PostAsync("https://localhost:7010/api/Armchairs", content);
+            }
+            catch (Exception)
+            {
+                Snackbar.Add("Some problem with the server", Severity.Error);
+                return;
+            }
 
             if (response.IsSuccessStatusCode)
             {
@@ -38,12 +47,10 @@ namespace CYDAREL.Admin.Pages.ArmchairsPages
             else if (response.StatusCode == HttpStatusCode.BadRequest)
             {
                 Snackbar.Add("Informations isn't valid", Severity.Warning);
-                Cancel();
             }
             else
             {
                 Snackbar.Add("Some problem with the server", Severity.Error);
-                Cancel();
             }
         }
     }

@@ -208,7 +208,16 @@ public class Armchairs : ComponentBase
 
             // Runs only after confirmation. The id goes into the path, e.g. 12 gives
             // ".../api/Armchairs/12".
-            var response = await httpClient.DeleteAsync($"https://localhost:7010/api/Armchairs/{id.ToString()}");
+            HttpResponseMessage response;
+            try
+            {
+                response = await httpClient.DeleteAsync($"https://localhost:7010/api/Armchairs/{id.ToString()}");
+            }
+            catch (Exception)
+            {
+                Snackbar.Add("Something went wrong!", Severity.Error);
+                return;
+            }
             // HttpStatusCode response from the api.
             if (response.IsSuccessStatusCode)
             {

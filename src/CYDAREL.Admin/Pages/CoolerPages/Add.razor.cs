@@ -31,7 +31,16 @@ namespace CYDAREL.Admin.Pages.CoolerPages
         private async Task Save()
         {
             var content = new StringContent(JsonConvert.SerializeObject(cooler), Encoding.UTF8, "application/json");
-            var response = await httpClient.PostAsync("https://localhost:7010/api/Cooler", content);
+            HttpResponseMessage response;
+            try
+            {
+                response = await httpClient.PostAsync("https://localhost:7010/api/Cooler", content);
+            }
+            catch (Exception)
+            {
+                Snackbar.Add("Some problem with the server", Severity.Error);
+                return;
+            }
 
             if (response.IsSuccessStatusCode)
             {
@@ -41,12 +50,10 @@ namespace CYDAREL.Admin.Pages.CoolerPages
             else if (response.StatusCode == HttpStatusCode.BadRequest)
             {
                 Snackbar.Add("Informations isn't valid", Severity.Warning);
-                Cancel();
             }
             else
             {
                 Snackbar.Add("Some problem with the server", Severity.Error);
-                Cancel();
             }
         }
 

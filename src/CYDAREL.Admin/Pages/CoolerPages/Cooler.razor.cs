@@ -177,7 +177,7 @@ namespace CYDAREL.Admin.Pages.CoolerPages
         }
         /// <summary>
         /// async void lets this run from a click handler, but any exception after an await is not
-        /// returned to a caller.
+        /// returned to a caller, so a failed DeleteAsync is caught and reported here.
         /// </summary>
         private async void Delete(int id)
         {
@@ -188,7 +188,16 @@ namespace CYDAREL.Admin.Pages.CoolerPages
             var result = await resultofDelete.Result;
             if (!result.Canceled)
             {
-                var response = await httpClient.DeleteAsync("https://localhost:7010/api/Cooler/" + id);
+                HttpResponseMessage response;
+                try
+                {
+                    response = await httpClient.DeleteAsync("https://localhost:7010/api/Cooler/" + id);
+                }
+                catch (Exception)
+                {
+                    Snackbar.Add("Something went wrong!", Severity.Error);
+                    return;
+                }
                 if (response.IsSuccessStatusCode)
                 {
                     Snackbar.Add("Cooler deleted successfully!", Severity.Success);

@@ -230,7 +230,16 @@ namespace CYDAREL.Admin.Pages.CoolerPages
 
             // The id travels in the body rather than the URL, so the ID set above is the only
             // thing that identifies the record.
-            var response = await httpClient.PutAsync($"https://localhost:7010/api/Cooler", content);
+            HttpResponseMessage response;
+            try
+            {
+                response = await httpClient.PutAsync($"https://localhost:7010/api/Cooler", content);
+            }
+            catch (Exception)
+            {
+                Snackbar.Add("Some problem with the server", Severity.Error);
+                return;
+            }
             if (response.IsSuccessStatusCode)
             {
                 Snackbar.Add("Cooler updated successfully!", Severity.Success);

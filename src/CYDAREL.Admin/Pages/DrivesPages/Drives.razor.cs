@@ -196,7 +196,16 @@ namespace CYDAREL.Admin.Pages.DrivesPages
             {
                 // The service is only called once the user confirms. A cancelled dialog leaves
                 // both the server and the table untouched.
-                HttpResponseMessage response = await httpClient.DeleteAsync($"https://localhost:7010/api/Drives/{id}");
+                HttpResponseMessage response;
+                try
+                {
+                    response = await httpClient.DeleteAsync($"https://localhost:7010/api/Drives/{id}");
+                }
+                catch (Exception)
+                {
+                    Snackbar.Add("Something went wrong!", Severity.Error);
+                    return;
+                }
                 if (response.IsSuccessStatusCode)
                 {
                     Snackbar.Add("Drives deleted successfully!", Severity.Success);

@@ -62,8 +62,8 @@ public partial class Headphones
     }
 
     /// <summary>
-    /// async void, so exceptions from the dialog or the HTTP call are not observed by the caller;
-    /// the row click does not wait for this to finish.
+    /// async void, so exceptions are not observed by the caller, and a failed HTTP call is caught
+    /// here; the row click does not wait for this to finish.
     /// </summary>
     private async void Delete(int id)
     {
@@ -76,7 +76,16 @@ public partial class Headphones
         var result = await dialog.Result;
         if (!result.Canceled)
         {
-            var response = await httpClient.DeleteAsync($"https://localhost:7010/api/Headphones/" + id);
+            HttpResponseMessage response;
+            try
+            {
+                response = await httpClient.DeleteAsync($"https://localhost:7010/api/Headphones/" + id);
+            }
+            catch (Exception)
+            {
+                Snackbar.Add("Something went wrong!", Severity.Error);
+                return;
+            }
 
             if (response.IsSuccessStatusCode)
             {

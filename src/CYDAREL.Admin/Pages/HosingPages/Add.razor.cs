@@ -31,20 +31,25 @@ namespace CYDAREL.Admin.Pages.HosingPages {
             var content = new StringContent(JsonConvert.SerializeObject(housing), Encoding.UTF8, "application/json");
             // Any non-success status other than 400, including 500 or 404, falls to the
             // server-error message.
-            var response = await httpClient.PostAsync("https://localhost:7010/api/housings", content);
+            HttpResponseMessage response;
+            try {
+                response = await httpClient.PostAsync("https://localhost:7010/api/housings", content);
+            }
+            catch (Exception) {
+                Snackbar.Add("Some problem with the server", Severity.Error);
+                return;
+            }
             if (response.IsSuccessStatusCode) {
                 Snackbar.Add("Housing added successfully!", Severity.Success);
-                // Every outcome navigates back to the case list, so the form is left even when the
-                // data was rejected.
+                // Only success navigates back to the case list, so the form stays when the data
+                // was rejected.
                 Cancel();
             }
             else if (response.StatusCode == HttpStatusCode.BadRequest) {
                 Snackbar.Add("Informations isn't valid", Severity.Warning);
-                Cancel();
             }
             else {
                 Snackbar.Add("Some problem with the server", Severity.Error);
-                Cancel();
             }
         }
 

@@ -233,9 +233,18 @@ namespace CYDAREL.Admin.Pages.HosingPages
             // replaces every value with what the form holds.
             var json = JsonConvert.SerializeObject(housing);
             var content = new StringContent(json, System.Text.Encoding.UTF8, "application/json");
-            var response = await httpClient.PutAsync("https://localhost:7010/api/housings", content);
-            // Every branch shows a notification and then returns to the list, so the page is left
-            // whatever the outcome. Edits are not kept after a failed save.
+            HttpResponseMessage response;
+            try
+            {
+                response = await httpClient.PutAsync("https://localhost:7010/api/housings", content);
+            }
+            catch (Exception)
+            {
+                Snackbar.Add("Some problem with the server", Severity.Error);
+                return;
+            }
+            // Every branch shows a notification. Success and not-found return to the list; after
+            // another failure the edits stay for another try.
             if (response.IsSuccessStatusCode)
             {
                 Snackbar.Add("Housing updated successfully!", Severity.Success);
@@ -249,12 +258,10 @@ namespace CYDAREL.Admin.Pages.HosingPages
             else if (response.StatusCode == System.Net.HttpStatusCode.BadRequest)
             {
                 Snackbar.Add("Informations isn't valid", Severity.Warning);
-                Cancel();
             }
             else
             {
                 Snackbar.Add("Some problem with the server", Severity.Error);
-                Cancel();
             }
         }
     }

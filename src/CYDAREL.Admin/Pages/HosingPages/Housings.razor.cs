@@ -190,7 +190,16 @@ public class Housings:ComponentBase
 		// Dismissing the dialog or choosing the cancelling answer sends no request.
 		if (!result.Canceled)
 		{
-			var response = await httpClient.DeleteAsync("https://localhost:7010/api/housings/"+id);
+			HttpResponseMessage response;
+			try
+			{
+				response = await httpClient.DeleteAsync("https://localhost:7010/api/housings/"+id);
+			}
+			catch (Exception)
+			{
+				Snackbar.Add("Some problem with the server", Severity.Error);
+				return;
+			}
 			if (response.IsSuccessStatusCode)
 			{
 				Snackbar.Add("Housing successfully deleted!", Severity.Success);

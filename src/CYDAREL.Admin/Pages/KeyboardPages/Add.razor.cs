@@ -194,34 +194,40 @@ namespace CYDAREL.Admin.Pages.KeyboardPages
         }
 
         /// <summary>
-        /// Declared async void, so the click callback is not awaited and an exception thrown by
-        /// PostAsync, such as a network failure, escapes this method instead of reaching one of the
-        /// notices below.
+        /// Declared async void, so the click callback is not awaited; an exception thrown by
+        /// PostAsync, such as a network failure, is caught here and shown as the server notice.
         /// </summary>
         private async void Save()
         {
             // The whole DTO is serialized as it stands, including any fields left empty, since
             // nothing here checks the input before sending.
             var keyboardJson = new StringContent(JsonConvert.SerializeObject(keyboard), Encoding.UTF8, "application/json");
-            var response = await httpClient.PostAsync("https://localhost:7010/api/keyboards", keyboardJson);
+            HttpResponseMessage response;
+            try
+            {
+                response = await httpClient.PostAsync("https://localhost:7010/api/keyboards", keyboardJson);
+            }
+            catch (Exception)
+            {
+                Snackbar.Add("Some problem with the server", Severity.Error);
+                return;
+            }
             // Any 2xx status counts as success; only 400 gets its own notice, and every other
             // status falls to the generic server notice.
             if (response.IsSuccessStatusCode)
             {
                 Snackbar.Add("Keyboard added successfully!", Severity.Success);
-                // Every branch leaves the page through Cancel, so the form's input is discarded
-                // even when the request is rejected.
+                // Only success leaves the page through Cancel, so the form's input stays when the
+                // request is rejected.
                 Cancel();
             }
             else if (response.StatusCode == HttpStatusCode.BadRequest)
             {
                 Snackbar.Add("Informations isn't valid", Severity.Warning);
-                Cancel();
             }
             else
             {
                 Snackbar.Add("Some problem with the server", Severity.Error);
-                Cancel();
             }
 
         }

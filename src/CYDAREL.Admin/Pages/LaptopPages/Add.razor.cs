@@ -162,9 +162,8 @@ namespace CYDAREL.Admin.Pages.LaptopPages
         }
 
         /// <summary>
-        /// async void is the shape the click callback wraps; an exception thrown here, such as a
-        /// failed connection from PostAsync, is not awaited by the caller and no snackbar is shown
-        /// for it.
+        /// async void is the shape the click callback wraps, so the caller awaits nothing; a failed
+        /// connection from PostAsync is caught here and shown as a server problem.
         /// </summary>
         private async void Save()
         {
@@ -174,26 +173,33 @@ namespace CYDAREL.Admin.Pages.LaptopPages
                 JsonConvert.SerializeObject(laptop),
                 System.Text.Encoding.UTF8, "application/json");
 
-            var result = await httpClient.PostAsync("https://localhost:7010/api/laptops", content);
+            HttpResponseMessage result;
+            try
+            {
+                result = await httpClient.PostAsync("https://localhost:7010/api/laptops", content);
+            }
+            catch (Exception)
+            {
+                Snackbar.Add("Some problem with the server", Severity.Error);
+                return;
+            }
 
             // Any 2xx counts as success; only 400 is reported as invalid input, and every other
             // status, including 401, 404 and 5xx, falls into the server-problem branch.
             if (result.IsSuccessStatusCode)
             {
                 Snackbar.Add("Laptop added successfully!", Severity.Success);
-                // Every outcome leaves the page through Cancel, so the form is discarded even when
-                // the data was rejected.
+                // Only success leaves the page through Cancel, so the form stays when the data was
+                // rejected.
                 Cancel();
             }
             else if (result.StatusCode == HttpStatusCode.BadRequest)
             {
                 Snackbar.Add("Informations isn't valid", Severity.Warning);
-                Cancel();
             }
             else
             {
                 Snackbar.Add("Some problem with the server", Severity.Error);
-                Cancel();
             }
 
         }

@@ -343,7 +343,7 @@ namespace CYDAREL.Admin.Pages.LaptopPages
     /// </summary>
     private void Cancel()
     {
-        // Save also calls this after every result, so every outcome of Save ends on the list page.
+        // Save also calls this after success or not-found, which end on the list page.
         navigation.NavigateTo("/laptops");
     }
 
@@ -354,8 +354,8 @@ namespace CYDAREL.Admin.Pages.LaptopPages
     [Inject] private ISnackbar Snackbar { get; set; }
 
     /// <summary>
-    /// Sends the whole edited object back in one PUT. Every response leads to a message and a
-    /// return to the list. On any failure the user's edits are not kept.
+    /// Sends the whole edited object back in one PUT. Every response leads to a message. Success
+    /// and not-found return to the list; after another failure the user's edits stay.
     /// </summary>
     private async void Save()
     {
@@ -366,7 +366,16 @@ namespace CYDAREL.Admin.Pages.LaptopPages
 
         // The address has no Id segment, so the service can only tell which laptop to update from
         // the Id inside the body.
-        var response = await httpClient.PutAsync("https://localhost:7010/api/laptops", laptopData);
+        HttpResponseMessage response;
+        try
+        {
+            response = await httpClient.PutAsync("https://localhost:7010/api/laptops", laptopData);
+        }
+        catch (Exception)
+        {
+            Snackbar.Add("Some problem with the server", Severity.Error);
+            return;
+        }
 
         // Any 2xx status counts as success.
         if (response.IsSuccessStatusCode)
@@ -389,7 +398,6 @@ namespace CYDAREL.Admin.Pages.LaptopPages
         {
             // 400 means the service rejected the data.
             Snackbar.Add("Informations isn't valid", Severity.Warning);
-            Cancel();
         }
 
         else
@@ -397,7 +405,6 @@ namespace CYDAREL.Admin.Pages.LaptopPages
             // Any other failure, such as a 500, an auth error or an unexpected status, ends up
             // here.
             Snackbar.Add("Some problem with the server", Severity.Error);
-            Cancel();
         }
     }
 #nullable enable

@@ -204,8 +204,8 @@ namespace CYDAREL.Admin.Pages.LaptopPages
 
         /// <summary>
         /// async void so it can be an EventCallback target without returning a Task; an exception
-        /// after the first await is not returned to any caller, so a failed DeleteAsync or dialog
-        /// error escapes this method.
+        /// after the first await is not returned to any caller, so a failed DeleteAsync is caught
+        /// and reported here.
         /// </summary>
         private async void Delete(int id)
         {
@@ -217,7 +217,16 @@ namespace CYDAREL.Admin.Pages.LaptopPages
             // the close button or backdrop counts as cancelled.
             if (!result.Canceled)
             {
-                var response = await httpClient.DeleteAsync("https://localhost:7010/api/laptops/" + id.ToString());
+                HttpResponseMessage response;
+                try
+                {
+                    response = await httpClient.DeleteAsync("https://localhost:7010/api/laptops/" + id.ToString());
+                }
+                catch (Exception)
+                {
+                    Snackbar.Add("Some problem with the server", Severity.Error);
+                    return;
+                }
                 if (response.IsSuccessStatusCode)
                 {
                     Snackbar.Add("Laptop successfully deleted!", Severity.Success);

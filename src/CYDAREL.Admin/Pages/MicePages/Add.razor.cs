@@ -28,8 +28,8 @@ namespace CYDAREL.Admin.Pages.MicePages
 
         private void Cancel()
         {
-            // Every outcome of Save ends here, so the form is left even after a 400 and the
-            // entered details are discarded.
+            // A successful Save ends here; after a 400 or a server error the entered details
+            // stay for another try.
             navigation.NavigateTo("/mices", false, false);
         }
 
@@ -39,7 +39,16 @@ namespace CYDAREL.Admin.Pages.MicePages
             var content = new StringContent(JsonConvert.SerializeObject(mice), Encoding.UTF8, "application/json");
 
             // Only 2xx counts as success; 400 and every other status each get their own message.
-            var response = await httpClient.PostAsync("https://localhost:7010/api/mices", content);
+            HttpResponseMessage response;
+            try
+            {
+                response = await httpClient.PostAsync("https://localhost:7010/api/mices", content);
+            }
+            catch (Exception)
+            {
+                Snackbar.Add("Some problem with the server", Severity.Error);
+                return;
+            }
 
             if (response.IsSuccessStatusCode)
             {
@@ -49,12 +58,10 @@ namespace CYDAREL.Admin.Pages.MicePages
             else if (response.StatusCode == HttpStatusCode.BadRequest)
             {
                 Snackbar.Add("Informations isn't valid", Severity.Warning);
-                Cancel();
             }
             else
             {
                 Snackbar.Add("Some problem with the server", Severity.Error);
-                Cancel();
             }
         }
     }

@@ -237,7 +237,16 @@ namespace CYDAREL.Admin.Pages.MicePages
 
             if (!result.Canceled)
             {
-                HttpResponseMessage response = await httpClient.DeleteAsync("https://localhost:7010/api/mices/" + id); 
+                HttpResponseMessage response;
+                try
+                {
+                    response = await httpClient.DeleteAsync("https://localhost:7010/api/mices/" + id);
+                }
+                catch (Exception)
+                {
+                    Snackbar.Add("Some problem with the server", Severity.Error);
+                    return;
+                }
                 if (response.IsSuccessStatusCode)
                 {
                     Snackbar.Add("Mice successfully deleted!", Severity.Success);

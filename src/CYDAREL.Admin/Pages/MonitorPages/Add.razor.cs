@@ -46,24 +46,30 @@ namespace CYDAREL.Admin.Pages.MonitorPages
         {
             // The DTO is sent with ImageUrls filled only by uploads already finished.
             var content = new StringContent(JsonConvert.SerializeObject(this.monitor), Encoding.UTF8, "application/json");
-            var request = await httpClient.PostAsync("https://localhost:7010/api/monitors", content);
+            HttpResponseMessage request;
+            try
+            {
+                request = await httpClient.PostAsync("https://localhost:7010/api/monitors", content);
+            }
+            catch (Exception)
+            {
+                Snackbar.Add("Some problem with the server", Severity.Error);
+                return;
+            }
             Console.WriteLine(request);
             if (request.IsSuccessStatusCode)
             {
                 Snackbar.Add("Monitor added successfully!", Severity.Success);
-                // Every outcome, including failure, navigates back to the list, discarding the
-                // form.
+                // Only success navigates back to the list; after a failure the form stays.
                 this.Cancel();
             }
             else if (request.StatusCode == System.Net.HttpStatusCode.BadRequest)
             {
                 Snackbar.Add("Informations isn't valid", Severity.Warning);
-                this.Cancel();
             }
             else
             {
                 Snackbar.Add("Some problem with the server", Severity.Error);
-                this.Cancel();
             }
         }
 

@@ -39,32 +39,38 @@ namespace CYDAREL.Admin.Pages.MonitorPages
         }
 
         /// <summary>
-        /// async void, so exceptions from PostAsync are not awaited by the caller and the page is
-        /// not re-rendered by the framework after completion.
+        /// async void, so the caller awaits nothing: exceptions from PostAsync are caught here, and
+        /// the page is not re-rendered by the framework after completion.
         /// </summary>
         private async void Save()
         {             
             var content = new StringContent(JsonConvert.SerializeObject(monitor), Encoding.UTF8, "application/json");
-            var response = await httpClient.PostAsync("https://localhost:7010/api/monitors", content);
+            HttpResponseMessage response;
+            try
+            {
+                response = await httpClient.PostAsync("https://localhost:7010/api/monitors", content);
+            }
+            catch (Exception)
+            {
+                Snackbar.Add("Some problem with the server", Severity.Error);
+                return;
+            }
             Console.WriteLine(response);
             // resposta positiva
             if (response.IsSuccessStatusCode)
             {
                 Snackbar.Add("Monitor added successfully!", Severity.Success, null, "");
-                // Every outcome returns to the list, so entered data is lost even on a failed
-                // save.
+                // Only success returns to the list, so entered data stays after a failed save.
                 Cancel();
             }
             // resposta negativa dados errados
             else if (response.StatusCode == HttpStatusCode.BadRequest)
             {
                 Snackbar.Add("Informations isn't valid", Severity.Warning, null, "");
-                Cancel();
             }
             else
             {
                 Snackbar.Add("Some problem with the server", Severity.Error, null, "");
-                Cancel();
             }
            
             

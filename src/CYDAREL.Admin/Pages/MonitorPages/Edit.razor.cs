@@ -45,7 +45,16 @@ namespace CYDAREL.Admin.Pages.MonitorPages
         private async void Save()
         {
             var content = new StringContent(JsonConvert.SerializeObject(monitor), Encoding.UTF8, "application/json");
-            var response = await httpClient.PutAsync("https://localhost:7010/api/monitors", content);
+            HttpResponseMessage response;
+            try
+            {
+                response = await httpClient.PutAsync("https://localhost:7010/api/monitors", content);
+            }
+            catch (Exception)
+            {
+                Snackbar.Add("Some problem with the server", Severity.Error);
+                return;
+            }
 
             if (response.IsSuccessStatusCode)
             {
@@ -60,12 +69,10 @@ namespace CYDAREL.Admin.Pages.MonitorPages
             else if (response.StatusCode == HttpStatusCode.BadRequest)
             {
                 Snackbar.Add("Informations isn't valid", Severity.Warning);
-                Cancel();
             }
             else
             {
                 Snackbar.Add("Some problem with the server", Severity.Error);
-                Cancel();
             }
         }
     }

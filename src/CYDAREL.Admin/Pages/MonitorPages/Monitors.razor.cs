@@ -77,7 +77,16 @@ namespace CYDAREL.Admin.Pages.MonitorPages
             // Only a confirmed dialog deletes; closing it any other way counts as cancelled.
             if (!result.Canceled)
             {
-                var response = await httpClient.DeleteAsync($"https://localhost:7010/api/monitors/" + id);
+                HttpResponseMessage response;
+                try
+                {
+                    response = await httpClient.DeleteAsync($"https://localhost:7010/api/monitors/" + id);
+                }
+                catch (Exception)
+                {
+                    Snackbar.Add("Some problem with the server", Severity.Error);
+                    return;
+                }
                 if (response.IsSuccessStatusCode)
                 {
                     Snackbar.Add("Monitor successfully deleted!", severity: Severity.Success);

@@ -38,10 +38,19 @@ namespace CYDAREL.Admin.Pages.MousePadPages
             // The whole DTO is sent as the JSON body, including fields the user left empty.
             var content = new StringContent(JsonConvert.SerializeObject(mousePad), Encoding.UTF8, "application/json");
 
-            var response = await httpClient.PostAsync("https://localhost:7010/api/mousePads", content);
+            HttpResponseMessage response;
+            try
+            {
+                response = await httpClient.PostAsync("https://localhost:7010/api/mousePads", content);
+            }
+            catch (Exception)
+            {
+                Snackbar.Add("Some problem with the server", Severity.Error);
+                return;
+            }
 
-            // Every outcome shows a snackbar and then returns to the list, so the page never stays
-            // open after Save.
+            // Every outcome shows a snackbar; only success returns to the list, so a rejected
+            // form stays open for correction.
             if (response.IsSuccessStatusCode == true)
             {
                 Snackbar.Add("MousePad added successfully!", Severity.Success);
@@ -52,12 +61,10 @@ namespace CYDAREL.Admin.Pages.MousePadPages
                 // A 400 response is reported as invalid input, separately from other failures,
                 // which are treated as server problems.
                 Snackbar.Add("Informations isn't valid", Severity.Warning);
-                Cancel();
             }
             else
             {
                 Snackbar.Add("Some problem with the server", Severity.Error);
-                Cancel();
             }
         }
     }

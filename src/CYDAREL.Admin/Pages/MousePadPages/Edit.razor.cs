@@ -62,7 +62,16 @@ namespace CYDAREL.Admin.Pages.MousePadPages
             var content = new StringContent(JsonConvert.SerializeObject(mousePad), Encoding.UTF8, "application/json");
 
             // Sends a PUT to the collection URL, relying on the ID in the body.
-            var response = await httpClient.PutAsync("https://localhost:7010/api/mousepads", content);
+            HttpResponseMessage response;
+            try
+            {
+                response = await httpClient.PutAsync("https://localhost:7010/api/mousepads", content);
+            }
+            catch (Exception)
+            {
+                Snackbar.Add("Some problem with the server", Severity.Error);
+                return;
+            }
 
             if (response.IsSuccessStatusCode == true)
             {
@@ -78,12 +87,10 @@ namespace CYDAREL.Admin.Pages.MousePadPages
             else if (response.StatusCode == HttpStatusCode.BadRequest)
             {
                 Snackbar.Add("Informations isn't valid", Severity.Warning);
-                Cancel();
             }
             else
             {
                 Snackbar.Add("Some problem with the server", Severity.Error);
-                Cancel();
             }
         }
     }

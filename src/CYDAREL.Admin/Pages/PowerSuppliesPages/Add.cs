@@ -219,7 +219,7 @@ namespace CYDAREL.Admin.Pages.PowerSuppliesPages
         }
 
         /// <summary>
-        /// Shared by the Cancel button and by every outcome of Save, so changing its target changes
+        /// Shared by the Cancel button and by a successful Save, so changing its target changes
         /// where both go.
         /// </summary>
         private void Cancel()
@@ -230,9 +230,9 @@ namespace CYDAREL.Admin.Pages.PowerSuppliesPages
 
         /// <summary>
         /// Runs from the Save button's click callback, so the request is fire-and-forget from the
-        /// renderer's point of view. Nothing here awaits it beyond this method, and an exception
-        /// thrown by the request is not caught here. Every branch ends in Cancel(), so the page
-        /// always leaves after a response, whatever its status.
+        /// renderer's point of view. Nothing here awaits it beyond this method; a failed request
+        /// is reported as a server problem. Only success ends in Cancel(), so after a failure the
+        /// form stays for another try.
         /// </summary>
         private async void Save()
         {
@@ -243,7 +243,16 @@ namespace CYDAREL.Admin.Pages.PowerSuppliesPages
             var json = new StringContent(JsonConvert.SerializeObject(powersupplies), Encoding.UTF8, "application/json");
             // Posts to an absolute address, so the HttpClient's BaseAddress is not used for this
             // call. No Id is sent, which leaves the service to assign one.
-            var response = await httpClient.PostAsync("https://localhost:7010/api/powersupplies", json);
+            HttpResponseMessage response;
+            try
+            {
+                response = await httpClient.PostAsync("https://localhost:7010/api/powersupplies", json);
+            }
+            catch (Exception)
+            {
+                Snackbar.Add("Some problem with the server", Severity.Error);
+                return;
+            }
 
             // Any 2xx counts as success. Only 400 is told apart among failures; every other
             // status, including 404 or 500, gets the generic server message.
@@ -257,16 +266,13 @@ namespace CYDAREL.Admin.Pages.PowerSuppliesPages
             else if (response.StatusCode == System.Net.HttpStatusCode.BadRequest)
             {
                 Snackbar.Add("Informations isn't valid", Severity.Warning);
-                // On 400 the page still navigates away, so the values typed into the form are not
-                // kept for correction.
-                Cancel();
+                // On 400 the page stays, so the values typed into the form are kept for
+                // correction.
             }
             else
             {
                 Snackbar.Add("Some problem with the server", Severity.Error);
-                // Also leaves the page, so the form is discarded after a server error just as
-                // after success.
-                Cancel();
+                // Also stays, so the form is kept after a server error.
             }
         }
     }

@@ -265,7 +265,7 @@ namespace CYDAREL.Admin.Pages.PowerSuppliesPages
         }
 
         /// <summary>
-        /// Shared by the Cancel button and every outcome of Save.
+        /// Shared by the Cancel button, and by Save after success or not-found.
         /// </summary>
         private void Cancel()
         {
@@ -273,8 +273,8 @@ namespace CYDAREL.Admin.Pages.PowerSuppliesPages
         }
 
         /// <summary>
-        /// Like Add.Save, it is async void, called from a click callback, and leaves the page in
-        /// every branch once a response arrives. An exception from the request is not caught here.
+        /// Like Add.Save, it is async void, called from a click callback. It leaves the page after
+        /// success or not-found; a failed request is reported as a server problem.
         /// </summary>
         private async void Save()
         {
@@ -283,7 +283,16 @@ namespace CYDAREL.Admin.Pages.PowerSuppliesPages
             var json = new StringContent(JsonConvert.SerializeObject(powersupplies), Encoding.UTF8, "application/json");
             // PUTs to the collection address with no Id segment, so which entry gets updated
             // depends only on the Id in the body.
-            var response = await httpClient.PutAsync("https://localhost:7010/api/powersupplies", json);
+            HttpResponseMessage response;
+            try
+            {
+                response = await httpClient.PutAsync("https://localhost:7010/api/powersupplies", json);
+            }
+            catch (Exception)
+            {
+                Snackbar.Add("Some problem with the server", Severity.Error);
+                return;
+            }
 
             // Any 2xx is success. 404 and 400 get their own warnings, and everything else gets the
             // server error message.
@@ -300,14 +309,12 @@ namespace CYDAREL.Admin.Pages.PowerSuppliesPages
             else if (response.StatusCode == System.Net.HttpStatusCode.BadRequest)
             {
                 Snackbar.Add("Informations isn't valid", Severity.Warning);
-                // Navigates away even on 400, so the edited values are not kept for another try.
-                Cancel();
+                // Stays on 400, so the edited values are kept for another try.
             }
             else
             {
                 Snackbar.Add("Some problem with the server", Severity.Error);
-                // Leaves the page after a server error too, discarding unsaved edits.
-                Cancel();
+                // Stays after a server error too, keeping unsaved edits.
             }
         }
     }

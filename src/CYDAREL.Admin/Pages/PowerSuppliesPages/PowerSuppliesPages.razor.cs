@@ -70,7 +70,8 @@ public partial class PowerSupplies
 
     /// <summary>
     /// Runs as async void from the row button, so the table only refreshes through the explicit
-    /// StateHasChanged call below; an exception thrown here is not returned to the caller.
+    /// StateHasChanged call below; an exception thrown here is not returned to the caller, so a
+    /// failed DeleteAsync is caught and reported here.
     /// </summary>
     private async void Delete(int id)
     {
@@ -79,7 +80,16 @@ public partial class PowerSupplies
         // cancel path leaves the entry untouched.
         if (!delete.Canceled)
         {
-            var response = await httpClient.DeleteAsync("https://localhost:7010/api/powersupplies/" + id);
+            HttpResponseMessage response;
+            try
+            {
+                response = await httpClient.DeleteAsync("https://localhost:7010/api/powersupplies/" + id);
+            }
+            catch (Exception)
+            {
+                Snackbar.Add("Some problem with the server", Severity.Error);
+                return;
+            }
 
             if (response.IsSuccessStatusCode)
             {

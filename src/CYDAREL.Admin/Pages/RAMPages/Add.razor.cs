@@ -34,29 +34,35 @@ namespace CYDAREL.Admin.Pages.RAMPages
 
         private AddRAMDto ram = new();
         /// <summary>
-        /// Being async void, the click handler cannot be awaited, and an exception thrown here
-        /// escapes to the renderer.
+        /// Being async void, the click handler cannot be awaited, so a failed PostAsync is caught
+        /// here and reported as a server problem.
         /// </summary>
         private async void Save()
         {
             var data = new StringContent(JsonConvert.SerializeObject(ram), Encoding.UTF8, "application/json");
-            var response = await httpClient.PostAsync("https://localhost:7010/api/ram", data);
+            HttpResponseMessage response;
+            try
+            {
+                response = await httpClient.PostAsync("https://localhost:7010/api/ram", data);
+            }
+            catch (Exception)
+            {
+                Snackbar.Add("Some problem with the server", Severity.Error);
+                return;
+            }
             if (response.IsSuccessStatusCode)
             {
                 Snackbar.Add("RAM added successfully!", Severity.Success);
-                // Every outcome, success or failure, leaves the page, so entered values are lost
-                // on a rejected request.
+                // Only success leaves the page, so entered values stay after a rejected request.
                 Cancel();
             }
             else if (response.StatusCode == HttpStatusCode.BadRequest)
             {
                 Snackbar.Add("Informations isn't valid", Severity.Warning);
-                Cancel();
             }
             else
             {
                 Snackbar.Add("Some problem with the server", Severity.Error);
-                Cancel();
             }
 
         }

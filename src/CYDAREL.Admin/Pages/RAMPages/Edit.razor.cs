@@ -58,14 +58,23 @@ namespace CYDAREL.Admin.Pages.RAMPages
         }
 
         /// <summary>
-        /// async void means exceptions from PutAsync or the snackbar are not awaited by the caller
-        /// and escape to the renderer; the click handler cannot observe completion.
+        /// async void, so the click handler cannot observe completion; a failed PutAsync is caught
+        /// here and reported as a server problem.
         /// </summary>
         private async void Save()
         {
             var json = JsonConvert.SerializeObject(ram);
             var content = new StringContent(json, Encoding.UTF8, "application/json");
-            var respond = await httpClient.PutAsync("https://localhost:7010/api/ram", content);
+            HttpResponseMessage respond;
+            try
+            {
+                respond = await httpClient.PutAsync("https://localhost:7010/api/ram", content);
+            }
+            catch (Exception)
+            {
+                Snackbar.Add("Some problem with the server", Severity.Error);
+                return;
+            }
 
             if (respond.IsSuccessStatusCode)
             {
@@ -75,19 +84,17 @@ namespace CYDAREL.Admin.Pages.RAMPages
             else if (respond.StatusCode == HttpStatusCode.NotFound)
             {
                 Snackbar.Add("RAM not found. Please try again!", Severity.Warning);
-                // Every outcome, including failure, leaves the page, so unsaved edits are
-                // discarded.
+                // The RAM is gone, so the page returns to the list; on other failures the edits
+                // stay for another try.
                 Cancel();
             }
             else if (respond.StatusCode == HttpStatusCode.BadRequest)
             {
                 Snackbar.Add("Informations isn't valid", Severity.Warning);
-                Cancel();
             }
             else
             {
                 Snackbar.Add("Some problem with the server", Severity.Error);
-                Cancel();
             }
         }
     }

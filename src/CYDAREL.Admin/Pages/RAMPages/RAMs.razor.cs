@@ -220,7 +220,7 @@ namespace CYDAREL.Admin.Pages.RAMPages
 
         /// <summary>
         /// async void because it is fired from a click callback; exceptions thrown after the first
-        /// await are not returned to any caller.
+        /// await are not returned to any caller, so a failed DeleteAsync is caught here.
         /// </summary>
         private async void Delete(int id)
         {
@@ -231,7 +231,16 @@ namespace CYDAREL.Admin.Pages.RAMPages
             // Only a confirmed dialog proceeds to the server call; cancelling does nothing.
             if (!result.Canceled)
             {
-                var response = await httpClient.DeleteAsync($"https://localhost:7010/api/ram/" + id);
+                HttpResponseMessage response;
+                try
+                {
+                    response = await httpClient.DeleteAsync($"https://localhost:7010/api/ram/" + id);
+                }
+                catch (Exception)
+                {
+                    Snackbar.Add("Some problem with the server", Severity.Error);
+                    return;
+                }
 
                 if (response.IsSuccessStatusCode)
                 {

@@ -24,7 +24,16 @@ namespace CYDAREL.Admin.Pages.TablesForGamersPages
         private async void Save()
         {
             var content = new StringContent(JsonConvert.SerializeObject(tables), Encoding.UTF8, "application/json");
-            var response = await httpClient.PostAsync("https://localhost:7010/api/tablesforgamers", content);
+            HttpResponseMessage response;
+            try
+            {
+                response = await httpClient.PostAsync("https://localhost:7010/api/tablesforgamers", content);
+            }
+            catch (Exception)
+            {
+                Snackbar.Add("Some problem with the server", Severity.Error);
+                return;
+            }
 
             if (response.IsSuccessStatusCode)
             {
@@ -34,12 +43,10 @@ namespace CYDAREL.Admin.Pages.TablesForGamersPages
             else if (response.StatusCode == HttpStatusCode.BadRequest)
             {
                 Snackbar.Add("Informations isn't valid", Severity.Warning);
-                Cancel();
             }
             else
             {
                 Snackbar.Add("Some problem with the server", Severity.Error);
-                Cancel();
             }
         }
     }

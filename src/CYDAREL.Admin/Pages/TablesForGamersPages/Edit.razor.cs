@@ -56,7 +56,7 @@ namespace CYDAREL.Admin.Pages.TablesForGamersPages
         }
 
         /// <summary>
-        /// async void: Blazor cannot await this, so an exception from PutAsync is not caught here.
+        /// async void: Blazor cannot await this, so an exception from PutAsync is caught here.
         /// </summary>
         private async void Save()
         {
@@ -64,14 +64,23 @@ namespace CYDAREL.Admin.Pages.TablesForGamersPages
 
 
             // No Id in the URL; the record's Id travels in the body, taken from the loaded table.
-            var Qresponse = await httpClient.PutAsync($"https://localhost:7010/api/tablesforgamers", jsonContent);
+            HttpResponseMessage Qresponse;
+            try
+            {
+                Qresponse = await httpClient.PutAsync($"https://localhost:7010/api/tablesforgamers", jsonContent);
+            }
+            catch (Exception)
+            {
+                Snackbar.Add("Some problem with the server", Severity.Error);
+                return;
+            }
 
 
             if (Qresponse.IsSuccessStatusCode)
             {
                 Snackbar.Add("Table updated successfully!", Severity.Success);
-                // Every branch returns to the list, so after a validation failure the edits are
-                // discarded and the user must reopen the page.
+                // Success and not-found return to the list; on other failures the edits stay
+                // for another try.
                 Cancel();
             }
             else if (Qresponse.StatusCode == System.Net.HttpStatusCode.NotFound)
@@ -82,12 +91,10 @@ namespace CYDAREL.Admin.Pages.TablesForGamersPages
             else if (Qresponse.StatusCode == System.Net.HttpStatusCode.BadRequest)
             {
                 Snackbar.Add("Informations isn't valid", Severity.Warning);
-                Cancel();
             }
             else
             {
                 Snackbar.Add("Some problem with the server", Severity.Error);
-                Cancel();
             }
         }
     }

@@ -299,7 +299,16 @@ namespace CYDAREL.Admin.Pages.TablesForGamersPages
             if (result.Canceled == false)
             {
                 // The id is appended as the last path segment of the tables-for-gamers API route.
-                var response = await httpClient.DeleteAsync("https://localhost:7010/api/tablesforgamers/" + id);
+                HttpResponseMessage response;
+                try
+                {
+                    response = await httpClient.DeleteAsync("https://localhost:7010/api/tablesforgamers/" + id);
+                }
+                catch (Exception)
+                {
+                    Snackbar.Add("Some problem with the server", Severity.Error);
+                    return;
+                }
 
                 if (response.IsSuccessStatusCode)
                 {
