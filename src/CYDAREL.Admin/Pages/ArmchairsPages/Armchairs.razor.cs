@@ -235,9 +235,11 @@ public class Armchairs : ComponentBase
                 if (response.StatusCode == HttpStatusCode.NotFound)
             {
                 Snackbar.Add($"{nameof(Armchairs)} not found!", Severity.Error);
+                Elements.RemoveAll(x => x.ID == id);
+                StateHasChanged();
 
-                // A missing item returns to the list route. The local Elements list is not changed
-                // here.
+                // A missing item is dropped from the local Elements list too, since navigating to
+                // the same list route does not reload it.
                 navigate.NavigateTo("/Armchairs");
             }
             else

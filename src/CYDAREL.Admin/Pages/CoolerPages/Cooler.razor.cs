@@ -210,8 +210,10 @@ namespace CYDAREL.Admin.Pages.CoolerPages
                 else if (response.StatusCode == System.Net.HttpStatusCode.NotFound)
                 {
                     Snackbar.Add("Cooler not found!", Severity.Error);
-                    // A 404 means the entry is already gone, so the page is reloaded by navigation
-                    // rather than edited in place.
+                    Elements.RemoveAll(x => x.ID == id);
+                    StateHasChanged();
+                    // A 404 means the entry is already gone, so its row is dropped as well;
+                    // navigating to this same route does not reload the list.
                     navigate.NavigateTo("/Cooler");
                 }
                 else

@@ -217,8 +217,10 @@ namespace CYDAREL.Admin.Pages.DrivesPages
                 else if (response.StatusCode == HttpStatusCode.NotFound)
                 {
                     Snackbar.Add("Drives not found!", Severity.Error);
-                    // A 404 means the item no longer exists on the server. The page navigates to
-                    // the list route instead of changing the local list.
+                    Elements.RemoveAll(x => x.ID == id);
+                    StateHasChanged();
+                    // A 404 means the item no longer exists on the server, so its row is dropped
+                    // too; navigating to the same list route does not reload the list.
                     navigate.NavigateTo("/Drives");
                 }
                 else

@@ -99,8 +99,10 @@ public partial class Headphones
             else if (response.StatusCode == System.Net.HttpStatusCode.NotFound)
             {
                 Snackbar.Add("Headphones not found!", Severity.Error);
-                // A 404 means the list is stale, so the page navigates to itself to reload instead
-                // of trusting the local list.
+                Elements.RemoveAll(x => x.ID == id);
+                StateHasChanged();
+                // A 404 means the row is stale, so it is dropped here; navigating to this same
+                // page does not reload the list.
                 navigate.NavigateTo("/Headphones");
             }
             else

@@ -212,6 +212,8 @@ public class Housings:ComponentBase
 			}
 			else if (response.StatusCode == HttpStatusCode.NotFound) {
 				Snackbar.Add("Housing not found!", Severity.Warning);
+				Elements.RemoveAll(i=>i.Id== id);
+				StateHasChanged();
 				navigate.NavigateTo("/housings");
 			}
 			else

@@ -239,9 +239,10 @@ namespace CYDAREL.Admin.Pages.LaptopPages
                 else if(response.StatusCode==System.Net.HttpStatusCode.NotFound)
                 {
                     Snackbar.Add("Laptop not found!", Severity.Warning);
-                    // On 404 and on other failures the local list is left as it is, and navigating
-                    // to the current route does not reload it, so a stale row stays visible until
-                    // a full reload.
+                    Elements.RemoveAll(i => i.Id == id);
+                    StateHasChanged();
+                    // On 404 the stale row is dropped here, because navigating to the current route
+                    // does not reload the list; on other failures the list is left as it is.
                     navigate.NavigateTo("/laptops");
                 }
                 else

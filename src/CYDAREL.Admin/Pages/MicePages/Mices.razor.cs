@@ -260,8 +260,10 @@ namespace CYDAREL.Admin.Pages.MicePages
                 else if (response.StatusCode == HttpStatusCode.NotFound)
                 {
                     Snackbar.Add("Mice not found!", Severity.Warning);
-                    // On 404 or any other failure the list is left as it is, and the user is only
-                    // notified and sent to the list route.
+                    Elements.RemoveAll(i => i.Id == id);
+                    StateHasChanged();
+                    // On 404 the stale row is dropped; on any other failure the list is left as it
+                    // is, and the user is only notified and sent to the list route.
                     navigate.NavigateTo("/mices");
                 }
                 else

@@ -101,6 +101,8 @@ namespace CYDAREL.Admin.Pages.MonitorPages
                 else if (response.StatusCode == HttpStatusCode.NotFound)
                 {
                     Snackbar.Add("Monitor not found!", severity: Severity.Warning);
+                    Elements.RemoveAll(i => i.Id == id);
+                    StateHasChanged();
                     navigate.NavigateTo("/monitors");
                 }
                 else

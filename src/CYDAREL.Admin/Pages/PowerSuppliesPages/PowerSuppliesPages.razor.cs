@@ -102,6 +102,8 @@ public partial class PowerSupplies
             else if (response.StatusCode == HttpStatusCode.NotFound)
             {
                 Snackbar.Add("power supply not found!", Severity.Warning);
+                Elements.RemoveAll(i => i.Id == id);
+                StateHasChanged();
                 navigate.NavigateTo("/powersupplies");
             }
             else

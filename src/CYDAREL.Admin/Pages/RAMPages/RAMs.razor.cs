@@ -255,8 +255,10 @@ namespace CYDAREL.Admin.Pages.RAMPages
                 else if (response.StatusCode == System.Net.HttpStatusCode.NotFound)
                 {
                     Snackbar.Add("RAM not found!", Severity.Warning);
-                    // Both failure branches only show a message and navigate to this same page;
-                    // the local list is left unchanged.
+                    Elements.RemoveAll(i => i.Id == id);
+                    StateHasChanged();
+                    // Both failure branches show a message and navigate to this same page; only a
+                    // 404 drops the stale row from the local list.
                     navigate.NavigateTo("/rams");
                 }
                 else

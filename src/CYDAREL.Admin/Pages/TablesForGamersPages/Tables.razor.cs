@@ -325,9 +325,11 @@ namespace CYDAREL.Admin.Pages.TablesForGamersPages
                 else if (response.StatusCode == System.Net.HttpStatusCode.NotFound)
                 {
                     // A 404 means the server has no item with this id, so the warning is shown
-                    // without removing anything locally.
+                    // and the stale row is removed locally.
                     Snackbar.Add("Table not found!", Severity.Warning);
-                    // Navigates to this page's own route. The local list is not changed here.
+                    Elements.RemoveAll(i => i.Id == id);
+                    StateHasChanged();
+                    // Navigates to this page's own route, which does not reload the list.
                     navigate.NavigateTo("/tablesforgamers");
                 }
                 else
