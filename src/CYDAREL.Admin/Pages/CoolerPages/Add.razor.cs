@@ -70,7 +70,16 @@ namespace CYDAREL.Admin.Pages.CoolerPages
             foreach (var file in e.GetMultipleFiles(maxAllowedFiles))
             {
                 var ms = new MemoryStream();
-                await file.OpenReadStream(maxFileSize).CopyToAsync(ms);
+                try
+                {
+                    await using var stream = file.OpenReadStream(maxFileSize);
+                    await stream.CopyToAsync(ms);
+                }
+                catch (IOException ex)
+                {
+                    errors.Add($"Failed to upload file: {file.Name} - {ex.Message}");
+                    return;
+                }
                 ms.Position = 0;
                 formData.Add(new StreamContent(ms), "file", file.Name);
             }

@@ -27,7 +27,7 @@ namespace CYDAREL.Admin.Pages.CoolerPages
         private int maxAllowedFiles = 5;
         /// <summary>
         /// 1024 * 1024 * 5 = 5,242,880 bytes per file. OpenReadStream throws for any file larger
-        /// than this.
+        /// than this, and LoadFile lists it.
         /// </summary>
         long maxFileSize = 1024 * 1024 * 5;
 
@@ -184,8 +184,8 @@ namespace CYDAREL.Admin.Pages.CoolerPages
         }
 
         /// <summary>
-        /// If the GET fails, cooler keeps its empty default object and the form shows blank fields.
-        /// No error is displayed.
+        /// If the GET fails, the error is shown and the page returns to the list, so a blank form
+        /// can't be saved over the cooler.
         /// </summary>
         protected override async Task OnInitializedAsync()
         {
@@ -194,6 +194,11 @@ namespace CYDAREL.Admin.Pages.CoolerPages
             {
                 var result = await response.Content.ReadFromJsonAsync<AddCoolerDTO>();
                 cooler = result;
+            }
+            else
+            {
+                Snackbar.Add($"Failed to load cooler. Status code: {response.StatusCode}", Severity.Error);
+                Cancel();
             }
         }
 
@@ -279,8 +284,17 @@ namespace CYDAREL.Admin.Pages.CoolerPages
                 var newFileName = file.Name;
                 var ms = new MemoryStream();
                 // Each file is copied whole into memory before sending, so a full batch can hold
-                // up to five times maxFileSize.
-                await file.OpenReadStream(maxFileSize).CopyToAsync(ms);
+                // up to five times maxFileSize. A larger file is listed and nothing is sent.
+                try
+                {
+                    await using var stream = file.OpenReadStream(maxFileSize);
+                    await stream.CopyToAsync(ms);
+                }
+                catch (IOException ex)
+                {
+                    errors.Add($"Failed to upload file: {file.Name} - {ex.Message}");
+                    return;
+                }
                 // CopyToAsync leaves the position at the end. It is rewound so StreamContent sends
                 // the bytes from the start rather than an empty body.
                 ms.Position = 0;

@@ -74,8 +74,13 @@ namespace CYDAREL.Admin.Pages.DrivesPages
         {
             ClearDragClass();
 
-            // GetMultipleFiles throws when more than 10 files are selected at once;
-            // AppendMultipleFiles keeps earlier selections in the list.
+            // GetMultipleFiles throws when more than 10 files are selected at once, so such a
+            // selection is refused; AppendMultipleFiles keeps earlier selections in the list.
+            if (e?.FileCount > 10)
+            {
+                Snackbar.Add($"Error: Attempting to upload {e.FileCount} files, but only 10 are allowed!", Severity.Error);
+                return;
+            }
             var files = e?.GetMultipleFiles(10); 
             if (files != null)
             {
@@ -94,28 +99,31 @@ namespace CYDAREL.Admin.Pages.DrivesPages
         {
             var content = new MultipartFormDataContent();
 
-            foreach (var browserFile in browserFiles)
-            {
-                // One 30 MB buffer per file, matching the read limit below, so a single read can
-                // hold a whole small file; larger reads split into several parts.
-                var buffer = new byte[1024 * 1024 * 30];
-                var i = 0;
-                
-                // OpenReadStream throws if the file exceeds 30 MB, which lands outside the try
-                // below and is not reported through the snackbar.
-                using (var myFile = browserFile.OpenReadStream(maxAllowedSize: 1024 * 1024 * 30))
-                {
-                    while ((i = await myFile.ReadAsync(buffer)) != 0)
-                    {
-                        // Each chunk becomes its own "file" part under the same name, so a file
-                        // that needs more than one read is sent as several parts.
-                        content.Add(new StreamContent(new MemoryStream(buffer, 0, i)), "file", browserFile.Name);
-                    }
-                }
-            }
-
             try
             {
+                foreach (var browserFile in browserFiles)
+                {
+                    // One 30 MB buffer per file, matching the read limit below, so a single read can
+                    // hold a whole small file; larger files take several reads.
+                    var buffer = new byte[1024 * 1024 * 30];
+                    var i = 0;
+
+                    // OpenReadStream throws if the file exceeds 30 MB, which the catch below
+                    // reports through the snackbar.
+                    using (var myFile = browserFile.OpenReadStream(maxAllowedSize: 1024 * 1024 * 30))
+                    {
+                        // Every chunk is copied out of the buffer before the next read reuses it,
+                        // and the whole file goes out as one "file" part.
+                        var bytes = new MemoryStream();
+                        while ((i = await myFile.ReadAsync(buffer)) != 0)
+                        {
+                            bytes.Write(buffer, 0, i);
+                        }
+                        bytes.Position = 0;
+                        content.Add(new StreamContent(bytes), "file", browserFile.Name);
+                    }
+                }
+
                 var response = await httpClient.PostAsync(
                     "https://localhost:7010/api/Images/MultiUpload",
                     content);

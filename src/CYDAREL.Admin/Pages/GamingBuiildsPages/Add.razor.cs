@@ -153,6 +153,7 @@ namespace CYDAREL.Admin.Pages.GamingBuiildsPages
             builder.AddAttribute(1, "AppendMultipleFiles", true);
             builder.AddAttribute(2, "OnFilesChanged", EventCallback.Factory.Create<InputFileChangeEventArgs>(this, OnInputFileChanged));
             builder.AddAttribute(3, "Hidden", false);
+            builder.AddAttribute(3, "MaximumFileCount", int.MaxValue);
             // The invisible input is stretched over the whole drop zone, so dropped files land on
             // it. z-20 keeps it above the paper (z-10) and below the toolbar (z-30), which leaves
             // the buttons clickable.
@@ -330,7 +331,13 @@ namespace CYDAREL.Admin.Pages.GamingBuiildsPages
             ClearDragClass();
             if (e != null)
             {
-                // GetMultipleFiles throws if more than 10 files are chosen in one selection.
+                // GetMultipleFiles throws if more than 10 files are chosen in one selection, so such
+                // a selection is refused.
+                if (e.FileCount > 10)
+                {
+                    Snackbar.Add($"Error: Attempting to upload {e.FileCount} files, but only 10 are allowed!", Severity.Error);
+                    return;
+                }
                 foreach (var file in e.GetMultipleFiles(10))
                 {
                     _fileNames.Add(file.Name);
@@ -349,30 +356,31 @@ namespace CYDAREL.Admin.Pages.GamingBuiildsPages
             // 30 * 1024 * 1024 = 31457280 bytes. This is both the buffer size and the limit passed
             // to OpenReadStream, which throws for any file larger than that.
             const int chunkBufferSize = 31457280; // 30MB maximum size per file
-            foreach (var browserFile in browserFiles)
-            {
-                var currentOffset = 0;
-                var buffer = new byte[chunkBufferSize];
-                using (var myFile = browserFile.OpenReadStream(chunkBufferSize))
-                {
-                    int bytesRead;
-                    // A single ReadAsync may return fewer bytes than asked for. Reading continues
-                    // at currentOffset until it returns 0, so the whole file ends up in the
-                    // buffer.
-                    while ((bytesRead = await myFile.ReadAsync(buffer, currentOffset, buffer.Length - currentOffset)) != 0)
-                    {
-                        currentOffset += bytesRead;
-                    }
-                }
-                // The MemoryStream covers only the currentOffset bytes actually read, not the full
-                // 30 MB buffer. Every part uses the form name "file", so the server receives them
-                // as one multi-file field.
-                content.Add(new StreamContent(new MemoryStream(buffer, 0, currentOffset)), "file",
-                    browserFile.Name);
-            }
-
             try
             {
+                foreach (var browserFile in browserFiles)
+                {
+                    var currentOffset = 0;
+                    var buffer = new byte[chunkBufferSize];
+                    // A larger file makes OpenReadStream throw, which the catch below reports.
+                    using (var myFile = browserFile.OpenReadStream(chunkBufferSize))
+                    {
+                        int bytesRead;
+                        // A single ReadAsync may return fewer bytes than asked for. Reading continues
+                        // at currentOffset until it returns 0, so the whole file ends up in the
+                        // buffer.
+                        while ((bytesRead = await myFile.ReadAsync(buffer, currentOffset, buffer.Length - currentOffset)) != 0)
+                        {
+                            currentOffset += bytesRead;
+                        }
+                    }
+                    // The MemoryStream covers only the currentOffset bytes actually read, not the full
+                    // 30 MB buffer. Every part uses the form name "file", so the server receives them
+                    // as one multi-file field.
+                    content.Add(new StreamContent(new MemoryStream(buffer, 0, currentOffset)), "file",
+                        browserFile.Name);
+                }
+
                 var response =
                     await httpClient.PostAsync("https://localhost:7010/api/Images/MultiUpload", content);
                 if (response.IsSuccessStatusCode)

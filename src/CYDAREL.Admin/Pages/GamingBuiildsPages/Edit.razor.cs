@@ -33,7 +33,7 @@ namespace CYDAREL.Admin.Pages.GamingBuiildsPages
             var response = await httpClient.GetAsync($"https://localhost:7010/api/gamingBuilds/{Id}");
             if (response.IsSuccessStatusCode)
             {
-                gamingBuilds = await response.Content.ReadFromJsonAsync<GamingBuildsDTO>();
+                gamingBuilds = await response.Content.ReadFromJsonAsync<GamingBuildsDTO>() ?? gamingBuilds;
             }
         }
 

@@ -27,8 +27,8 @@ namespace CYDAREL.Admin.Pages.GamingBuiildsPages
             if (httpResponse.IsSuccessStatusCode)
             {
                 var result = await httpResponse.Content.ReadFromJsonAsync<GamingBuildsDTO>();
-                // A null JSON body would make the markup's field reads throw.
-                gamingBuilds = result;
+                // A null JSON body keeps the empty DTO, since the markup reads its fields.
+                gamingBuilds = result ?? gamingBuilds;
 
             }
         }

@@ -151,6 +151,7 @@ namespace CYDAREL.Admin.Pages.HeadphonesPage
             builder.AddAttribute(1, "AppendMultipleFiles", true);
             builder.AddAttribute(2, "OnFilesChanged", EventCallback.Factory.Create<InputFileChangeEventArgs>(this, OnInputFileChanged));
             builder.AddAttribute(3, "Hidden", false);
+            builder.AddAttribute(3, "MaximumFileCount", int.MaxValue);
             // The input is transparent and stretched over the paper at z-20, above the paper's
             // z-10. Drops and clicks on the paper land on the input, while the toolbar at z-30
             // stays above it and keeps its buttons clickable.
@@ -301,6 +302,13 @@ namespace CYDAREL.Admin.Pages.HeadphonesPage
             // dragleave and dragend.
             ClearDragClass();
 
+            // GetMultipleFiles throws when more than 10 files are chosen at once, so such a
+            // selection is refused.
+            if (e?.FileCount > 10)
+            {
+                Snackbar.Add($"Error: Attempting to upload {e.FileCount} files, but only 10 are allowed!", Severity.Error);
+                return;
+            }
             // Guards against event args that are missing or carry no file list.
             if (e?.GetMultipleFiles() != null)
             {
@@ -333,24 +341,26 @@ namespace CYDAREL.Admin.Pages.HeadphonesPage
         {
             var content = new MultipartFormDataContent();
 
-            foreach (var browserFile in browserFiles)
-            {
-                using var myFile = browserFile.OpenReadStream(maxAllowedSize: MaxFileSize);
-                // The browser stream is disposed at the end of each iteration by the using, so the
-                // bytes are copied into memory first. That lets the multipart content be read
-                // later, when PostAsync sends it.
-                var memoryStream = new MemoryStream();
-                await myFile.CopyToAsync(memoryStream);
-                // Rewinds after the copy. Without it the part would be read from the end and sent
-                // empty.
-                memoryStream.Position = 0;
-                // Every part uses the same form field name "file", with the original file name
-                // kept.
-                content.Add(new StreamContent(memoryStream), "file", browserFile.Name);
-            }
-
             try
             {
+                foreach (var browserFile in browserFiles)
+                {
+                    // A file over MaxFileSize makes OpenReadStream throw, which the catch below
+                    // reports.
+                    using var myFile = browserFile.OpenReadStream(maxAllowedSize: MaxFileSize);
+                    // The browser stream is disposed at the end of each iteration by the using, so the
+                    // bytes are copied into memory first. That lets the multipart content be read
+                    // later, when PostAsync sends it.
+                    var memoryStream = new MemoryStream();
+                    await myFile.CopyToAsync(memoryStream);
+                    // Rewinds after the copy. Without it the part would be read from the end and sent
+                    // empty.
+                    memoryStream.Position = 0;
+                    // Every part uses the same form field name "file", with the original file name
+                    // kept.
+                    content.Add(new StreamContent(memoryStream), "file", browserFile.Name);
+                }
+
                 // Send the request
                 var response = await httpClient.PostAsync("https://localhost:7010/api/Images/MultiUpload", content);
 

@@ -108,9 +108,8 @@ namespace CYDAREL.Admin.Pages.LaptopPages
             AddCell(builder, 30, context, "Price", context.Price);
 
             builder.OpenComponent<MudTd>(40);
-            // The action cell also opens the details dialog on click, so pressing Edit or Delete
-            // can open the dialog as well, because the buttons do not stop the click from reaching
-            // the cell.
+            // The action cell also opens the details dialog on click; pressing Edit or Delete does
+            // not, because MudBlazor's buttons stop the click from reaching the cell.
             builder.AddAttribute(41, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => OpenView(context.Id)));
             builder.AddAttribute(42, "DataLabel", "Action");
             builder.AddAttribute(43, "style", "display: flex; justify-content:center; gap: 10px");

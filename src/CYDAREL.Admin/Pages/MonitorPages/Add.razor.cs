@@ -93,8 +93,16 @@ namespace CYDAREL.Admin.Pages.MonitorPages
                 using (var formData = new MultipartFormDataContent())
                 {
                     // OpenReadStream throws once a file passes maxFileSize, 5242880 bytes (5 ×
-                    // 1024 × 1024 = 5 MB), so an oversize file aborts the loop.
-                    formData.Add(new StreamContent(file.OpenReadStream(maxFileSize)), "file", file.Name);
+                    // 1024 × 1024 = 5 MB), so an oversize file is listed and skipped.
+                    try
+                    {
+                        formData.Add(new StreamContent(file.OpenReadStream(maxFileSize)), "file", file.Name);
+                    }
+                    catch (IOException ex)
+                    {
+                        errors.Add($"Failed to upload file: {file.Name} - {ex.Message}");
+                        continue;
+                    }
 
                     var request = await httpClient.PostAsync("https://localhost:7010/api/UploadImages", formData);
                     Console.WriteLine(request);

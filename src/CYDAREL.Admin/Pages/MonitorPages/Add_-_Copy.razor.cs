@@ -28,7 +28,7 @@ namespace CYDAREL.Admin.Pages.MonitorPages
         private int maxAllowedFiles = 5;
         /// <summary>
         /// Per-file read cap for OpenReadStream: 5 * 1024 * 1024 = 5,242,880 bytes; a larger file
-        /// makes the read throw rather than truncate.
+        /// makes the read throw rather than truncate, and is listed as failed.
         /// </summary>
         private long maxFileSize = 1024 * 1024 * 5;
         private List<string> errors = new();
@@ -94,7 +94,15 @@ namespace CYDAREL.Admin.Pages.MonitorPages
             foreach (var file in e.GetMultipleFiles(maxAllowedFiles))
             {
                 using var formData = new MultipartFormDataContent();
-                formData.Add(new StreamContent(file.OpenReadStream(maxFileSize)), "file", file.Name);
+                try
+                {
+                    formData.Add(new StreamContent(file.OpenReadStream(maxFileSize)), "file", file.Name);
+                }
+                catch (IOException ex)
+                {
+                    errors.Add($"Failed to upload file: {file.Name} - {ex.Message}");
+                    continue;
+                }
                 var response = await httpClient.PostAsync("https://localhost:7010/api/UploadImages", formData);
                 Console.WriteLine(response);
                 if (response.IsSuccessStatusCode)

@@ -50,8 +50,8 @@ namespace CYDAREL.Admin.Pages.PowerSuppliesPages
             // Appends the route Id to the resource path as-is, with no encoding or check. An empty
             // or unknown Id simply produces a non-success response.
             var response = await httpClient.GetAsync("https://localhost:7010/api/powersupplies/" + Id);
-            // On any non-success status the DTO stays at its defaults, with no message shown. The
-            // form then shows blank fields, and Save would send those blanks under an empty Id.
+            // On any non-success status the error is shown and the page returns to the list, so
+            // the blank form is never saved.
             if (response.IsSuccessStatusCode)
             {
                 // Reads the full PowerSuppliesDto and copies it field by field. Only the
@@ -72,6 +72,11 @@ namespace CYDAREL.Admin.Pages.PowerSuppliesPages
                     Security_technologies = NewPowerSupplies.Security_technologies,
                     Description = NewPowerSupplies.Description
                 };
+            }
+            else
+            {
+                Snackbar.Add($"Failed to load power supply. Status code: {response.StatusCode}", Severity.Error);
+                Cancel();
             }
         }
 

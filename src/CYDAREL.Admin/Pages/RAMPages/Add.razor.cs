@@ -69,7 +69,7 @@ namespace CYDAREL.Admin.Pages.RAMPages
         private int maxAllowedFiles = 5;
         /// <summary>
         /// 5 MiB, that is 1024 * 1024 * 5 = 5,242,880 bytes per file; a larger file makes
-        /// OpenReadStream throw.
+        /// OpenReadStream throw, and LoadFile lists it.
         /// </summary>
         private long maxFileSize = 1024 * 1024 * 5;
         private List<string> errors = new();
@@ -90,11 +90,21 @@ namespace CYDAREL.Admin.Pages.RAMPages
 
                 foreach (var file in e.GetMultipleFiles(maxAllowedFiles))
                 {
-                    string newFileName = file.Name; // Faylning nomi
-                    // The stream is not disposed here, so each file handle stays open after the
-                    // upload.
-                    var fs = new FileStream(newFileName, FileMode.Create);
-                    await file.OpenReadStream(maxFileSize).CopyToAsync(fs);
+                    string newFileName = Path.GetFileName(file.Name); // Faylning nomi
+                    // The stream is disposed with formData after the upload, which also deletes
+                    // the local copy.
+                    var fs = new FileStream(newFileName, FileMode.Create, FileAccess.ReadWrite, FileShare.None, 4096, FileOptions.DeleteOnClose);
+                    try
+                    {
+                        await using var stream = file.OpenReadStream(maxFileSize);
+                        await stream.CopyToAsync(fs);
+                    }
+                    catch (IOException ex)
+                    {
+                        fs.Dispose();
+                        errors.Add($"Failed to upload file: {file.Name} - {ex.Message}");
+                        return;
+                    }
                     // Rewinding is needed because copying left the position at the end, and the
                     // request body would otherwise be empty.
                     fs.Position = 0;

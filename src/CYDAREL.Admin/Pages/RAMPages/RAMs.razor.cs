@@ -119,8 +119,8 @@ namespace CYDAREL.Admin.Pages.RAMPages
             AddCell(builder, 2, context, "Name", context.Name);
             AddCell(builder, 3, context, "Price", context.Price);
 
-            // The action cell itself also opens the details view, so a click on its edit or delete
-            // button reaches this handler too unless the event stops there.
+            // The action cell itself also opens the details view; a click on its edit or delete
+            // button does not reach this handler, because MudBlazor's buttons stop it there.
             builder.OpenComponent<MudTd>(4);
             builder.AddAttribute(5, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => OpenView(context.Id)));
             builder.AddAttribute(6, "DataLabel", "Action");
