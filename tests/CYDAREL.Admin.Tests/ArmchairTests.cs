@@ -67,4 +67,8 @@ public class ArmchairTests : PageTest
     [Fact]
     public Task RecordAlreadyGone() => GoneRecord("armchairs", "/armchairs", Armchair("Titan Evo", "Secretlab"), "Titan Evo",
         "Armchairs not found!", "/armchairs/edit", "Armchair not found. Please try again!");
+
+    [Fact]
+    public Task UnreachableOrRefusingApi() => FailedRequests("armchairs", "/armchairs", Armchair("Titan Evo", "Secretlab"), "Titan Evo",
+        "Something went wrong!", "/armchairs/edit", "/armchairs/add");
 }

@@ -84,16 +84,31 @@ public class CoolerTests : PageTest
         "Cooler deleted successfully!");
 
     [Fact]
-    public async Task RecordGoneAndTooManyPictures()
+    public async Task RecordGoneRefusedPicturesAndFailedLoad()
     {
         await GoneRecord("cooler", "/cooler", Cooler("NH-D15", "Noctua"), "NH-D15",
             "Cooler not found!", "/cooler/edit", "Failed to update cooler. Status code: NotFound");
 
         Pick(6);
         WaitForText("Error: Attempting to upload 6 files, but only 5 are allowed!");
+        PickOversize(5 * 1024 * 1024);
+        WaitForText("Failed to upload file: large.png - ");
+        Unreachable();
+        ClickFor("Save", "Some problem with the server");
         Nav.NavigateTo("/cooler/add");
         Pick(6);
         AppView.WaitForAssertion(() => Assert.Contains("Error: Attempting to upload 6 files", AppView.Find("ul.text-danger").TextContent));
+        PickOversize(5 * 1024 * 1024);
+        AppView.WaitForAssertion(() => Assert.Contains("Failed to upload file: large.png - ", AppView.Find("ul.text-danger").TextContent));
         Assert.DoesNotContain(Requests, r => r.Contains("Upload"));
+
+        Intercept = null;
+        Nav.NavigateTo("/cooler/edit/99");
+        WaitForText("Failed to load cooler. Status code: NotFound");
+        WaitForUri("/cooler");
     }
+
+    [Fact]
+    public Task UnreachableOrRefusingApi() => FailedRequests("cooler", "/cooler", Cooler("NH-D15", "Noctua"), "NH-D15",
+        "Something went wrong!", "/cooler/add");
 }

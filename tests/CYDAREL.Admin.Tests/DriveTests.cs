@@ -78,4 +78,21 @@ public class DriveTests : PageTest
     [Fact]
     public Task RecordAlreadyGone() => GoneRecord("drives", "/drives", Drive("990 Pro", "Samsung"), "990 Pro",
         "Drives not found!", "/drives/edit", "Drives not found. Please try again!");
+
+    [Fact]
+    public Task UnreachableOrRefusingApi() => FailedRequests("drives", "/drives", Drive("990 Pro", "Samsung"), "990 Pro",
+        "Something went wrong!", "/drives/edit");
+
+    [Fact]
+    public void RefusedPictures()
+    {
+        Open("/drives/add");
+        Pick(11);
+        WaitForText("Error: Attempting to upload 11 files, but only 10 are allowed!");
+        PickOversize(30 * 1024 * 1024);
+        WaitForText("small.png");
+        Click("Upload");
+        WaitForText("Error during file upload: ");
+        Assert.DoesNotContain(Requests, r => r.Contains("Upload"));
+    }
 }

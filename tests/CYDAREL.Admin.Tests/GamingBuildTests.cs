@@ -77,4 +77,34 @@ public class GamingBuildTests : PageTest
     [Fact]
     public Task RecordAlreadyGone() => GoneRecord("gamingBuilds", "/gamingBuilds", Build("Titan", "Cydarel"), "Titan",
         "GamingBuilds not found!", "/gamingBuilds/edit", "Gaming build not found. Please try again!");
+
+    [Fact]
+    public Task UnreachableOrRefusingApi() => FailedRequests("gamingBuilds", "/gamingBuilds", Build("Titan", "Cydarel"), "Titan",
+        "Something went wrong!", "/gamingBuilds/edit");
+
+    [Fact]
+    public void RefusedPictures()
+    {
+        Open("/gamingBuilds/add");
+        Pick(11);
+        WaitForText("Error: Attempting to upload 11 files, but only 10 are allowed!");
+        PickOversize(30 * 1024 * 1024);
+        WaitForText("small.png");
+        Click("Upload");
+        WaitForText("Error during file upload: ");
+        Assert.DoesNotContain(Requests, r => r.Contains("Upload"));
+    }
+
+    [Fact]
+    public async Task EmptyAnswerForDetails()
+    {
+        var id = await Seed("gamingBuilds", Build("Titan", "Cydarel"));
+        Intercept = request => request.RequestUri!.AbsolutePath.EndsWith($"/{id}")
+            ? new HttpResponseMessage { Content = new StringContent("null", System.Text.Encoding.UTF8, "application/json") } : null;
+        Open("/gamingBuilds");
+        ClickCell("Titan");
+        WaitForText("MotherBoard:");
+        Nav.NavigateTo($"/gamingBuilds/edit/{id}");
+        WaitForText("Save");
+    }
 }

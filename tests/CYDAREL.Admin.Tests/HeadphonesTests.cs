@@ -80,4 +80,21 @@ public class HeadphonesTests : PageTest
     [Fact]
     public Task RecordAlreadyGone() => GoneRecord("headphones", "/headphones", Headphones("Cloud II", "HyperX"), "Cloud II",
         "Headphones not found!", "/headphones/edit", "Headphones not found. Please try again!");
+
+    [Fact]
+    public Task UnreachableOrRefusingApi() => FailedRequests("headphones", "/headphones", Headphones("Cloud II", "HyperX"), "Cloud II",
+        "Something went wrong!", "/headphones/edit");
+
+    [Fact]
+    public void RefusedPictures()
+    {
+        Open("/headphones/add");
+        Pick(11);
+        WaitForText("Error: Attempting to upload 11 files, but only 10 are allowed!");
+        PickOversize(30 * 1024 * 1024);
+        WaitForText("small.png");
+        Click("Upload");
+        WaitForText("Error during file upload: ");
+        Assert.DoesNotContain(Requests, r => r.Contains("Upload"));
+    }
 }

@@ -81,4 +81,8 @@ public class HousingTests : PageTest
     [Fact]
     public Task RecordAlreadyGone() => GoneRecord("housings", "/housings", Housing("O11", "Lian Li"), "O11",
         "Housing not found!", "/housings/edit", "Housing not found. Please try again!");
+
+    [Fact]
+    public Task UnreachableOrRefusingApi() => FailedRequests("housings", "/housings", Housing("O11", "Lian Li"), "O11",
+        "Some problem with the server", "/housings/edit", "/housings/add");
 }

@@ -44,4 +44,8 @@ public class KeyboardTests : PageTest
         WaitForText("Number of keys: 104");
         WaitForText("Cable laying: Yes");
     }
+
+    [Fact]
+    public Task UnreachableOrRefusingApi() => FailedRequests("keyboards", "/keyboards", new { Name = "K70", BrandName = "Corsair" }, "K70",
+        null, "/keyboards/add");
 }

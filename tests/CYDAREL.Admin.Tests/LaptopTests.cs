@@ -71,4 +71,8 @@ public class LaptopTests : PageTest
     [Fact]
     public Task RecordAlreadyGone() => GoneRecord("laptops", "/laptops", Laptop("Blade 15", "Razer"), "Blade 15",
         "Laptop not found!", "/laptops/edit", "Laptop not found. Please try again!");
+
+    [Fact]
+    public Task UnreachableOrRefusingApi() => FailedRequests("laptops", "/laptops", Laptop("Blade 15", "Razer"), "Blade 15",
+        "Some problem with the server", "/laptops/edit", "/laptops/add");
 }

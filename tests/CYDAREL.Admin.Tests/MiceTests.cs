@@ -73,4 +73,8 @@ public class MiceTests : PageTest
     [Fact]
     public Task RecordAlreadyGone() => GoneRecord("mices", "/mices", Mouse("Viper", "Razer"), "Viper",
         "Mice not found!", "/mices/edit", "Mice not found. Please try again!");
+
+    [Fact]
+    public Task UnreachableOrRefusingApi() => FailedRequests("mices", "/mices", Mouse("Viper", "Razer"), "Viper",
+        "Some problem with the server", "/mices/edit", "/mices/add");
 }

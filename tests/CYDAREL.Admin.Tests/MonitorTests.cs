@@ -92,7 +92,7 @@ public class MonitorTests : PageTest
         "Monitor successfully deleted!");
 
     [Fact]
-    public async Task RecordGoneAndTooManyPictures()
+    public async Task RecordGoneAndRefusedPictures()
     {
         await GoneRecord("monitors", "/monitors", Monitor("Odyssey", "Samsung"), "Odyssey",
             "Monitor not found!", "/monitors/edit", "Monitor not found. Please try again!");
@@ -104,5 +104,17 @@ public class MonitorTests : PageTest
         Pick(6);
         WaitForText("Error: Attempting to upload 6 files, but only 5 are allowed!");
         Assert.DoesNotContain(Requests, r => r.Contains("Upload"));
+
+        PickOversize(5 * 1024 * 1024);
+        WaitForText("Failed to upload file: large.png - ");
+        await WaitForRequests("POST /api/UploadImages");
+        Nav.NavigateTo("/monitors/add");
+        PickOversize(5 * 1024 * 1024);
+        WaitForText("Failed to upload file: large.png - ");
+        await WaitForRequests("POST /api/UploadImages", 2);
     }
+
+    [Fact]
+    public Task UnreachableOrRefusingApi() => FailedRequests("monitors", "/monitors", Monitor("Odyssey", "Samsung"), "Odyssey",
+        "Some problem with the server", "/monitors/edit", "/monitors/add", "/monitors/addd");
 }

@@ -73,4 +73,8 @@ public class MousePadTests : PageTest
     [Fact]
     public Task RecordAlreadyGone() => GoneRecord("mousepads", "/mousepads", Pad("Goliathus", "Razer"), "Goliathus",
         "Mousepad not found!", "/mousepads/edit", "Mouse pad not found. Please try again!");
+
+    [Fact]
+    public Task UnreachableOrRefusingApi() => FailedRequests("mousepads", "/mousepads", Pad("Goliathus", "Razer"), "Goliathus",
+        "Some problem with the server", "/mousepads/edit", "/mousePads/add");
 }

@@ -28,11 +28,13 @@ public abstract class PageTest : IAsyncLifetime
     protected IRenderedComponent<App> AppView = null!;
     /// <summary>The requests that the stand-in has answered, as "METHOD path".</summary>
     protected readonly System.Collections.Concurrent.ConcurrentQueue<string> Requests = new();
+    /// <summary>When it answers a request, the answer stands in for the stand-in's.</summary>
+    protected Func<HttpRequestMessage, HttpResponseMessage?>? Intercept;
 
     protected PageTest()
     {
         BunitContext.DefaultWaitTimeout = TimeSpan.FromSeconds(10);
-        Http = new HttpClient(new Recorder(Requests) { InnerHandler = api.Server.CreateHandler() });
+        Http = new HttpClient(new Recorder(this) { InnerHandler = api.Server.CreateHandler() });
         Ctx.JSInterop.Mode = JSRuntimeMode.Loose;
         Ctx.Services.AddMudServices();
         Ctx.Services.AddSingleton(Http);
@@ -170,13 +172,75 @@ public abstract class PageTest : IAsyncLifetime
         await Task.Delay(200);
     }
 
-    private class Recorder(System.Collections.Concurrent.ConcurrentQueue<string> requests) : DelegatingHandler
+    /// <summary>From now on the API answers every change (POST, PUT, DELETE) with that status.</summary>
+    protected void Answer(HttpStatusCode status) => Intercept = request => request.Method == HttpMethod.Get ? null : new HttpResponseMessage(status);
+
+    /// <summary>From now on the API can't be reached for a change.</summary>
+    protected void Unreachable() => Intercept = request => request.Method == HttpMethod.Get ? null : throw new HttpRequestException("Failed to fetch");
+
+    /// <summary>Clears the messages shown, clicks the button and waits for the message.</summary>
+    protected void ClickFor(string button, string message)
+    {
+        var snackbar = Ctx.Services.GetRequiredService<MudBlazor.ISnackbar>();
+        AppView.InvokeAsync(snackbar.Clear).Wait();
+        WaitForNoText(message);
+        Click(button);
+        WaitForText(message);
+    }
+
+    /// <summary>Picks a picture one byte over the size limit, then a small one.</summary>
+    protected void PickOversize(int limit) => WaitFor(() => AppView.FindComponent<InputFile>()).UploadFiles(
+        InputFileContent.CreateFromBinary(new byte[limit + 1], "large.png", contentType: "image/png"),
+        InputFileContent.CreateFromBinary([137, 80, 78, 71], "small.png", contentType: "image/png"));
+
+    /// <summary>
+    /// Deleting from the list (where a delete message is given), and saving on the Edit and Add pages,
+    /// while the API can't be reached or refuses the data: each shows its message, and the pages keep
+    /// what was typed.
+    /// </summary>
+    protected async Task FailedRequests(string collection, string list, object record, string row, string? deleteMessage,
+        params string[] pages)
+    {
+        var id = await Seed(collection, record);
+        Open(list);
+        WaitForText(row);
+        if (deleteMessage != null)
+        {
+            Unreachable();
+            ClickAction(row, 1);
+            ClickFor("Yes", deleteMessage);
+            Assert.Single(Rows());
+        }
+
+        foreach (var path in pages)
+        {
+            var page = path.EndsWith("/edit") ? $"{path}/{id}" : path;
+            Intercept = null;
+            Nav.NavigateTo(page);
+            if (page != path)
+                AppView.WaitForAssertion(() => Assert.Equal(row, Field("Name").GetAttribute("value")));
+            Fill("Name", "Changed");
+            Unreachable();
+            ClickFor("Save", "Some problem with the server");
+            Answer(HttpStatusCode.BadRequest);
+            ClickFor("Save", "Informations isn't valid");
+            Answer(HttpStatusCode.InternalServerError);
+            ClickFor("Save", "Some problem with the server");
+            WaitForUri(page);
+            Assert.Equal("Changed", Field("Name").GetAttribute("value"));
+        }
+        Intercept = null;
+        Assert.Equal(row, (string)(await Stored(collection, id))!["Name"]!);
+        Assert.Single(JsonNode.Parse(await Http.GetStringAsync(Api + collection))!.AsArray());
+    }
+
+    private class Recorder(PageTest test) : DelegatingHandler
     {
         protected override async Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
         {
-            var response = await base.SendAsync(request, cancellationToken);
+            var response = test.Intercept?.Invoke(request) ?? await base.SendAsync(request, cancellationToken);
             await response.Content.LoadIntoBufferAsync(cancellationToken);
-            requests.Enqueue($"{request.Method} {request.RequestUri!.AbsolutePath}");
+            test.Requests.Enqueue($"{request.Method} {request.RequestUri!.AbsolutePath}");
             return response;
         }
     }

@@ -71,4 +71,8 @@ public class PowerSupplyTests : PageTest
     [Fact]
     public Task RecordAlreadyGone() => GoneRecord("powersupplies", "/powersupplies", Supply("RM850x", "Corsair"), "RM850x",
         "power supply not found!", "/powersupplies/edit", "power supply not found. Please try again!");
+
+    [Fact]
+    public Task UnreachableOrRefusingApi() => FailedRequests("powersupplies", "/powersupplies", Supply("RM850x", "Corsair"), "RM850x",
+        "Some problem with the server", "/powersupplies/edit", "/powersupplies/add");
 }

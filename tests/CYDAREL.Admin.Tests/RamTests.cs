@@ -75,7 +75,7 @@ public class RamTests : PageTest
         "RAM successfully deleted!");
 
     [Fact]
-    public async Task RecordGoneAndTooManyPictures()
+    public async Task RecordGoneAndRefusedPictures()
     {
         await GoneRecord("ram", "/rams", Ram("Trident Z5", "G.Skill"), "Trident Z5",
             "RAM not found!", "/rams/edit", "RAM not found. Please try again!");
@@ -83,6 +83,12 @@ public class RamTests : PageTest
         Nav.NavigateTo("/rams/add");
         Pick(6);
         WaitForText("Error: Attempting to upload 6 files, but only 5 are allowed!");
+        PickOversize(5 * 1024 * 1024);
+        WaitForText("Failed to upload file: large.png - ");
         Assert.DoesNotContain(Requests, r => r.Contains("Upload"));
     }
+
+    [Fact]
+    public Task UnreachableOrRefusingApi() => FailedRequests("ram", "/rams", Ram("Trident Z5", "G.Skill"), "Trident Z5",
+        "Some problem with the server", "/rams/edit", "/rams/add");
 }

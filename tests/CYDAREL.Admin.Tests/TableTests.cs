@@ -74,4 +74,8 @@ public class TableTests : PageTest
     [Fact]
     public Task RecordAlreadyGone() => GoneRecord("tablesforgamers", "/tablesforgamers", Table("Magnus", "Secretlab"), "Magnus",
         "Table not found!", "/tablesforgamers/edit", "Table not found. Please try again!");
+
+    [Fact]
+    public Task UnreachableOrRefusingApi() => FailedRequests("tablesforgamers", "/tablesforgamers", Table("Magnus", "Secretlab"), "Magnus",
+        "Some problem with the server", "/tablesforgamers/edit", "/tablesforgamers/add");
 }
