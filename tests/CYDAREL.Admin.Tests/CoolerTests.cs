@@ -94,12 +94,16 @@ public class CoolerTests : PageTest
         PickOversize(5 * 1024 * 1024);
         WaitForText("Failed to upload file: large.png - ");
         Unreachable();
+        Pick(1);
+        WaitForText("Error: Failed to fetch");
         ClickFor("Save", "Some problem with the server");
         Nav.NavigateTo("/cooler/add");
         Pick(6);
         AppView.WaitForAssertion(() => Assert.Contains("Error: Attempting to upload 6 files", AppView.Find("ul.text-danger").TextContent));
         PickOversize(5 * 1024 * 1024);
         AppView.WaitForAssertion(() => Assert.Contains("Failed to upload file: large.png - ", AppView.Find("ul.text-danger").TextContent));
+        Pick(1);
+        AppView.WaitForAssertion(() => Assert.Contains("Error: Failed to fetch", AppView.Find("ul.text-danger").TextContent));
         Assert.DoesNotContain(Requests, r => r.Contains("Upload"));
 
         Intercept = null;

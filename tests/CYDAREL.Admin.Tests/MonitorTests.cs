@@ -112,6 +112,14 @@ public class MonitorTests : PageTest
         PickOversize(5 * 1024 * 1024);
         WaitForText("Failed to upload file: large.png - ");
         await WaitForRequests("POST /api/UploadImages", 2);
+
+        Unreachable();
+        Nav.NavigateTo("/monitors/addd");
+        Pick(1);
+        WaitForText("Failed to upload file: picture1.png - Failed to fetch");
+        Nav.NavigateTo("/monitors/add");
+        Pick(1);
+        WaitForText("Failed to upload file: picture1.png - Failed to fetch");
     }
 
     [Fact]

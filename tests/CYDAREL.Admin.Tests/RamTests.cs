@@ -85,6 +85,9 @@ public class RamTests : PageTest
         WaitForText("Error: Attempting to upload 6 files, but only 5 are allowed!");
         PickOversize(5 * 1024 * 1024);
         WaitForText("Failed to upload file: large.png - ");
+        Unreachable();
+        Pick(1);
+        WaitForText("Error: Failed to fetch");
         Assert.DoesNotContain(Requests, r => r.Contains("Upload"));
     }
 

@@ -304,7 +304,16 @@ namespace CYDAREL.Admin.Pages.CoolerPages
                 formData.Add(new StreamContent(ms), "file", newFileName);
             }
 
-            var response = await httpClient.PostAsync($"https://localhost:7010/api/Images/MultiUpload", formData);
+            HttpResponseMessage response;
+            try
+            {
+                response = await httpClient.PostAsync($"https://localhost:7010/api/Images/MultiUpload", formData);
+            }
+            catch (Exception ex)
+            {
+                errors.Add($"Error: {ex.Message}");
+                return;
+            }
 
             if (response.IsSuccessStatusCode)
             {

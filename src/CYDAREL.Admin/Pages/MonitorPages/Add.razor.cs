@@ -104,7 +104,16 @@ namespace CYDAREL.Admin.Pages.MonitorPages
                         continue;
                     }
 
-                    var request = await httpClient.PostAsync("https://localhost:7010/api/UploadImages", formData);
+                    HttpResponseMessage request;
+                    try
+                    {
+                        request = await httpClient.PostAsync("https://localhost:7010/api/UploadImages", formData);
+                    }
+                    catch (Exception ex)
+                    {
+                        errors.Add($"Failed to upload file: {file.Name} - {ex.Message}");
+                        continue;
+                    }
                     Console.WriteLine(request);
                     if (request.IsSuccessStatusCode)
                     {

@@ -103,7 +103,16 @@ namespace CYDAREL.Admin.Pages.MonitorPages
                     errors.Add($"Failed to upload file: {file.Name} - {ex.Message}");
                     continue;
                 }
-                var response = await httpClient.PostAsync("https://localhost:7010/api/UploadImages", formData);
+                HttpResponseMessage response;
+                try
+                {
+                    response = await httpClient.PostAsync("https://localhost:7010/api/UploadImages", formData);
+                }
+                catch (Exception ex)
+                {
+                    errors.Add($"Failed to upload file: {file.Name} - {ex.Message}");
+                    continue;
+                }
                 Console.WriteLine(response);
                 if (response.IsSuccessStatusCode)
                 {

@@ -115,7 +115,16 @@ namespace CYDAREL.Admin.Pages.RAMPages
 
                 // POST so'rov yuborish
                 // HttpClient global o'zgaruvchisi orqali
-                var response = await httpClient.PostAsync("https://localhost:7010/api/Images/MultiUpload", formData);
+                HttpResponseMessage response;
+                try
+                {
+                    response = await httpClient.PostAsync("https://localhost:7010/api/Images/MultiUpload", formData);
+                }
+                catch (Exception ex)
+                {
+                    errors.Add($"Error: {ex.Message}");
+                    return;
+                }
 
                 if (response.IsSuccessStatusCode)
                 {
