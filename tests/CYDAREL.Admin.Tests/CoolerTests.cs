@@ -110,6 +110,10 @@ public class CoolerTests : PageTest
         Nav.NavigateTo("/cooler/edit/99");
         WaitForText("Failed to load cooler. Status code: NotFound");
         WaitForUri("/cooler");
+        Intercept = request => request.RequestUri!.AbsolutePath.EndsWith("/98") ? throw new HttpRequestException("Failed to fetch") : null;
+        Nav.NavigateTo("/cooler/edit/98");
+        WaitForText("Some problem with the server");
+        WaitForUri("/cooler");
     }
 
     [Fact]

@@ -189,7 +189,17 @@ namespace CYDAREL.Admin.Pages.CoolerPages
         /// </summary>
         protected override async Task OnInitializedAsync()
         {
-            var response = await httpClient.GetAsync($"https://localhost:7010/api/Cooler/{Id}");
+            HttpResponseMessage response;
+            try
+            {
+                response = await httpClient.GetAsync($"https://localhost:7010/api/Cooler/{Id}");
+            }
+            catch (Exception)
+            {
+                Snackbar.Add("Some problem with the server", Severity.Error);
+                Cancel();
+                return;
+            }
             if (response.IsSuccessStatusCode)
             {
                 var result = await response.Content.ReadFromJsonAsync<AddCoolerDTO>();

@@ -49,7 +49,17 @@ namespace CYDAREL.Admin.Pages.PowerSuppliesPages
         {
             // Appends the route Id to the resource path as-is, with no encoding or check. An empty
             // or unknown Id simply produces a non-success response.
-            var response = await httpClient.GetAsync("https://localhost:7010/api/powersupplies/" + Id);
+            HttpResponseMessage response;
+            try
+            {
+                response = await httpClient.GetAsync("https://localhost:7010/api/powersupplies/" + Id);
+            }
+            catch (Exception)
+            {
+                Snackbar.Add("Some problem with the server", Severity.Error);
+                Cancel();
+                return;
+            }
             // On any non-success status the error is shown and the page returns to the list, so
             // the blank form is never saved.
             if (response.IsSuccessStatusCode)
