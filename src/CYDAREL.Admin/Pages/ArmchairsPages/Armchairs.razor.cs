@@ -127,7 +127,7 @@ public class Armchairs : ComponentBase
             row.OpenComponent<MudTd>(74);
             row.AddAttribute(75, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => OpenView(context.ID)));
             row.AddAttribute(76, "DataLabel", "Price");
-            row.AddAttribute(77, "ChildContent", (RenderFragment)(cell => cell.AddContent(78, (object)context.Price)));
+            row.AddAttribute(77, "ChildContent", (RenderFragment)(cell => cell.AddContent(78, context.Price)));
             row.CloseComponent();
 
             row.OpenComponent<MudTd>(80);

@@ -42,8 +42,8 @@ namespace CYDAREL.Admin.Pages.Home
                 item.AddAttribute(11, "class", "d-flex justify-center");
                 item.OpenComponent<MudImage>(12);
                 item.AddAttribute(13, "ObjectFit", ObjectFit.Fill);
-                item.AddAttribute(14, "Height", (int?)400);
-                item.AddAttribute(15, "Width", (int?)800);
+                item.AddAttribute(14, "Height", 400);
+                item.AddAttribute(15, "Width", 800);
                 item.AddAttribute(16, "Src", context);
                 item.AddAttribute(17, "Alt", "Örebro Slott");
                 item.AddAttribute(18, "Elevation", 25);

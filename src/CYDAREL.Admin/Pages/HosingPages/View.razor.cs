@@ -140,8 +140,8 @@ namespace CYDAREL.Admin.Pages.HosingPages
                 builder.AddAttribute(3, "Alt", "");
                 builder.AddAttribute(4, "Elevation", 25);
                 builder.AddAttribute(5, "Class", "rounded-lg");
-                builder.AddAttribute(6, "Width", (int?)300);
-                builder.AddAttribute(7, "Height", (int?)300);
+                builder.AddAttribute(6, "Width", 300);
+                builder.AddAttribute(7, "Height", 300);
                 builder.CloseComponent();
             }
         }

@@ -53,19 +53,19 @@ namespace CYDAREL.Admin.Pages.PowerSuppliesPages
             __builder.AddAttribute(1, "ChildContent", (RenderFragment)(__builder2 =>
             {
                 __builder2.OpenComponent<MudItem>(2);
-                __builder2.AddComponentParameter(3, "xs", (object)2);
+                __builder2.AddComponentParameter(3, "xs", 2);
                 __builder2.CloseComponent();
                 __builder2.AddMarkupContent(4, "\r\n    ");
                 __builder2.OpenComponent<MudItem>(5);
-                __builder2.AddComponentParameter(6, "xs", (object)8);
+                __builder2.AddComponentParameter(6, "xs", 8);
                 __builder2.AddAttribute(7, "ChildContent", (RenderFragment)(__builder3 =>
                 {
                     __builder3.OpenComponent<MudCard>(8);
-                    __builder3.AddComponentParameter(9, "Class", (object)"mt-4");
+                    __builder3.AddComponentParameter(9, "Class", "mt-4");
                     __builder3.AddAttribute(10, "ChildContent", (RenderFragment)(__builder4 =>
                     {
                         __builder4.OpenComponent<MudCardHeader>(11);
-                        __builder4.AddComponentParameter(12, "Class", (object)"d-flex justify-center");
+                        __builder4.AddComponentParameter(12, "Class", "d-flex justify-center");
                         __builder4.AddAttribute(13, "ChildContent", (RenderFragment)(__builder5 =>
                         {
                             __builder5.AddMarkupContent(14, "<h3>Add new Power Supply</h3>");
@@ -77,108 +77,108 @@ namespace CYDAREL.Admin.Pages.PowerSuppliesPages
                         __builder4.AddAttribute(17, "ChildContent", (RenderFragment)(__builder5 =>
                         {
                             __builder5.OpenComponent<MudTextField<string>>(18);
-                            __builder5.AddComponentParameter(19, "Label", (object)"Name");
-                            __builder5.AddComponentParameter(20, "Variant", (object)Variant.Outlined);
-                            __builder5.AddComponentParameter(21, "Margin", (object)Margin.Dense);
-                            __builder5.AddComponentParameter(22, "Class", (object)"mt-4");
-                            __builder5.AddComponentParameter(23, "Value", (object)powersupplies.Name);
+                            __builder5.AddComponentParameter(19, "Label", "Name");
+                            __builder5.AddComponentParameter(20, "Variant", Variant.Outlined);
+                            __builder5.AddComponentParameter(21, "Margin", Margin.Dense);
+                            __builder5.AddComponentParameter(22, "Class", "mt-4");
+                            __builder5.AddComponentParameter(23, "Value", powersupplies.Name);
                             // Two-way binding: the callback writes the typed text back into the
                             // DTO, and the next render reads it via Value. Both parameters must
                             // name the same property, or edits will not stick.
-                            __builder5.AddComponentParameter(24, "ValueChanged", (object)EventCallback.Factory.Create<string>((object)this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback((object)this, __value => powersupplies.Name = __value, (string)powersupplies.Name)));
+                            __builder5.AddComponentParameter(24, "ValueChanged", EventCallback.Factory.Create<string>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => powersupplies.Name = __value, powersupplies.Name)));
                             __builder5.CloseComponent();
                             __builder5.AddMarkupContent(25, "\r\n                ");
                             __builder5.OpenComponent<MudTextField<string>>(26);
-                            __builder5.AddComponentParameter(27, "Label", (object)"Brand name");
-                            __builder5.AddComponentParameter(28, "Variant", (object)Variant.Outlined);
-                            __builder5.AddComponentParameter(29, "Margin", (object)Margin.Dense);
-                            __builder5.AddComponentParameter(30, "Class", (object)"mt-4");
-                            __builder5.AddComponentParameter(31, "Value", (object)powersupplies.BrandName);
-                            __builder5.AddComponentParameter(32, "ValueChanged", (object)EventCallback.Factory.Create<string>((object)this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback((object)this, __value => powersupplies.BrandName = __value, (string)powersupplies.BrandName)));
+                            __builder5.AddComponentParameter(27, "Label", "Brand name");
+                            __builder5.AddComponentParameter(28, "Variant", Variant.Outlined);
+                            __builder5.AddComponentParameter(29, "Margin", Margin.Dense);
+                            __builder5.AddComponentParameter(30, "Class", "mt-4");
+                            __builder5.AddComponentParameter(31, "Value", powersupplies.BrandName);
+                            __builder5.AddComponentParameter(32, "ValueChanged", EventCallback.Factory.Create<string>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => powersupplies.BrandName = __value, powersupplies.BrandName)));
                             __builder5.CloseComponent();
                             __builder5.AddMarkupContent(33, "\r\n                ");
                             // Typed as double, so MudBlazor parses the text input into Price. Text
                             // that is not a number does not update the DTO, and the DTO keeps its
                             // earlier value, which starts at 0 for a fresh DTO.
                             __builder5.OpenComponent<MudTextField<double>>(34);
-                            __builder5.AddComponentParameter(35, "Label", (object)"Price");
-                            __builder5.AddComponentParameter(36, "Variant", (object)Variant.Outlined);
-                            __builder5.AddComponentParameter(37, "Margin", (object)Margin.Dense);
-                            __builder5.AddComponentParameter(38, "Class", (object)"mt-4");
-                            __builder5.AddComponentParameter(39, "Value", (object)powersupplies.Price);
-                            __builder5.AddComponentParameter(40, "ValueChanged", (object)EventCallback.Factory.Create<double>((object)this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback((object)this, __value => powersupplies.Price = __value, (double)powersupplies.Price)));
+                            __builder5.AddComponentParameter(35, "Label", "Price");
+                            __builder5.AddComponentParameter(36, "Variant", Variant.Outlined);
+                            __builder5.AddComponentParameter(37, "Margin", Margin.Dense);
+                            __builder5.AddComponentParameter(38, "Class", "mt-4");
+                            __builder5.AddComponentParameter(39, "Value", powersupplies.Price);
+                            __builder5.AddComponentParameter(40, "ValueChanged", EventCallback.Factory.Create<double>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => powersupplies.Price = __value, powersupplies.Price)));
                             __builder5.CloseComponent();
                             __builder5.AddMarkupContent(41, "\r\n                ");
                             __builder5.OpenComponent<MudTextField<string>>(42);
-                            __builder5.AddComponentParameter(43, "Label", (object)"Dimensions");
-                            __builder5.AddComponentParameter(44, "Variant", (object)Variant.Outlined);
-                            __builder5.AddComponentParameter(45, "Margin", (object)Margin.Dense);
-                            __builder5.AddComponentParameter(46, "Class", (object)"mt-4");
-                            __builder5.AddComponentParameter(47, "Value", (object)powersupplies.Dimensions);
-                            __builder5.AddComponentParameter(48, "ValueChanged", (object)EventCallback.Factory.Create<string>((object)this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback((object)this, __value => powersupplies.Dimensions = __value, (string)powersupplies.Dimensions)));
+                            __builder5.AddComponentParameter(43, "Label", "Dimensions");
+                            __builder5.AddComponentParameter(44, "Variant", Variant.Outlined);
+                            __builder5.AddComponentParameter(45, "Margin", Margin.Dense);
+                            __builder5.AddComponentParameter(46, "Class", "mt-4");
+                            __builder5.AddComponentParameter(47, "Value", powersupplies.Dimensions);
+                            __builder5.AddComponentParameter(48, "ValueChanged", EventCallback.Factory.Create<string>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => powersupplies.Dimensions = __value, powersupplies.Dimensions)));
                             __builder5.CloseComponent();
                             __builder5.AddMarkupContent(49, "\r\n                ");
                             __builder5.OpenComponent<MudTextField<string>>(50);
-                            __builder5.AddComponentParameter(51, "Label", (object)"Form Factor");
-                            __builder5.AddComponentParameter(52, "Variant", (object)Variant.Outlined);
-                            __builder5.AddComponentParameter(53, "Margin", (object)Margin.Dense);
-                            __builder5.AddComponentParameter(54, "Class", (object)"mt-4");
-                            __builder5.AddComponentParameter(55, "Value", (object)powersupplies.Form_factor);
-                            __builder5.AddComponentParameter(56, "ValueChanged", (object)EventCallback.Factory.Create<string>((object)this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback((object)this, __value => powersupplies.Form_factor = __value, (string)powersupplies.Form_factor)));
+                            __builder5.AddComponentParameter(51, "Label", "Form Factor");
+                            __builder5.AddComponentParameter(52, "Variant", Variant.Outlined);
+                            __builder5.AddComponentParameter(53, "Margin", Margin.Dense);
+                            __builder5.AddComponentParameter(54, "Class", "mt-4");
+                            __builder5.AddComponentParameter(55, "Value", powersupplies.Form_factor);
+                            __builder5.AddComponentParameter(56, "ValueChanged", EventCallback.Factory.Create<string>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => powersupplies.Form_factor = __value, powersupplies.Form_factor)));
                             __builder5.CloseComponent();
                             __builder5.AddMarkupContent(57, "\r\n                ");
                             __builder5.OpenComponent<MudTextField<string>>(58);
-                            __builder5.AddComponentParameter(59, "Label", (object)"Security Technologies");
-                            __builder5.AddComponentParameter(60, "Variant", (object)Variant.Outlined);
-                            __builder5.AddComponentParameter(61, "Margin", (object)Margin.Dense);
-                            __builder5.AddComponentParameter(62, "Class", (object)"mt-4");
-                            __builder5.AddComponentParameter(63, "Value", (object)powersupplies.Security_technologies);
-                            __builder5.AddComponentParameter(64, "ValueChanged", (object)EventCallback.Factory.Create<string>((object)this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback((object)this, __value => powersupplies.Security_technologies = __value, (string)powersupplies.Security_technologies)));
+                            __builder5.AddComponentParameter(59, "Label", "Security Technologies");
+                            __builder5.AddComponentParameter(60, "Variant", Variant.Outlined);
+                            __builder5.AddComponentParameter(61, "Margin", Margin.Dense);
+                            __builder5.AddComponentParameter(62, "Class", "mt-4");
+                            __builder5.AddComponentParameter(63, "Value", powersupplies.Security_technologies);
+                            __builder5.AddComponentParameter(64, "ValueChanged", EventCallback.Factory.Create<string>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => powersupplies.Security_technologies = __value, powersupplies.Security_technologies)));
                             __builder5.CloseComponent();
                             __builder5.AddMarkupContent(65, "\r\n                ");
                             __builder5.OpenComponent<MudTextField<string>>(66);
-                            __builder5.AddComponentParameter(67, "Label", (object)"Certificate");
-                            __builder5.AddComponentParameter(68, "Variant", (object)Variant.Outlined);
-                            __builder5.AddComponentParameter(69, "Margin", (object)Margin.Dense);
-                            __builder5.AddComponentParameter(70, "Class", (object)"mt-4");
-                            __builder5.AddComponentParameter(71, "Value", (object)powersupplies.Certificate);
-                            __builder5.AddComponentParameter(72, "ValueChanged", (object)EventCallback.Factory.Create<string>((object)this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback((object)this, __value => powersupplies.Certificate = __value, (string)powersupplies.Certificate)));
+                            __builder5.AddComponentParameter(67, "Label", "Certificate");
+                            __builder5.AddComponentParameter(68, "Variant", Variant.Outlined);
+                            __builder5.AddComponentParameter(69, "Margin", Margin.Dense);
+                            __builder5.AddComponentParameter(70, "Class", "mt-4");
+                            __builder5.AddComponentParameter(71, "Value", powersupplies.Certificate);
+                            __builder5.AddComponentParameter(72, "ValueChanged", EventCallback.Factory.Create<string>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => powersupplies.Certificate = __value, powersupplies.Certificate)));
                             __builder5.CloseComponent();
                             __builder5.AddMarkupContent(73, "\r\n                ");
                             // Power is bound as free text, not a number, so any unit or format the
                             // user types is sent unchanged.
                             __builder5.OpenComponent<MudTextField<string>>(74);
-                            __builder5.AddComponentParameter(75, "Label", (object)"Power");
-                            __builder5.AddComponentParameter(76, "Variant", (object)Variant.Outlined);
-                            __builder5.AddComponentParameter(77, "Margin", (object)Margin.Dense);
-                            __builder5.AddComponentParameter(78, "Class", (object)"mt-4");
-                            __builder5.AddComponentParameter(79, "Value", (object)powersupplies.Power);
-                            __builder5.AddComponentParameter(80, "ValueChanged", (object)EventCallback.Factory.Create<string>((object)this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback((object)this, __value => powersupplies.Power = __value, (string)powersupplies.Power)));
+                            __builder5.AddComponentParameter(75, "Label", "Power");
+                            __builder5.AddComponentParameter(76, "Variant", Variant.Outlined);
+                            __builder5.AddComponentParameter(77, "Margin", Margin.Dense);
+                            __builder5.AddComponentParameter(78, "Class", "mt-4");
+                            __builder5.AddComponentParameter(79, "Value", powersupplies.Power);
+                            __builder5.AddComponentParameter(80, "ValueChanged", EventCallback.Factory.Create<string>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => powersupplies.Power = __value, powersupplies.Power)));
                             __builder5.CloseComponent();
                             __builder5.AddMarkupContent(81, "\r\n                ");
                             __builder5.OpenComponent<MudTextField<string>>(82);
                             // Shows a five-line text area in place of a single-line box.
-                            __builder5.AddComponentParameter(83, "Lines", (object)5);
-                            __builder5.AddComponentParameter(84, "Label", (object)"Description");
-                            __builder5.AddComponentParameter(85, "Variant", (object)Variant.Outlined);
-                            __builder5.AddComponentParameter(86, "Margin", (object)Margin.Dense);
-                            __builder5.AddComponentParameter(87, "Class", (object)"mt-4");
-                            __builder5.AddComponentParameter(88, "Value", (object)powersupplies.Description);
-                            __builder5.AddComponentParameter(89, "ValueChanged", (object)EventCallback.Factory.Create<string>((object)this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback((object)this, __value => powersupplies.Description = __value, (string)powersupplies.Description)));
+                            __builder5.AddComponentParameter(83, "Lines", 5);
+                            __builder5.AddComponentParameter(84, "Label", "Description");
+                            __builder5.AddComponentParameter(85, "Variant", Variant.Outlined);
+                            __builder5.AddComponentParameter(86, "Margin", Margin.Dense);
+                            __builder5.AddComponentParameter(87, "Class", "mt-4");
+                            __builder5.AddComponentParameter(88, "Value", powersupplies.Description);
+                            __builder5.AddComponentParameter(89, "ValueChanged", EventCallback.Factory.Create<string>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => powersupplies.Description = __value, powersupplies.Description)));
                             __builder5.CloseComponent();
                         }
                         ));
                         __builder4.CloseComponent();
                         __builder4.AddMarkupContent(90, "\r\n            ");
                         __builder4.OpenComponent<MudCardActions>(91);
-                        __builder4.AddComponentParameter(92, "Class", (object)"d-flex justify-center");
+                        __builder4.AddComponentParameter(92, "Class", "d-flex justify-center");
                         __builder4.AddAttribute(93, "ChildContent", (RenderFragment)(__builder5 =>
                         {
                             __builder5.OpenComponent<MudButton>(94);
                             // Wired as an EventCallback with this component as receiver, so Blazor
                             // re-renders the page after the handler returns.
-                            __builder5.AddComponentParameter(95, "onclick", (object)EventCallback.Factory.Create<MouseEventArgs>((object)this, new Action(Cancel)));
-                            __builder5.AddComponentParameter(96, "Variant", (object)Variant.Filled);
+                            __builder5.AddComponentParameter(95, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, new Action(Cancel)));
+                            __builder5.AddComponentParameter(96, "Variant", Variant.Filled);
                             __builder5.AddAttribute(97, "ChildContent", (RenderFragment)(__builder6 =>
                             {
                                 __builder6.AddContent(98, "Cancel");
@@ -190,10 +190,10 @@ namespace CYDAREL.Admin.Pages.PowerSuppliesPages
                             // Save is async void, so the callback completes as soon as the first
                             // await is reached. The re-render triggered by the click happens
                             // before the response arrives.
-                            __builder5.AddComponentParameter(101, "onclick", (object)EventCallback.Factory.Create<MouseEventArgs>((object)this, new Action(Save)));
-                            __builder5.AddComponentParameter(102, "Class", (object)"ms-2");
-                            __builder5.AddComponentParameter(103, "Variant", (object)Variant.Filled);
-                            __builder5.AddComponentParameter(104, "Color", (object)Color.Primary);
+                            __builder5.AddComponentParameter(101, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, new Action(Save)));
+                            __builder5.AddComponentParameter(102, "Class", "ms-2");
+                            __builder5.AddComponentParameter(103, "Variant", Variant.Filled);
+                            __builder5.AddComponentParameter(104, "Color", Color.Primary);
                             __builder5.AddAttribute(105, "ChildContent", (RenderFragment)(__builder6 =>
                             {
                                 __builder6.AddContent(106, "Save");
@@ -211,7 +211,7 @@ namespace CYDAREL.Admin.Pages.PowerSuppliesPages
                 __builder2.CloseComponent();
                 __builder2.AddMarkupContent(107, "\r\n    ");
                 __builder2.OpenComponent<MudItem>(108);
-                __builder2.AddComponentParameter(109, "xs", (object)2);
+                __builder2.AddComponentParameter(109, "xs", 2);
                 __builder2.CloseComponent();
             }
             ));

@@ -101,19 +101,19 @@ namespace CYDAREL.Admin.Pages.PowerSuppliesPages
             __builder.AddAttribute(1, "ChildContent", (RenderFragment)(__builder2 =>
             {
                 __builder2.OpenComponent<MudItem>(2);
-                __builder2.AddComponentParameter(3, "xs", (object)2);
+                __builder2.AddComponentParameter(3, "xs", 2);
                 __builder2.CloseComponent();
                 __builder2.AddMarkupContent(4, "\r\n    ");
                 __builder2.OpenComponent<MudItem>(5);
-                __builder2.AddComponentParameter(6, "xs", (object)8);
+                __builder2.AddComponentParameter(6, "xs", 8);
                 __builder2.AddAttribute(7, "ChildContent", (RenderFragment)(__builder3 =>
                 {
                     __builder3.OpenComponent<MudCard>(8);
-                    __builder3.AddComponentParameter(9, "Class", (object)"mt-4");
+                    __builder3.AddComponentParameter(9, "Class", "mt-4");
                     __builder3.AddAttribute(10, "ChildContent", (RenderFragment)(__builder4 =>
                     {
                         __builder4.OpenComponent<MudCardHeader>(11);
-                        __builder4.AddComponentParameter(12, "Class", (object)"d-flex justify-center");
+                        __builder4.AddComponentParameter(12, "Class", "d-flex justify-center");
                         __builder4.AddAttribute(13, "ChildContent", (RenderFragment)(__builder5 =>
                         {
                             __builder5.AddMarkupContent(14, "<h3>Edit this Power Supply</h3>");
@@ -134,84 +134,84 @@ namespace CYDAREL.Admin.Pages.PowerSuppliesPages
                                 __builder6.AddAttribute(21, "ChildContent", (RenderFragment)(__builder7 =>
                                 {
                                     __builder7.OpenComponent<MudTextField<string>>(22);
-                                    __builder7.AddComponentParameter(23, "Label", (object)"Name");
-                                    __builder7.AddComponentParameter(24, "Variant", (object)Variant.Outlined);
-                                    __builder7.AddComponentParameter(25, "Margin", (object)Margin.Dense);
-                                    __builder7.AddComponentParameter(26, "Class", (object)"mt-4");
-                                    __builder7.AddComponentParameter(27, "Value", (object)powersupplies.Name);
+                                    __builder7.AddComponentParameter(23, "Label", "Name");
+                                    __builder7.AddComponentParameter(24, "Variant", Variant.Outlined);
+                                    __builder7.AddComponentParameter(25, "Margin", Margin.Dense);
+                                    __builder7.AddComponentParameter(26, "Class", "mt-4");
+                                    __builder7.AddComponentParameter(27, "Value", powersupplies.Name);
                                     // Each field binds Value and ValueChanged to the same DTO
                                     // property. Because OnInitializedAsync replaces the DTO, the
                                     // lambdas must read the powersupplies field itself, not a
                                     // captured copy.
-                                    __builder7.AddComponentParameter(28, "ValueChanged", (object)EventCallback.Factory.Create<string>((object)this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback((object)this, __value => powersupplies.Name = __value, (string)powersupplies.Name)));
+                                    __builder7.AddComponentParameter(28, "ValueChanged", EventCallback.Factory.Create<string>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => powersupplies.Name = __value, powersupplies.Name)));
                                     __builder7.CloseComponent();
                                     __builder7.AddMarkupContent(29, "\r\n                        ");
                                     __builder7.OpenComponent<MudTextField<string>>(30);
-                                    __builder7.AddComponentParameter(31, "Label", (object)"Brand name");
-                                    __builder7.AddComponentParameter(32, "Variant", (object)Variant.Outlined);
-                                    __builder7.AddComponentParameter(33, "Margin", (object)Margin.Dense);
-                                    __builder7.AddComponentParameter(34, "Class", (object)"mt-4");
-                                    __builder7.AddComponentParameter(35, "Value", (object)powersupplies.BrandName);
-                                    __builder7.AddComponentParameter(36, "ValueChanged", (object)EventCallback.Factory.Create<string>((object)this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback((object)this, __value => powersupplies.BrandName = __value, (string)powersupplies.BrandName)));
+                                    __builder7.AddComponentParameter(31, "Label", "Brand name");
+                                    __builder7.AddComponentParameter(32, "Variant", Variant.Outlined);
+                                    __builder7.AddComponentParameter(33, "Margin", Margin.Dense);
+                                    __builder7.AddComponentParameter(34, "Class", "mt-4");
+                                    __builder7.AddComponentParameter(35, "Value", powersupplies.BrandName);
+                                    __builder7.AddComponentParameter(36, "ValueChanged", EventCallback.Factory.Create<string>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => powersupplies.BrandName = __value, powersupplies.BrandName)));
                                     __builder7.CloseComponent();
                                     __builder7.AddMarkupContent(37, "\r\n                        ");
                                     // Parsed as double. Input that cannot be parsed leaves Price
                                     // at its last value, which is the loaded price or 0 if the
                                     // load failed.
                                     __builder7.OpenComponent<MudTextField<double>>(38);
-                                    __builder7.AddComponentParameter(39, "Label", (object)"Price");
-                                    __builder7.AddComponentParameter(40, "Variant", (object)Variant.Outlined);
-                                    __builder7.AddComponentParameter(41, "Margin", (object)Margin.Dense);
-                                    __builder7.AddComponentParameter(42, "Class", (object)"mt-4");
-                                    __builder7.AddComponentParameter(43, "Value", (object)powersupplies.Price);
-                                    __builder7.AddComponentParameter(44, "ValueChanged", (object)EventCallback.Factory.Create<double>((object)this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback((object)this, __value => powersupplies.Price = __value, (double)powersupplies.Price)));
+                                    __builder7.AddComponentParameter(39, "Label", "Price");
+                                    __builder7.AddComponentParameter(40, "Variant", Variant.Outlined);
+                                    __builder7.AddComponentParameter(41, "Margin", Margin.Dense);
+                                    __builder7.AddComponentParameter(42, "Class", "mt-4");
+                                    __builder7.AddComponentParameter(43, "Value", powersupplies.Price);
+                                    __builder7.AddComponentParameter(44, "ValueChanged", EventCallback.Factory.Create<double>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => powersupplies.Price = __value, powersupplies.Price)));
                                     __builder7.CloseComponent();
                                     __builder7.AddMarkupContent(45, "\r\n                        ");
                                     __builder7.OpenComponent<MudTextField<string>>(46);
-                                    __builder7.AddComponentParameter(47, "Label", (object)"Dimensions");
-                                    __builder7.AddComponentParameter(48, "Variant", (object)Variant.Outlined);
-                                    __builder7.AddComponentParameter(49, "Margin", (object)Margin.Dense);
-                                    __builder7.AddComponentParameter(50, "Class", (object)"mt-4");
-                                    __builder7.AddComponentParameter(51, "Value", (object)powersupplies.Dimensions);
-                                    __builder7.AddComponentParameter(52, "ValueChanged", (object)EventCallback.Factory.Create<string>((object)this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback((object)this, __value => powersupplies.Dimensions = __value, (string)powersupplies.Dimensions)));
+                                    __builder7.AddComponentParameter(47, "Label", "Dimensions");
+                                    __builder7.AddComponentParameter(48, "Variant", Variant.Outlined);
+                                    __builder7.AddComponentParameter(49, "Margin", Margin.Dense);
+                                    __builder7.AddComponentParameter(50, "Class", "mt-4");
+                                    __builder7.AddComponentParameter(51, "Value", powersupplies.Dimensions);
+                                    __builder7.AddComponentParameter(52, "ValueChanged", EventCallback.Factory.Create<string>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => powersupplies.Dimensions = __value, powersupplies.Dimensions)));
                                     __builder7.CloseComponent();
                                     __builder7.AddMarkupContent(53, "\r\n                        ");
                                     __builder7.OpenComponent<MudTextField<string>>(54);
-                                    __builder7.AddComponentParameter(55, "Label", (object)"Form Factor");
-                                    __builder7.AddComponentParameter(56, "Variant", (object)Variant.Outlined);
-                                    __builder7.AddComponentParameter(57, "Margin", (object)Margin.Dense);
-                                    __builder7.AddComponentParameter(58, "Class", (object)"mt-4");
-                                    __builder7.AddComponentParameter(59, "Value", (object)powersupplies.Form_factor);
-                                    __builder7.AddComponentParameter(60, "ValueChanged", (object)EventCallback.Factory.Create<string>((object)this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback((object)this, __value => powersupplies.Form_factor = __value, (string)powersupplies.Form_factor)));
+                                    __builder7.AddComponentParameter(55, "Label", "Form Factor");
+                                    __builder7.AddComponentParameter(56, "Variant", Variant.Outlined);
+                                    __builder7.AddComponentParameter(57, "Margin", Margin.Dense);
+                                    __builder7.AddComponentParameter(58, "Class", "mt-4");
+                                    __builder7.AddComponentParameter(59, "Value", powersupplies.Form_factor);
+                                    __builder7.AddComponentParameter(60, "ValueChanged", EventCallback.Factory.Create<string>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => powersupplies.Form_factor = __value, powersupplies.Form_factor)));
                                     __builder7.CloseComponent();
                                     __builder7.AddMarkupContent(61, "\r\n                        ");
                                     __builder7.OpenComponent<MudTextField<string>>(62);
-                                    __builder7.AddComponentParameter(63, "Label", (object)"Security Technologies");
-                                    __builder7.AddComponentParameter(64, "Variant", (object)Variant.Outlined);
-                                    __builder7.AddComponentParameter(65, "Margin", (object)Margin.Dense);
-                                    __builder7.AddComponentParameter(66, "Class", (object)"mt-4");
-                                    __builder7.AddComponentParameter(67, "Value", (object)powersupplies.Security_technologies);
-                                    __builder7.AddComponentParameter(68, "ValueChanged", (object)EventCallback.Factory.Create<string>((object)this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback((object)this, __value => powersupplies.Security_technologies = __value, (string)powersupplies.Security_technologies)));
+                                    __builder7.AddComponentParameter(63, "Label", "Security Technologies");
+                                    __builder7.AddComponentParameter(64, "Variant", Variant.Outlined);
+                                    __builder7.AddComponentParameter(65, "Margin", Margin.Dense);
+                                    __builder7.AddComponentParameter(66, "Class", "mt-4");
+                                    __builder7.AddComponentParameter(67, "Value", powersupplies.Security_technologies);
+                                    __builder7.AddComponentParameter(68, "ValueChanged", EventCallback.Factory.Create<string>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => powersupplies.Security_technologies = __value, powersupplies.Security_technologies)));
                                     __builder7.CloseComponent();
                                     __builder7.AddMarkupContent(69, "\r\n                        ");
                                     __builder7.OpenComponent<MudTextField<string>>(70);
-                                    __builder7.AddComponentParameter(71, "Label", (object)"Certificate");
-                                    __builder7.AddComponentParameter(72, "Variant", (object)Variant.Outlined);
-                                    __builder7.AddComponentParameter(73, "Margin", (object)Margin.Dense);
-                                    __builder7.AddComponentParameter(74, "Class", (object)"mt-4");
-                                    __builder7.AddComponentParameter(75, "Value", (object)powersupplies.Certificate);
-                                    __builder7.AddComponentParameter(76, "ValueChanged", (object)EventCallback.Factory.Create<string>((object)this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback((object)this, __value => powersupplies.Certificate = __value, (string)powersupplies.Certificate)));
+                                    __builder7.AddComponentParameter(71, "Label", "Certificate");
+                                    __builder7.AddComponentParameter(72, "Variant", Variant.Outlined);
+                                    __builder7.AddComponentParameter(73, "Margin", Margin.Dense);
+                                    __builder7.AddComponentParameter(74, "Class", "mt-4");
+                                    __builder7.AddComponentParameter(75, "Value", powersupplies.Certificate);
+                                    __builder7.AddComponentParameter(76, "ValueChanged", EventCallback.Factory.Create<string>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => powersupplies.Certificate = __value, powersupplies.Certificate)));
                                     __builder7.CloseComponent();
                                     __builder7.AddMarkupContent(77, "\r\n                        ");
                                     // Power stays a string end to end, so whatever the service
                                     // returned is shown and sent back unchanged.
                                     __builder7.OpenComponent<MudTextField<string>>(78);
-                                    __builder7.AddComponentParameter(79, "Label", (object)"Power");
-                                    __builder7.AddComponentParameter(80, "Variant", (object)Variant.Outlined);
-                                    __builder7.AddComponentParameter(81, "Margin", (object)Margin.Dense);
-                                    __builder7.AddComponentParameter(82, "Class", (object)"mt-4");
-                                    __builder7.AddComponentParameter(83, "Value", (object)powersupplies.Power);
-                                    __builder7.AddComponentParameter(84, "ValueChanged", (object)EventCallback.Factory.Create<string>((object)this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback((object)this, __value => powersupplies.Power = __value, (string)powersupplies.Power)));
+                                    __builder7.AddComponentParameter(79, "Label", "Power");
+                                    __builder7.AddComponentParameter(80, "Variant", Variant.Outlined);
+                                    __builder7.AddComponentParameter(81, "Margin", Margin.Dense);
+                                    __builder7.AddComponentParameter(82, "Class", "mt-4");
+                                    __builder7.AddComponentParameter(83, "Value", powersupplies.Power);
+                                    __builder7.AddComponentParameter(84, "ValueChanged", EventCallback.Factory.Create<string>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => powersupplies.Power = __value, powersupplies.Power)));
                                     __builder7.CloseComponent();
                                 }
                                 ));
@@ -222,25 +222,25 @@ namespace CYDAREL.Admin.Pages.PowerSuppliesPages
                             __builder5.AddMarkupContent(85, "\r\n                ");
                             __builder5.OpenComponent<MudTextField<string>>(86);
                             // Five-line text area for the longer description text.
-                            __builder5.AddComponentParameter(87, "Lines", (object)5);
-                            __builder5.AddComponentParameter(88, "Label", (object)"Description");
-                            __builder5.AddComponentParameter(89, "Variant", (object)Variant.Outlined);
-                            __builder5.AddComponentParameter(90, "Margin", (object)Margin.Dense);
-                            __builder5.AddComponentParameter(91, "Class", (object)"mt-4");
-                            __builder5.AddComponentParameter(92, "Value", (object)powersupplies.Description);
-                            __builder5.AddComponentParameter(93, "ValueChanged", (object)EventCallback.Factory.Create<string>((object)this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback((object)this, __value => powersupplies.Description = __value, (string)powersupplies.Description)));
+                            __builder5.AddComponentParameter(87, "Lines", 5);
+                            __builder5.AddComponentParameter(88, "Label", "Description");
+                            __builder5.AddComponentParameter(89, "Variant", Variant.Outlined);
+                            __builder5.AddComponentParameter(90, "Margin", Margin.Dense);
+                            __builder5.AddComponentParameter(91, "Class", "mt-4");
+                            __builder5.AddComponentParameter(92, "Value", powersupplies.Description);
+                            __builder5.AddComponentParameter(93, "ValueChanged", EventCallback.Factory.Create<string>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => powersupplies.Description = __value, powersupplies.Description)));
                             __builder5.CloseComponent();
                         }
                         ));
                         __builder4.CloseComponent();
                         __builder4.AddMarkupContent(94, "\r\n            ");
                         __builder4.OpenComponent<MudCardActions>(95);
-                        __builder4.AddComponentParameter(96, "Class", (object)"d-flex justify-center");
+                        __builder4.AddComponentParameter(96, "Class", "d-flex justify-center");
                         __builder4.AddAttribute(97, "ChildContent", (RenderFragment)(__builder5 =>
                         {
                             __builder5.OpenComponent<MudButton>(98);
-                            __builder5.AddComponentParameter(99, "onclick", (object)EventCallback.Factory.Create<MouseEventArgs>((object)this, new Action(Cancel)));
-                            __builder5.AddComponentParameter(100, "Variant", (object)Variant.Filled);
+                            __builder5.AddComponentParameter(99, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, new Action(Cancel)));
+                            __builder5.AddComponentParameter(100, "Variant", Variant.Filled);
                             __builder5.AddAttribute(101, "ChildContent", (RenderFragment)(__builder6 =>
                             {
                                 __builder6.AddContent(102, "Cancel");
@@ -251,10 +251,10 @@ namespace CYDAREL.Admin.Pages.PowerSuppliesPages
                             __builder5.OpenComponent<MudButton>(104);
                             // The Save click runs an async void handler. The page re-renders when
                             // the click completes, not when the PUT finishes.
-                            __builder5.AddComponentParameter(105, "onclick", (object)EventCallback.Factory.Create<MouseEventArgs>((object)this, new Action(Save)));
-                            __builder5.AddComponentParameter(106, "Class", (object)"ms-2");
-                            __builder5.AddComponentParameter(107, "Variant", (object)Variant.Filled);
-                            __builder5.AddComponentParameter(108, "Color", (object)Color.Primary);
+                            __builder5.AddComponentParameter(105, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, new Action(Save)));
+                            __builder5.AddComponentParameter(106, "Class", "ms-2");
+                            __builder5.AddComponentParameter(107, "Variant", Variant.Filled);
+                            __builder5.AddComponentParameter(108, "Color", Color.Primary);
                             __builder5.AddAttribute(109, "ChildContent", (RenderFragment)(__builder6 =>
                             {
                                 __builder6.AddContent(110, "Save");
@@ -272,7 +272,7 @@ namespace CYDAREL.Admin.Pages.PowerSuppliesPages
                 __builder2.CloseComponent();
                 __builder2.AddMarkupContent(111, "\r\n    ");
                 __builder2.OpenComponent<MudItem>(112);
-                __builder2.AddComponentParameter(113, "xs", (object)2);
+                __builder2.AddComponentParameter(113, "xs", 2);
                 __builder2.CloseComponent();
             }
             ));

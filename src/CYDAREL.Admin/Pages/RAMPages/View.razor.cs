@@ -70,8 +70,8 @@ namespace CYDAREL.Admin.Pages.RAMPages
                         images.AddAttribute(3, "Alt", "");
                         images.AddAttribute(4, "Elevation", 25);
                         images.AddAttribute(5, "Class", "rounded-lg");
-                        images.AddAttribute(6, "Width", (int?)300);
-                        images.AddAttribute(7, "Height", (int?)300);
+                        images.AddAttribute(6, "Width", 300);
+                        images.AddAttribute(7, "Height", 300);
                         images.CloseComponent();
                     }
                 }));
