@@ -13,13 +13,6 @@ namespace CYDAREL.Admin.Pages.KeyboardPages
     [Route("/keyboards/add")]
     public class Add : ComponentBase
     {
-        /// <summary>
-        /// SVG path markup for the switch thumb when the value is true; CloseIcon below is used
-        /// when it is false.
-        /// </summary>
-        private const string DoneIcon = "<path d=\"M0 0h24v24H0z\" fill=\"none\"/><path d=\"M9 16.2L4.8 12l-1.4 1.4L9 19 21 7l-1.4-1.4L9 16.2z\"/>";
-        private const string CloseIcon = "<path d=\"M0 0h24v24H0z\" fill=\"none\"/><path d=\"M19 6.41L17.59 5 12 10.59 6.41 5 5 6.41 10.59 12 5 17.59 6.41 19 12 13.41 17.59 19 19 17.59 13.41 12z\"/>";
-
         [Inject] private ISnackbar Snackbar { get; set; }
         [Inject] private HttpClient httpClient { get; set; }
         [Inject] private NavigationManager navigation { get; set; }
@@ -177,7 +170,7 @@ namespace CYDAREL.Admin.Pages.KeyboardPages
             }
             // The icon and its colour are chosen from the value captured at render time, so they
             // only update when the component re-renders after ValueChanged stores the new value.
-            builder.AddAttribute(2, "ThumbIcon", value ? DoneIcon : CloseIcon);
+            builder.AddAttribute(2, "ThumbIcon", value ? Icons.Material.Filled.Done : Icons.Material.Filled.Close);
             builder.AddAttribute(3, "ThumbIconColor", value ? Color.Success : Color.Error);
             builder.AddAttribute(4, "Value", value);
             builder.AddAttribute(5, "ValueChanged", EventCallback.Factory.Create<bool>(this, setValue));

@@ -66,7 +66,7 @@ namespace CYDAREL.Admin.Pages.TablesForGamersPages
                 __builder2.OpenComponent<global::MudBlazor.MudTextField<string>>(17);
                 __builder2.AddComponentParameter(18, "Label", "Search");
                 __builder2.AddComponentParameter(19, "Adornment", global::MudBlazor.Adornment.Start);
-                __builder2.AddComponentParameter(20, "AdornmentIcon", "<path d=\"M0 0h24v24H0z\" fill=\"none\"/><path d=\"M15.5 14h-.79l-.28-.27C15.41 12.59 16 11.11 16 9.5 16 5.91 13.09 3 9.5 3S3 5.91 3 9.5 5.91 16 9.5 16c1.61 0 3.09-.59 4.23-1.57l.27.28v.79l5 4.99L20.49 19l-4.99-5zm-6 0C7.01 14 5 11.99 5 9.5S7.01 5 9.5 5 14 7.01 14 9.5 11.99 14 9.5 14z\"/>");
+                __builder2.AddComponentParameter(20, "AdornmentIcon", global::MudBlazor.Icons.Material.Filled.Search);
                 __builder2.AddComponentParameter(21, "IconSize", global::MudBlazor.Size.Medium);
                 __builder2.AddComponentParameter(22, "Class", "mt-0");
                 __builder2.AddComponentParameter(23, "Value", searchString1);
@@ -80,7 +80,7 @@ namespace CYDAREL.Admin.Pages.TablesForGamersPages
                 __builder2.AddMarkupContent(27, "\r\n        ");
                 __builder2.OpenComponent<global::MudBlazor.MudButton>(28);
                 __builder2.AddComponentParameter(29, "OnClick", EventCallback.Factory.Create<global::Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, AddPage));
-                __builder2.AddComponentParameter(30, "StartIcon", "<path d=\"M0 0h24v24H0z\" fill=\"none\"/><path d=\"M19 13h-6v6h-2v-6H5v-2h6V5h2v6h6v2z\"/>");
+                __builder2.AddComponentParameter(30, "StartIcon", global::MudBlazor.Icons.Material.Filled.Add);
                 __builder2.AddComponentParameter(31, "Variant", global::MudBlazor.Variant.Outlined);
                 __builder2.AddComponentParameter(32, "Color", global::MudBlazor.Color.Success);
                 __builder2.AddAttribute(33, "ChildContent", (global::Microsoft.AspNetCore.Components.RenderFragment)(__builder3 =>
@@ -188,7 +188,7 @@ namespace CYDAREL.Admin.Pages.TablesForGamersPages
                     // The Edit and Delete buttons capture context.Id per row, so each button acts
                     // only on its own row.
                     __builder3.AddComponentParameter(86, "onclick", EventCallback.Factory.Create<global::Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, () => OpenEditPage(context.Id)));
-                    __builder3.AddComponentParameter(87, "Icon", "<path d=\"M0 0h24v24H0z\" fill=\"none\"/><path d=\"M3 17.25V21h3.75L17.81 9.94l-3.75-3.75L3 17.25zM20.71 7.04c.39-.39.39-1.02 0-1.41l-2.34-2.34c-.39-.39-1.02-.39-1.41 0l-1.83 1.83 3.75 3.75 1.83-1.83z\"/>");
+                    __builder3.AddComponentParameter(87, "Icon", global::MudBlazor.Icons.Material.Filled.Edit);
                     __builder3.AddComponentParameter(88, "Variant", global::MudBlazor.Variant.Filled);
                     __builder3.AddComponentParameter(89, "Color", global::MudBlazor.Color.Primary);
                     __builder3.AddComponentParameter(90, "Size", global::MudBlazor.Size.Medium);
@@ -196,7 +196,7 @@ namespace CYDAREL.Admin.Pages.TablesForGamersPages
                     __builder3.AddMarkupContent(91, "\r\n            ");
                     __builder3.OpenComponent<global::MudBlazor.MudIconButton>(92);
                     __builder3.AddComponentParameter(93, "onclick", EventCallback.Factory.Create<global::Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, () => Delete(context.Id)));
-                    __builder3.AddComponentParameter(94, "Icon", "<path d=\"M0 0h24v24H0z\" fill=\"none\"/><path d=\"M6 19c0 1.1.9 2 2 2h8c1.1 0 2-.9 2-2V7H6v12zM19 4h-3.5l-1-1h-5l-1 1H5v2h14V4z\"/>");
+                    __builder3.AddComponentParameter(94, "Icon", global::MudBlazor.Icons.Material.Filled.Delete);
                     __builder3.AddComponentParameter(95, "Variant", global::MudBlazor.Variant.Filled);
                     __builder3.AddComponentParameter(96, "Color", global::MudBlazor.Color.Error);
                     __builder3.AddComponentParameter(97, "Size", global::MudBlazor.Size.Medium);
