@@ -169,8 +169,7 @@ public class Armchairs : ComponentBase
         var response = await httpClient.GetAsync("https://localhost:7010/api/Armchairs");
         if (response.IsSuccessStatusCode)
         {
-            var result = await response.Content.ReadFromJsonAsync<List<ArmchairsDTO>>();
-            Elements = result!;
+            Elements = await response.Content.ReadFromJsonAsync<List<ArmchairsDTO>>();
         }
     }
 

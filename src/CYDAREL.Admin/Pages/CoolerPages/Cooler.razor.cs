@@ -150,10 +150,9 @@ namespace CYDAREL.Admin.Pages.CoolerPages
             var response = await httpClient.GetAsync("https://localhost:7010/api/Cooler");
             if (response.IsSuccessStatusCode)
             {
-                var result = await response.Content.ReadFromJsonAsync<List<CoolerDTO>>();
                 // Elements is replaced only on a success status; on failure the table keeps the
                 // empty list it started with. A JSON null body would set it to null.
-                Elements = result;
+                Elements = await response.Content.ReadFromJsonAsync<List<CoolerDTO>>();
             }
 
         }
@@ -182,10 +181,10 @@ namespace CYDAREL.Admin.Pages.CoolerPages
         private async void Delete(int id)
         {
             var options = new DialogOptions() { BackgroundClass = "body" };
-            var resultofDelete = DialogService.Show<YesNo>("Delete", options);
+            var dialog = DialogService.Show<YesNo>("Delete", options);
             // The HTTP delete runs only when the confirmation dialog is not cancelled; closing it
             // counts as cancelled.
-            var result = await resultofDelete.Result;
+            var result = await dialog.Result;
             if (!result.Canceled)
             {
                 HttpResponseMessage response;

@@ -202,8 +202,7 @@ namespace CYDAREL.Admin.Pages.CoolerPages
             }
             if (response.IsSuccessStatusCode)
             {
-                var result = await response.Content.ReadFromJsonAsync<AddCoolerDTO>();
-                cooler = result;
+                cooler = await response.Content.ReadFromJsonAsync<AddCoolerDTO>();
             }
             else
             {

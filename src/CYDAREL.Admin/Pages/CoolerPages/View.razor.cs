@@ -27,12 +27,11 @@ namespace CYDAREL.Admin.Pages.CoolerPages
         {
 
 
-            var result = await httpClient.GetAsync($"https://localhost:7010/api/cooler/{Id}");
+            var response = await httpClient.GetAsync($"https://localhost:7010/api/cooler/{Id}");
             // A non-success status raises no error; the dialog keeps showing the empty defaults.
-            if (result.IsSuccessStatusCode)
+            if (response.IsSuccessStatusCode)
             {
-                var data = await result.Content.ReadFromJsonAsync<CoolerDTO>();
-                cooler = data;
+                cooler = await response.Content.ReadFromJsonAsync<CoolerDTO>();
             }
         }
     }

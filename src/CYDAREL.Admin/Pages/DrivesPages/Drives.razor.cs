@@ -153,11 +153,10 @@ namespace CYDAREL.Admin.Pages.DrivesPages
 
             if (response.IsSuccessStatusCode)
             {
-                var data = await response.Content.ReadFromJsonAsync<List<DrivesDTO>>();
                 // The field gets a new list rather than filling the old one. The table picks it up
                 // on the render that follows initialisation. On a non-success status the list
                 // stays empty and the table shows no rows.
-                Elements = data;
+                Elements = await response.Content.ReadFromJsonAsync<List<DrivesDTO>>();
             }
         }
         private void OpenView(int id)
@@ -190,9 +189,9 @@ namespace CYDAREL.Admin.Pages.DrivesPages
         private async void Delete(int id)
         {
             var options = new DialogOptions { BackgroundClass = "body" };
-            var dialog = await DialogService.Show<YesNo>("Delete", options).Result;
+            var result = await DialogService.Show<YesNo>("Delete", options).Result;
 
-            if (!dialog.Canceled)
+            if (!result.Canceled)
             {
                 // The service is only called once the user confirms. A cancelled dialog leaves
                 // both the server and the table untouched.

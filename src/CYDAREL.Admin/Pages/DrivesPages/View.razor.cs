@@ -28,8 +28,7 @@ namespace CYDAREL.Admin.Pages.DrivesPages
             // On a failed status the empty object stays, so the dialog shows blank fields.
             if (response.IsSuccessStatusCode)
             {
-                var models = await response.Content.ReadFromJsonAsync<DrivesDTO>();
-                drives = models;
+                drives = await response.Content.ReadFromJsonAsync<DrivesDTO>();
             }
         }
     }

@@ -385,10 +385,9 @@ namespace CYDAREL.Admin.Pages.GamingBuiildsPages
                     await httpClient.PostAsync("https://localhost:7010/api/Images/MultiUpload", content);
                 if (response.IsSuccessStatusCode)
                 {
-                    var result = await response.Content.ReadFromJsonAsync<List<string>>();
                     // Each successful upload replaces ImageUrls with the latest response, so a
                     // second upload does not add to the first one's URLs.
-                    responseUrls = result;
+                    responseUrls = await response.Content.ReadFromJsonAsync<List<string>>();
                     // The response body may deserialize to null. An empty list keeps string.Join
                     // from failing.
                     Snackbar.Add($"Upload successful: {string.Join(", ", responseUrls ?? new List<string>())}", Severity.Success);

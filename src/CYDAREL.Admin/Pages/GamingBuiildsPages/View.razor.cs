@@ -26,9 +26,8 @@ namespace CYDAREL.Admin.Pages.GamingBuiildsPages
             var httpResponse = await httpClient.GetAsync($"https://localhost:7010/api/gamingBuilds/{Id}");
             if (httpResponse.IsSuccessStatusCode)
             {
-                var result = await httpResponse.Content.ReadFromJsonAsync<GamingBuildsDTO>();
                 // A null JSON body keeps the empty DTO, since the markup reads its fields.
-                gamingBuilds = result ?? gamingBuilds;
+                gamingBuilds = await httpResponse.Content.ReadFromJsonAsync<GamingBuildsDTO>() ?? gamingBuilds;
 
             }
         }

@@ -366,8 +366,7 @@ namespace CYDAREL.Admin.Pages.HeadphonesPage
 
                 if (response.IsSuccessStatusCode)
                 {
-                    var result = await response.Content.ReadFromJsonAsync<List<string>>();
-                    responseUrls = result;
+                    responseUrls = await response.Content.ReadFromJsonAsync<List<string>>();
                     Snackbar.Add($"Upload successful: {string.Join(", ", responseUrls ?? new List<string>())}", Severity.Success);
                     // Replaces any earlier list rather than appending, so only the most recent
                     // successful upload's addresses are attached to the product.

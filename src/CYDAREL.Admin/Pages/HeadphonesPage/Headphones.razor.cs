@@ -40,10 +40,9 @@ public partial class Headphones
 
         if (response.IsSuccessStatusCode)
         {
-            var obj = await response.Content.ReadFromJsonAsync<List<HeadphonesDTO>>();
             // If the body is JSON null, Elements becomes null; on a failed status the list stays
             // empty.
-            Elements = obj;
+            Elements = await response.Content.ReadFromJsonAsync<List<HeadphonesDTO>>();
         }
 
 

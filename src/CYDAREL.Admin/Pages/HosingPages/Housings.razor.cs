@@ -141,10 +141,9 @@ public class Housings:ComponentBase
 		// shows no rows.
 		var response = await httpClient.GetAsync("https://localhost:7010/api/housings");
 		if (response.IsSuccessStatusCode) {
-			var responseJson= await response.Content.ReadFromJsonAsync<List<HousingDto>>();
 			// The list is replaced rather than filled in place. The table only sees the new rows
 			// when the component renders again after initialization.
-			Elements = responseJson;
+			Elements = await response.Content.ReadFromJsonAsync<List<HousingDto>>();
 
 		}
 	}
@@ -185,8 +184,8 @@ public class Housings:ComponentBase
 	/// </summary>
 	private async void Delete(int id) {
 		DialogOptions options = new DialogOptions { BackgroundClass="body" };
-		var del = DialogService.Show<YesNo>("Delete",options);
-		var result = await del.Result;
+		var dialog = DialogService.Show<YesNo>("Delete",options);
+		var result = await dialog.Result;
 		// Dismissing the dialog or choosing the cancelling answer sends no request.
 		if (!result.Canceled)
 		{

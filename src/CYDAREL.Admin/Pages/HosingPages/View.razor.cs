@@ -32,8 +32,7 @@ namespace CYDAREL.Admin.Pages.HosingPages
             {
                 // A "null" JSON body yields null here, which would make every later read of
                 // housing throw during rendering.
-                HousingDto response = await httpResponse.Content.ReadFromJsonAsync<HousingDto>();
-                housing = response;
+                housing = await httpResponse.Content.ReadFromJsonAsync<HousingDto>();
             }
         }
 

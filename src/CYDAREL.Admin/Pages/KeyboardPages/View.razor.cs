@@ -27,10 +27,9 @@ namespace CYDAREL.Admin.Pages.KeyboardPages
 
             if (response.IsSuccessStatusCode)
             {
-                var keyboardDto = await response.Content.ReadFromJsonAsync<KeyboardDto>();
                 // ReadFromJsonAsync can return null for a JSON "null" body, which would make the
                 // markup's member access throw.
-                keyboard = keyboardDto;
+                keyboard = await response.Content.ReadFromJsonAsync<KeyboardDto>();
             }
         }
     }

@@ -159,10 +159,9 @@ namespace CYDAREL.Admin.Pages.LaptopPages
             // there is no message. If the response body is JSON null, content would be null and
             // replace the list.
             if (response.IsSuccessStatusCode){
-                var content = await response.Content.ReadFromJsonAsync<List<LaptopDto>>();
                 // The whole list is replaced, not merged; Items is passed by reference at line 37,
                 // so the render after OnInitializedAsync picks it up.
-                Elements = content;
+                Elements = await response.Content.ReadFromJsonAsync<List<LaptopDto>>();
             }
         }
 

@@ -22,10 +22,9 @@ namespace CYDAREL.Admin.Pages.LaptopPages
 
             if (response.IsSuccessStatusCode)
             {
-                var data = await response.Content.ReadFromJsonAsync<LaptopDto>();
                 // Replaces the empty placeholder only after a successful response; a null body
                 // would leave laptop null and break the markup's property reads.
-                laptop = data;
+                laptop = await response.Content.ReadFromJsonAsync<LaptopDto>();
             }
         }
 

@@ -175,8 +175,7 @@ namespace CYDAREL.Admin.Pages.MicePages
 
             if (response.IsSuccessStatusCode)
             {
-                List<MiceDto>? result = await response.Content.ReadFromJsonAsync<List<MiceDto>>();
-                Elements = result;
+                Elements = await response.Content.ReadFromJsonAsync<List<MiceDto>>();
             }
         }
 

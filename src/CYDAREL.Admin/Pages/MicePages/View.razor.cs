@@ -29,8 +29,7 @@ public partial class View
         // On a failed status the empty product stays on screen.
         if (response.IsSuccessStatusCode)
         {
-            var miceReq = await response.Content.ReadFromJsonAsync<MiceDto>();
-            mice = miceReq;
+            mice = await response.Content.ReadFromJsonAsync<MiceDto>();
         }
     }
 }

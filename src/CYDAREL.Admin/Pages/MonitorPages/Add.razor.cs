@@ -46,24 +46,24 @@ namespace CYDAREL.Admin.Pages.MonitorPages
         {
             // The DTO is sent with ImageUrls filled only by uploads already finished.
             var content = new StringContent(JsonConvert.SerializeObject(this.monitor), Encoding.UTF8, "application/json");
-            HttpResponseMessage request;
+            HttpResponseMessage response;
             try
             {
-                request = await httpClient.PostAsync("https://localhost:7010/api/monitors", content);
+                response = await httpClient.PostAsync("https://localhost:7010/api/monitors", content);
             }
             catch (Exception)
             {
                 Snackbar.Add("Some problem with the server", Severity.Error);
                 return;
             }
-            Console.WriteLine(request);
-            if (request.IsSuccessStatusCode)
+            Console.WriteLine(response);
+            if (response.IsSuccessStatusCode)
             {
                 Snackbar.Add("Monitor added successfully!", Severity.Success);
                 // Only success navigates back to the list; after a failure the form stays.
                 this.Cancel();
             }
-            else if (request.StatusCode == System.Net.HttpStatusCode.BadRequest)
+            else if (response.StatusCode == System.Net.HttpStatusCode.BadRequest)
             {
                 Snackbar.Add("Informations isn't valid", Severity.Warning);
             }
@@ -104,24 +104,23 @@ namespace CYDAREL.Admin.Pages.MonitorPages
                         continue;
                     }
 
-                    HttpResponseMessage request;
+                    HttpResponseMessage response;
                     try
                     {
-                        request = await httpClient.PostAsync("https://localhost:7010/api/UploadImages", formData);
+                        response = await httpClient.PostAsync("https://localhost:7010/api/UploadImages", formData);
                     }
                     catch (Exception ex)
                     {
                         errors.Add($"Failed to upload file: {file.Name} - {ex.Message}");
                         continue;
                     }
-                    Console.WriteLine(request);
-                    if (request.IsSuccessStatusCode)
+                    Console.WriteLine(response);
+                    if (response.IsSuccessStatusCode)
                     {
                         Console.WriteLine("File uploaded successfully.");
-                        var response = await request.Content.ReadAsStringAsync();
                         // The raw response body is kept as the image URL and goes into the saved
                         // monitor.
-                        this.monitor.ImageUrls.Add(response);
+                        this.monitor.ImageUrls.Add(await response.Content.ReadAsStringAsync());
                         // Set after the first successful upload; the markup binds it to the
                         // input's disabled attribute, so one selection is the only chance to
                         // attach images.
@@ -129,7 +128,7 @@ namespace CYDAREL.Admin.Pages.MonitorPages
                     }
                     else
                     {
-                        errors.Add($"Failed to upload file: {file.Name} - {request.StatusCode}");
+                        errors.Add($"Failed to upload file: {file.Name} - {response.StatusCode}");
                     }
                 }
             }

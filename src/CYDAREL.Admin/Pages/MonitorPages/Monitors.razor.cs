@@ -27,8 +27,7 @@ namespace CYDAREL.Admin.Pages.MonitorPages
             // rows.
             if (response.IsSuccessStatusCode)
             {
-                var monitors = await response.Content.ReadFromJsonAsync<List<MonitorDto>>();
-                Elements = monitors;
+                Elements = await response.Content.ReadFromJsonAsync<List<MonitorDto>>();
             }
         }
         /// <summary>

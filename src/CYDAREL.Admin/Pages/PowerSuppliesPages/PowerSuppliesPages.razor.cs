@@ -29,8 +29,7 @@ public partial class PowerSupplies
         {
             // On a non-success status Elements keeps its empty list, so the table renders with no
             // rows instead of failing.
-            var itemm = await response.Content.ReadFromJsonAsync<List<PowerSuppliesDto>>();
-            Elements = itemm;
+            Elements = await response.Content.ReadFromJsonAsync<List<PowerSuppliesDto>>();
         }
     }
 
@@ -75,10 +74,10 @@ public partial class PowerSupplies
     /// </summary>
     private async void Delete(int id)
     {
-        var delete = await DialogService.Show<YesNo>("Delete", new DialogOptions { BackgroundClass = "body" }).Result;
+        var result = await DialogService.Show<YesNo>("Delete", new DialogOptions { BackgroundClass = "body" }).Result;
         // Any dialog result that is not a cancel counts as a yes; closing the dialog with its
         // cancel path leaves the entry untouched.
-        if (!delete.Canceled)
+        if (!result.Canceled)
         {
             HttpResponseMessage response;
             try

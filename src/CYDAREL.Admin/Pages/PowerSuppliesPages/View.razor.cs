@@ -25,8 +25,7 @@ public partial class View
 
         if (response.IsSuccessStatusCode)
         {
-            var powersupplyy = await response.Content.ReadFromJsonAsync<PowerSuppliesDto>();
-            powersupply = powersupplyy;
+            powersupply = await response.Content.ReadFromJsonAsync<PowerSuppliesDto>();
         }
     }
 }

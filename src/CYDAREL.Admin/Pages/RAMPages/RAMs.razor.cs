@@ -167,8 +167,7 @@ namespace CYDAREL.Admin.Pages.RAMPages
 
             if (response.IsSuccessStatusCode)
             {
-                List<RAMDto> rams = await response.Content.ReadFromJsonAsync<List<RAMDto>>();
-                Elements = rams;
+                Elements = await response.Content.ReadFromJsonAsync<List<RAMDto>>();
             }
         }
         /// <summary>

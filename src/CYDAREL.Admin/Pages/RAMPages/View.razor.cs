@@ -126,8 +126,7 @@ namespace CYDAREL.Admin.Pages.RAMPages
 
             if (response.IsSuccessStatusCode)
             {
-                RAMDto rams = await response.Content.ReadFromJsonAsync<RAMDto>();
-                ram = rams;
+                ram = await response.Content.ReadFromJsonAsync<RAMDto>();
             }
         }
     }

@@ -25,11 +25,11 @@ namespace CYDAREL.Admin.Pages.TablesForGamersPages
         protected override async Task OnInitializedAsync()
         {
 
-            var Qresponse = await httpClient.GetAsync($"https://localhost:7010/api/tablesforgamers/{Id}");
-            if (Qresponse.IsSuccessStatusCode)
+            var response = await httpClient.GetAsync($"https://localhost:7010/api/tablesforgamers/{Id}");
+            if (response.IsSuccessStatusCode)
             {
                 // Read as the full table shape, then narrowed below.
-                var currentTableForGamers = await Qresponse.Content.ReadFromJsonAsync<TablesForGamersDto>();
+                var currentTableForGamers = await response.Content.ReadFromJsonAsync<TablesForGamersDto>();
                 // Copied field by field into the update shape; ImageUrls has no input in the form
                 // but is carried over so the PUT sends it back unchanged.
                 tables = new UpdateTablesForGamersDto()
@@ -64,10 +64,10 @@ namespace CYDAREL.Admin.Pages.TablesForGamersPages
 
 
             // No Id in the URL; the record's Id travels in the body, taken from the loaded table.
-            HttpResponseMessage Qresponse;
+            HttpResponseMessage response;
             try
             {
-                Qresponse = await httpClient.PutAsync($"https://localhost:7010/api/tablesforgamers", jsonContent);
+                response = await httpClient.PutAsync($"https://localhost:7010/api/tablesforgamers", jsonContent);
             }
             catch (Exception)
             {
@@ -76,19 +76,19 @@ namespace CYDAREL.Admin.Pages.TablesForGamersPages
             }
 
 
-            if (Qresponse.IsSuccessStatusCode)
+            if (response.IsSuccessStatusCode)
             {
                 Snackbar.Add("Table updated successfully!", Severity.Success);
                 // Success and not-found return to the list; on other failures the edits stay
                 // for another try.
                 Cancel();
             }
-            else if (Qresponse.StatusCode == System.Net.HttpStatusCode.NotFound)
+            else if (response.StatusCode == System.Net.HttpStatusCode.NotFound)
             {
                 Snackbar.Add("Table not found. Please try again!", Severity.Warning);
                 Cancel();
             }
-            else if (Qresponse.StatusCode == System.Net.HttpStatusCode.BadRequest)
+            else if (response.StatusCode == System.Net.HttpStatusCode.BadRequest)
             {
                 Snackbar.Add("Informations isn't valid", Severity.Warning);
             }

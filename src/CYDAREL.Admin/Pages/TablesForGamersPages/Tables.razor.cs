@@ -225,8 +225,7 @@ namespace CYDAREL.Admin.Pages.TablesForGamersPages
             {
                 // Deserialises the whole body as a list of DTOs. The table shows the items in the
                 // order the API returns them.
-                var items = await response.Content.ReadFromJsonAsync<List<CYDAREL.Admin.Models.TablesForgamersDTOs.TablesForGamersDto>>();
-                Elements = items;
+                Elements = await response.Content.ReadFromJsonAsync<List<CYDAREL.Admin.Models.TablesForgamersDTOs.TablesForGamersDto>>();
             }
         }
 

@@ -29,8 +29,7 @@ namespace CYDAREL.Admin.Pages.TablesForGamersPages
             // On a failed status the empty DTO stays in place and the dialog shows blank fields.
             if (response.IsSuccessStatusCode)
             {
-                var result = await response.Content.ReadFromJsonAsync<TablesForGamersDto>();
-                tables = result;
+                tables = await response.Content.ReadFromJsonAsync<TablesForGamersDto>();
             }
         }
     }
