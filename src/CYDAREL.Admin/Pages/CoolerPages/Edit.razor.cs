@@ -14,7 +14,7 @@ namespace CYDAREL.Admin.Pages.CoolerPages
     /// The int constraint means non-numeric ids never reach this page.
     /// </summary>
     [Route("/Cooler/edit/{Id:int}")]
-    public class Edit() : ComponentBase
+    public class Edit : ComponentBase
     {
         [Parameter] public int Id { get; set; }
 

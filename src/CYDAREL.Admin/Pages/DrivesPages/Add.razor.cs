@@ -27,7 +27,7 @@ namespace CYDAREL.Admin.Pages.DrivesPages
 
         private void Cancel()
         {
-            navigation.NavigateTo("/drives", false, false);
+            navigation.NavigateTo("/drives");
         }
 
         private async Task Save()

@@ -30,7 +30,7 @@ namespace CYDAREL.Admin.Pages.MicePages
         {
             // A successful Save ends here; after a 400 or a server error the entered details
             // stay for another try.
-            navigation.NavigateTo("/mices", false, false);
+            navigation.NavigateTo("/mices");
         }
 
         private async void Save()

@@ -59,18 +59,18 @@ namespace CYDAREL.Admin.Pages.MonitorPages
             // resposta positiva
             if (response.IsSuccessStatusCode)
             {
-                Snackbar.Add("Monitor added successfully!", Severity.Success, null, "");
+                Snackbar.Add("Monitor added successfully!", Severity.Success);
                 // Only success returns to the list, so entered data stays after a failed save.
                 Cancel();
             }
             // resposta negativa dados errados
             else if (response.StatusCode == HttpStatusCode.BadRequest)
             {
-                Snackbar.Add("Informations isn't valid", Severity.Warning, null, "");
+                Snackbar.Add("Informations isn't valid", Severity.Warning);
             }
             else
             {
-                Snackbar.Add("Some problem with the server", Severity.Error, null, "");
+                Snackbar.Add("Some problem with the server", Severity.Error);
             }
            
             

@@ -257,7 +257,7 @@ namespace CYDAREL.Admin.Pages.TablesForGamersPages
         /// </summary>
         private void AddPage()
         {
-            navigate.NavigateTo("tablesforgamers/add", false, false);
+            navigate.NavigateTo("tablesforgamers/add");
         }
         //Open View page
         private void OpenView(int id)
@@ -280,7 +280,7 @@ namespace CYDAREL.Admin.Pages.TablesForGamersPages
         {
             // Same relative, in-app navigation as AddPage, with the row id as the last route
             // segment.
-            navigate.NavigateTo($"tablesforgamers/edit/{id}", false, false);
+            navigate.NavigateTo($"tablesforgamers/edit/{id}");
         }
 
         /// <summary>
