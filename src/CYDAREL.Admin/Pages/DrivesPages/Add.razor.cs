@@ -19,7 +19,7 @@ namespace CYDAREL.Admin.Pages.DrivesPages
         [Inject]
         private NavigationManager navigation { get; set; }
         private AddDrivesDTO drives = new AddDrivesDTO();
-        private string _dragClass = "relative rounded-lg border-2 border-dashed pa-4 mt-4 mud-width-full mud-height-full z-10";
+        private string _dragClass = DefaultDragClass;
         private readonly List<string> _fileNames = new();
         private HashSet<IBrowserFile> browserFiles;
         private MudFileUpload<IReadOnlyList<IBrowserFile>> fileUpload;
