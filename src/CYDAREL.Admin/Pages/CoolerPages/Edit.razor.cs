@@ -290,7 +290,6 @@ namespace CYDAREL.Admin.Pages.CoolerPages
             // if maxAllowedFiles changes.
             foreach (var file in e.GetMultipleFiles(maxAllowedFiles))
             {
-                var newFileName = file.Name;
                 var ms = new MemoryStream();
                 // Each file is copied whole into memory before sending, so a full batch can hold
                 // up to five times maxFileSize. A larger file is listed and nothing is sent.
@@ -310,7 +309,7 @@ namespace CYDAREL.Admin.Pages.CoolerPages
 
                 // Every part uses the form field name "file", so the endpoint receives all the
                 // files under one repeated key.
-                formData.Add(new StreamContent(ms), "file", newFileName);
+                formData.Add(new StreamContent(ms), "file", file.Name);
             }
 
             HttpResponseMessage response;
